@@ -1,0 +1,76 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+using CoreSystem;
+
+/// <summary>
+/// Same as cut2, except the image keeps its layout size.
+/// </summary>
+public class InfoCut3View : ViewBase
+{
+    [SerializeField]
+    [SetComponent("cut3")]
+    GameObject _Panel;
+
+
+    [SerializeField]
+    [SetComponent("cut3/Text")]
+    valueControl _Text;
+
+    [SerializeField]
+    [SetComponent("cut3/Image")]
+    Image _Image;
+
+    // Use this for initialization
+    void Start()
+    {
+        _Token = "cut3";
+        SplitToken = ',';
+    }
+
+    //txt,wait
+    public override void OnExecCue(string[] tag)
+    {
+
+        switch (tag[0])
+        {
+            //txt,waittime
+            case "open":
+                // Cue format is "open,text,seconds,image,sound"; a bad float throws.
+                StartCoroutine(ShowMotion(tag[1], float.Parse(tag[2]), tag[3], tag[4]));
+                break;
+        }
+    }
+
+    IEnumerator ShowMotion(string txt, float tm, string img, string snd)
+    {
+        _Text.text = txt;
+        // No SetNativeSize here, so the image is scaled to the RectTransform's size.
+        _Image.sprite = BinaryLoad.Load<Sprite>(img);
+        if (!string.IsNullOrEmpty(snd))
+        {
+            SoundManager5.Instance.PlaySystem(snd);
+        }
+        _Panel.SetActive(true);
+        _Image.DOFade(1, 0.3f);
+        _Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 150), 0.3f);
+        yield return new WaitForSeconds(0.3f+tm);
+        _Image.DOFade(0, 0.2f);
+        _Panel.GetComponent<RectTransform>().DOSizeDelta(new Vector2(1280, 0), 0.2f);
+        yield return new WaitForSeconds(0.2f);
+        _Panel.SetActive(false);
+        EndSynchronized();
+    }
+
+    public override void SetInitialize(object obj)
+    {
+
+    }
+
+    public override void DrawUpdate()
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// ViewBaseにタグ処置を追加.
+/// </summary>
+public abstract class ViewTagBase : ViewBase
+{
+
+}

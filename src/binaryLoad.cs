@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// binaryLoad.
+/// </summary>
+[Obsolete ("binaryLoad->BinaryLoad")]
+public class binaryLoad : BinaryLoad
+{
+}

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using CoreSystem;
-using Constant;
 
 /// <summary>
 /// Base for menu screens: open, close and key handling, dialog shortcuts, input lock wrappers and
@@ -111,7 +110,7 @@ public abstract class ControlBase : ComponentsBase
     /// </summary>
     public void findSelectable()
     {
-        List<GameObject> allObjects = GetAllChildren.GetAll(gameObject);
+        List<GameObject> allObjects = BattleSystem.GetAllChildren.GetAll(gameObject);
 
         selectableList = new List<Selectable>();
 

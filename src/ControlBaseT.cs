@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class ControlBaseT<T> : ControlBase
+public abstract class ControlBaseT<T> : ControlBase where T : ViewBase
 {
     /// <summary>
     /// The view reference is serialized and exposed read-only through ViewBase.

@@ -71,7 +71,7 @@ public class DialogControl : ControlBase
 	private Button m_okButton;
 
 
-	public UnityEventDialog callback;
+	public UnityEventDialog callback = new UnityEventDialog();
     public DialogQueueData execQueue;
     /// <summary>
     /// Static, so any script can test it; set on every enqueue and cleared in OnClose only once the
@@ -117,7 +117,7 @@ public class DialogControl : ControlBase
 	/// With b false nothing is shown: the callback runs at once with true and cb, when given, is
 	/// opened. c must not be null on that path.
 	/// </summary>
-	public void QueueDialogSwitch(string t,UnityAction<bool> c,Mode m,bool b,ControlBase cb){
+	public void QueueDialogSwitch(string t,UnityAction<bool> c,Mode m,bool b,ControlBase cb = null){
 		if (b) {
 			DialogControl.isDialog = true;
 			DialogQueue.Enqueue (new DialogQueueData (t, c, m,0,null));
@@ -147,6 +147,8 @@ public class DialogControl : ControlBase
         DialogQueue.Enqueue(new DialogQueueData(t, c,Mode.Info,o, null));
         Debug.Log("QueueDialog( " + isShow + "," + t + "," + c + "," + o + " )= " + DialogQueue.Count);
     }
+	// A literal 0 fits both Mode and float; this overload takes it as the Info box's time.
+	public void QueueDialog(string t, UnityAction<bool> c, int o) { QueueDialog(t, c, (float)o); }
 	public void QueueDialog(string t, UnityAction<bool> c, float o,GameObject b)
 	{
 		DialogControl.isDialog = true;

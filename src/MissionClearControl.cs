@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using DataSet;
 using RootManagers;
 using DG.Tweening;
-using UserDataManager;
-using MissionLogMethodSpace;
 
 /// <summary>
 /// Result screen for a finished mission: records a MissionInfo entry, fills the rank, stats and

@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using DataSet;
 using UnityEngine.UI;
 using RootManagers;
-using UserDataManager;
 
 /// <summary>
 /// Mission select screen: lists missions whose conditions are met, checks action points, and on

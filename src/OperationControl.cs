@@ -2,7 +2,6 @@ using CoreSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Audio;
-using Mono.Xml;
 using System.Xml.Serialization;
 using DG.Tweening;
 using UnityEngine.Events;

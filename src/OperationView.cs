@@ -1,7 +1,6 @@
 using CoreSystem;
 using UnityEngine;
 using DG.Tweening;
-using Mono.Xml;
 using System.Xml.Serialization;
 
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using CoreSystem;
-using Extentions;
 using DG.Tweening;
 /// <summary>
 /// Save load view.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.IO;
-using Extentions;
 using UnityEngine.UI;
 using CoreSystem;
 /// <summary>
@@ -59,7 +58,7 @@ public class SaveloadButtonHandler : ComponentsBase {
 	/// <param name="md">Save data.</param>
 	/// <param name="nw">If set to <c>true</c> marks the slot as new.</param>
 	/// <param name="t">Mode.</param>
-    public void DataDraw(int n, GameDatas.SaveLoadAttach md, bool nw,SaveLoadControl.ModeType t)
+    public void DataDraw(int n, GameDatas.SaveLoadAttach md, bool nw,SaveLoadControl.ModeType t = SaveLoadControl.ModeType.Load)
     {
 		bool b = false;	
 		m_number = n;

@@ -14,8 +14,8 @@ using UnityEngine.SceneManagement;
 public class SplashSingleControl : ControlBase
 {
     [SerializeField] Image m_Image;
-    [SerializeField] Image m_MainImage;
-    [SerializeField] float m_intervalTime;
+    [SerializeField] protected Image m_MainImage;
+    [SerializeField] protected float m_intervalTime;
     [SerializeField] string m_startTitle=string.Empty;
 
     Sequence seq;

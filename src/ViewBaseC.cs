@@ -8,14 +8,12 @@ using System.Collections;
 using System.Collections.Generic;
 using Debug = UnityEngine.Debug;
 using DG.Tweening;
-using RentaTra.Core.Utility;
-using RentaTra.Core.Utility.ExtensionMethod;
 
 /// <summary>
 /// Runs a queue of space-separated text commands, one batch per frame while both the cue flag and
 /// isStandBy are set; subclasses handle unknown tags through OnExecCue.
 /// </summary>
-public abstract class ViewBaseC : ComponentsBase
+public abstract class ViewBase : ComponentsBase
 {
 	private ViewStatus m_isState;
 	private Queue<string> m_cueList;
@@ -44,6 +42,15 @@ public abstract class ViewBaseC : ComponentsBase
 		} 
 	} 
 	public bool isCueExec { get { return m_isCueExec; } }
+
+	/// <summary>
+	/// Name a view answers to when several share one object (InformationCutinControl picks its
+	/// banner by Token), and the character that splits a cue into its tag and arguments.
+	/// </summary>
+	protected string _Token;
+	public string Token { get { return _Token; } }
+	protected char SplitToken = ' ';
+	private Coroutine m_cueLoop;
 
 
 	private bool m_isStandBy = true;
@@ -74,9 +81,25 @@ public abstract class ViewBaseC : ComponentsBase
 	{
 		// Cues advance only while ExecCue has been called and isStandBy is true; clearing
 		// isStandBy pauses the queue without losing it.
-		if (m_isCueExec && m_isStandBy) {
+		if (m_isCueExec && m_isStandBy && m_cueLoop == null) {
 			ExecCueUpdate();
 		}
+	}
+
+	/// <summary>
+	/// A view that declares its own Update hides this one, so ExecCue runs the queue on this
+	/// coroutine, one ExecCueUpdate per frame until the run ends; Update only stands in when the
+	/// view was inactive at ExecCue.
+	/// </summary>
+	IEnumerator CueLoop ()
+	{
+		while (m_isCueExec) {
+			yield return null;
+			if (m_isCueExec && m_isStandBy) {
+				ExecCueUpdate();
+			}
+		}
+		m_cueLoop = null;
 	}
 
 	void FixedUpdate ()
@@ -123,6 +146,10 @@ public abstract class ViewBaseC : ComponentsBase
 		Debug.Log("ViewBase.ExecCue= "+cb);
 		callback = cb;
 		m_isCueExec = true;
+		if (m_cueLoop != null) {
+			StopCoroutine(m_cueLoop);
+		}
+		m_cueLoop = gameObject.activeInHierarchy ? StartCoroutine(CueLoop()) : null;
 	}
 	public void ExecCue()
 	{
@@ -174,7 +201,7 @@ public abstract class ViewBaseC : ComponentsBase
 	/// </summary>
 	protected string[] GetParse(string s)
 	{
-		string[] tb = s.Split(' ');
+		string[] tb = s.Split(SplitToken);
 		// Always twenty slots, so tag[1] reads null instead of throwing when a cue has one word; a
 		// cue with more than twenty words throws IndexOutOfRangeException.
 		string[] t = new string[20];

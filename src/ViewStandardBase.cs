@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using RentaTra.Core.Utility.ExtensionMethod;
 
 /// <summary>
 /// 代表的な画面形態へ対応したビュークラス.

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using RootManagers;
-using Commons;
 using DataSet;
 using System;
 using UnityEngine;
-using MapControls;
-using BattleControls;
-using UserDatas;
 using AvgSystem;
 using Conditions;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
-using Skill;
 using DataSet;
 
 [Serializable]

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using DataSet;
 
 [Serializable]
 public class userSavedataAttach {

@@ -7,8 +7,6 @@ using UnityEngine.UI;
 
 namespace BattleSystem
 {
-	using CommonConfig;
-	using DOBF;
 
 	public partial class BattleCalc : MonoBehaviour
 	{

@@ -962,7 +962,7 @@ namespace BattleSystem
 			return s;
 		}
 		
-		public List<string> SetUpDate(bool cutin)
+		public List<string> SetUpDate(bool cutin = false)
 		{
 			var s = new List<string>();
 			for(var i=0;i<battleDivision.Count;i++){

@@ -2,12 +2,8 @@ using UnityEngine;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using SkillSpace;
 using DataSet;
 using SkillConfig;
-using LvLimitConfig;
-using ResultCode;
-using GarbeRex;
 
 namespace BattleSystem
 {
@@ -478,7 +474,7 @@ namespace BattleSystem
         /// <param name="val"></param>
         /// <param name="plate"></param>
         /// <returns></returns>
-        public List<string> TagRound(int val, string plate)
+        public List<string> TagRound(int val, string plate = "")
         {
             return TagRound(val, gamedata.weekTime.week, gamedata.weekTime.time, plate);
         }
@@ -502,7 +498,7 @@ namespace BattleSystem
         /// <param name="sknm"></param>
         /// <param name="del"></param>
         /// <returns></returns>
-        public List<string> TagTactics(int pwd, int lvl, string sknm, bool del)
+        public List<string> TagTactics(int pwd, int lvl, string sknm, bool del = false)
         {
             TacticsCode val = new TacticsCode();
             val.powered = pwd;

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 
 using DataSet;
-using TransferDataModel;
-using BattleSystem.UnitCalc.Calced;
 
 using UnityEngine;
-using HDDataSetDef =DataSet.HDDataSetDef;
 
 namespace BattleSystem {
 	public partial class BattleCalc : MonoBehaviour {

@@ -5,14 +5,7 @@ using DataSet;
 
 using System.Linq;
 
-using DataTableRef;
 using SkillConfig;
-using Skill = DataTableRef.UnitSkillData;
-using DataTableRef.ID;
-using Setup;
-using Tactics;
-using TrickSet;
-using BattleFWord;
 
 namespace BattleSystem
 {

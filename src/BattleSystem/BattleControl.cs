@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using DataSet;
 using SkillConfig;
-using Skill;
 using CoreSystem;
 using System;
 using UnityEngine.UI;
-using CoreFunction.Type;
-using Action;
 
 namespace BattleSystem
 {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using DG.Tweening;
-using Extensions;
 using DataSet;
 
 namespace BattleSystem

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CoreSystem;
 using DG.Tweening;
-using Xft;
 using UnityEngine;
 using UnityEngine.UI;
 using DataSet;

@@ -11,7 +11,7 @@ namespace BattleSystem
 	public class SpriteAnims : MonoBehaviour
 	{
 		public	List<Sprite>			image;
-		public System.Collections.IEnumerator Play( string txt, int val )
+		public System.Collections.IEnumerator Play( string txt, int val = 0 )
 		{
 			gameObject.SetActive( true );
 			// A positive val is appended to the text, so zero or negative values show the text

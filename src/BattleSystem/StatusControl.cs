@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using BattleSystem;
-using ResManager;
 
 namespace BattleSystem
 {
@@ -241,7 +240,7 @@ namespace BattleSystem
 		}
 
 		/*戦力計算*/
-		public void Anims(List<int> s,List<int> d,int b)
+		public void Anims(List<int> s,List<int> d = null,int b = 0)
 		{
 			//攻撃力を取得値まで動かす
 			DOTween.To(() => POW, n => POW = n, s[2], BV.SetMove(1.0f, false)).SetEase(Ease.OutExpo);

@@ -5,9 +5,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using VLib;
 using DataSet;
-using VEffectSystem;
 using CoreSystem;
 using SkillConfig;
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using RootManagers;
 using AvgSystem;
-using VLib;
-using VEffectSystem;
 
 namespace BattleSystem
 {

@@ -18,6 +18,14 @@ namespace DataSet
 		private bool	_edit;
 		[SerializeField]
 		private bool	_share;
+		[SerializeField]
+		private string	_id;
+		[SerializeField]
+		private string	_name;
+		[SerializeField]
+		private int		_level;
+		[SerializeField]
+		private System.Collections.Generic.List<int>	_items;
 
 		//--------------------
 
@@ -29,6 +37,10 @@ namespace DataSet
 			_forcemax	= HDDataSetDef.MINFORCEMAX;
 			_edit		= false;
 			_share		= false;
+			_id			= HDDataSetDef.NULL;
+			_name		= HDDataSetDef.NULL;
+			_level		= HDDataSetDef.MINLEVEL;
+			_items		= HDDataSetDef.SetInitialize(2, HDDataSetDef.NONINDEX);
 		}
 		public DiviData( DiviData dat ) {
 
@@ -78,6 +90,12 @@ namespace DataSet
 			get{ return _share; }
 		}
 
+		// ユニットID・名前・レベル・装備(2枠、-1 は無し)
+		public string id{ set{ _id = value; } get{ return _id = _id == null ? HDDataSetDef.NULL : _id; } }
+		public string name{ set{ _name = value; } get{ return _name = _name == null ? HDDataSetDef.NULL : _name; } }
+		public int level{ set{ _level = value; } get{ return _level; } }
+		public System.Collections.Generic.List<int> items{ set{ _items = value; } get{ return _items = _items ?? HDDataSetDef.SetInitialize(2, HDDataSetDef.NONINDEX); } }
+
 		//--------------------
 
 		public void Set( DiviData dat ){
@@ -89,6 +107,10 @@ namespace DataSet
 			_forcemax	= dat.forcemax;
 			_edit		= dat.edit;
 			_share		= dat.share;
+			_id			= dat.id;
+			_name		= dat.name;
+			_level		= dat.level;
+			_items		= new System.Collections.Generic.List<int>(dat.items);
 		
 		}
 

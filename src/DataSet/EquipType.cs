@@ -6,6 +6,8 @@ namespace DataSet
 	[Serializable]
 	public class EquipType : ICloneable
 	{
+		/// <summary>種別id（HDDataSetDef.STREQUIPTYPENAME の並び）</summary>
+		public enum ID { 消耗品 = 12 }
 		[SerializeField]
 		private int _id;
 		[SerializeField]

@@ -45,11 +45,13 @@ namespace DataSet
         public int id
         {
             get { return _id; }
+            set { _id = value; }
         }
 
         public string name
         {
             get { return _name; }
+            set { _name = value; }
         }
 
         public bool visible
@@ -64,6 +66,7 @@ namespace DataSet
             {
                 return _head;
             }
+            set { _head = value; }
         }
 
         public GeographDataSet geographDataSet
@@ -88,6 +91,7 @@ namespace DataSet
             {
                 return _wall;
             }
+            set { _wall = value; }
         }
 
         public int occupation
@@ -137,11 +141,13 @@ namespace DataSet
         {
             // In daytime the raw id is returned. At night it is offset by 100.
             get { return (GameDatas.Instance.userData.gameData.Day) ? _geograph : _geograph + 100; }
+            set { _geograph = value; }
         }
 
         public int[] material
         {
             get{ return _material; }
+            set { _material = value; }
         }
 
         public int structure

@@ -123,6 +123,7 @@ namespace DataSet
 			{
 				return this._id;
 			}
+			set { this._id = value; }
 		}
 		//ミッション識別名
 		public string ident 
@@ -131,6 +132,7 @@ namespace DataSet
 			{
 				return this._ident;
 			}
+			set { this._ident = value; }
 		}
 		//ミッション名
 		public string name 
@@ -141,6 +143,7 @@ namespace DataSet
 				// instance.
 				return this._name = (this._name==null) ? HDDataSetDef.NULL : this._name;
 			}
+			set { this._name = value; }
 		}
 		//章
 		public int chapter 
@@ -149,6 +152,7 @@ namespace DataSet
 			{
 				return this._chapter = Math.Min(HDDataSetDef.MAXCHAPTER,Math.Max(HDDataSetDef.MINCHAPTER,this._chapter));
 			}
+			set { this._chapter = value; }
 		}
 		//ミッションタイトル
 		public string title 
@@ -157,6 +161,7 @@ namespace DataSet
 			{
 				return this._title = (this._title==null) ? HDDataSetDef.NULL : this._title;
 			}
+			set { this._title = value; }
 		}
 
 		//ミッションタイプ
@@ -176,6 +181,7 @@ namespace DataSet
 			{
 				return this._category = Math.Min(HDDataSetDef.MAXMISSIONCATEGORY,Math.Max(HDDataSetDef.MINMISSIONCATEGORY,this._category));
 			}
+			set { this._category = value; }
 		}
 		//難度
 		public int difficulty 

@@ -73,6 +73,7 @@ namespace DataSet
 			{
 				return this._id;
 			}
+			set { this._id = value; }
 		}
 		//ボスステージであるか
 		public bool head 
@@ -81,6 +82,7 @@ namespace DataSet
 			{
 				return this._head;
 			}
+			set { this._head = value; }
 		}
 		//ステージの防衛を行っているか
 		public int wall 
@@ -89,6 +91,7 @@ namespace DataSet
 			{
 				return this._wall;
 			}
+			set { this._wall = value; }
 		}
 		//配備情報
 		public int[] corps 
@@ -98,6 +101,7 @@ namespace DataSet
 			{
 				return this._corps;
 			}
+			set { this._corps = value; }
 		}
 		//防衛軍支配度
 		public int dominion 
@@ -106,6 +110,7 @@ namespace DataSet
 			{
 				return this._dominion;
 			}
+			set { this._dominion = value; }
 		}
 		//ステージの採掘量
 		public int[] material 
@@ -114,6 +119,7 @@ namespace DataSet
 			{
 				return this._material;
 			}
+			set { this._material = value; }
 		}
 		//ステージの占領状態
 		public int occupation 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SkillConfig;
 using System;
+using UnityEngine;
 
 namespace DataSet
 {

@@ -52,6 +52,10 @@ namespace SkillConfig
 			TitleSkill  = 3,
 			ItemSkill   = 4,
 			enemy     = 5,
+			BaseSkill   = 6,
+			EquipSkill  = 7,
+			Attachment  = 8,
+			TrickSkill  = 9,
 		}
 		/// <summary>
 		/// ENUM タイプ

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DataSet;
-using BattleCore;
-using DataSet.DataSetDef;
 
 /// <summary>
 /// 説明：

@@ -1,0 +1,102 @@
+// The host's part of the Unity player and no more: it registers the scene loader and the prefabs,
+// makes the EventSystem a Unity scene would hold, loads the boot scene, runs the frame loop on the
+// input lines and prints the screen (the active scene, the selected object, every active Text).
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Host
+    {
+        /// <summary>
+        /// Simulated seconds run after each input line, time for the screens' motions to settle.
+        /// </summary>
+        public static float SettleSeconds = 2f;
+
+        /// <summary>
+        /// Simulated seconds run after the boot scene loads (the logo holds a few seconds).
+        /// </summary>
+        public static float BootSeconds = 8f;
+
+        /// <summary>
+        /// Starts the player afresh: every object gone, the scene loader registered, the EventSystem
+        /// made, the boot scene loaded, then BootSeconds of frames.
+        /// </summary>
+        public static void Boot()
+        {
+            EngineHost.Reset();
+            EngineHost.SceneLoader = SceneTable.Load;
+            EngineHost.PrefabLoader = SceneTable.LoadPrefab;
+
+            var es = new GameObject("EventSystem");
+            es.AddComponent<EventSystem>();
+            Object.DontDestroyOnLoad(es);
+
+            SceneManager.LoadScene(RootManagers.RootManager.titleSceneName);
+            EngineHost.RunSeconds(BootSeconds);
+        }
+
+        /// <summary>
+        /// One input line: "wait S" runs S more seconds; anything else goes to the input device and
+        /// then SettleSeconds of frames run.
+        /// </summary>
+        public static void Input(string line)
+        {
+            line = line.Trim();
+            if (line.StartsWith("wait"))
+            {
+                float s;
+                EngineHost.RunSeconds(float.TryParse(line.Substring(4).Trim(), out s) ? s : SettleSeconds);
+                return;
+            }
+            EngineHost.SendInput(line);
+            EngineHost.RunSeconds(SettleSeconds);
+        }
+
+        /// <summary>
+        /// The screen: active scene, selected object, then each active Text with its path.
+        /// </summary>
+        public static string Screen()
+        {
+            var sb = new StringBuilder();
+            GameObject sel = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;
+            sb.Append("== scene: ").Append(EngineHost.ActiveSceneName)
+              .Append(" | selected: ").Append(sel != null ? Path(sel.transform) : "-").Append('\n');
+            foreach (string t in Texts())
+                sb.Append("  ").Append(t).Append('\n');
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// "path: text" for every active Text with text, in hierarchy order.
+        /// </summary>
+        public static List<string> Texts()
+        {
+            var list = new List<string>();
+            foreach (GameObject root in EngineHost.RootObjects)
+                Walk(root.transform, list);
+            return list;
+        }
+
+        static void Walk(Transform t, List<string> list)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            foreach (Text text in t.GetComponents<Text>())
+            {
+                if (text.enabled && !string.IsNullOrEmpty(text.text))
+                    list.Add(Path(t) + ": " + text.text.Replace("\n", " / "));
+            }
+            for (int i = 0; i < t.childCount; i++)
+                Walk(t.GetChild(i), list);
+        }
+
+        public static string Path(Transform t)
+        {
+            return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+        }
+    }
+}

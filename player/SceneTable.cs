@@ -1,0 +1,198 @@
+// The scenes the code loads and the root scripts each holds, taken from the code (what the scripts
+// find, what CoreModalControl registers, the RootManager mode), with the few values and button wirings
+// a scene file would hold. Everything else a script refers to is a blank placeholder
+// (Placeholders.Fill). Other scenes join the table as their screens come in.
+using System;
+using System.Collections.Generic;
+using CoreSystem;
+using RootManagers;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class SceneTable
+    {
+        /// <summary>
+        /// Scene name -> what builds its objects.
+        /// </summary>
+        public static readonly Dictionary<string, Action<SceneBuilder>> Scenes = new Dictionary<string, Action<SceneBuilder>>
+        {
+            // the boot scene (RootManager.titleSceneName): boot, a node's entry, a node's exit
+            { "TitleScene", s => s.Root<RootManager>("RootManager", r => r.mode = 0) },
+            { "RootManagerStart", s => s.Root<RootManager>("RootManager", r => r.mode = 1) },
+            { "RootManagerEnd", s => s.Root<RootManager>("RootManager", r => r.mode = 2) },
+            // node scene type "SplashScene": the picture holds, then the node ends (RootManagerEnd)
+            { "SplashScene", s => { s.Root<SplashSceneControl>("Splash", c => SceneBuilder.Set(c, "m_startTitle", "RootManagerEnd")); s.Modal(); } },
+            { "TitleMenu", TitleMenu },
+            { "MainScene", MainScene },
+            // added to MainScene by its CoreModalControl
+            { "SaveLoadScene", s => SaveLoad(s) },
+        };
+
+        /// <summary>
+        /// Prefab name (Resources.Load) -> what builds it.
+        /// </summary>
+        public static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
+        {
+            { "DefaultDialogPrefab", Dialog },
+            { "DefaultHelpPrefab", () => Prefab<HelpControl>("DefaultHelpPrefab").gameObject },
+            { "DebugCanvasScenePrefab", () => new GameObject("DebugCanvasScenePrefab") },
+        };
+
+        /// <summary>
+        /// EngineHost.SceneLoader: builds the named scene; a scene not in the table is empty.
+        /// </summary>
+        public static void Load(string name)
+        {
+            Action<SceneBuilder> build;
+            if (!Scenes.TryGetValue(name, out build))
+            {
+                Debug.Log("SceneTable: no scene " + name);
+                return;
+            }
+            var s = new SceneBuilder();
+            build(s);
+            s.Activate();
+        }
+
+        /// <summary>
+        /// EngineHost.PrefabLoader.
+        /// </summary>
+        public static GameObject LoadPrefab(string path)
+        {
+            Func<GameObject> build;
+            return Prefabs.TryGetValue(path, out build) ? build() : null;
+        }
+
+        static T Prefab<T>(string name) where T : Component
+        {
+            var go = new GameObject(name);
+            return (T)Placeholders.Add(go, typeof(T));
+        }
+
+        // ---- wiring a scene file holds ----
+
+        /// <summary>
+        /// A button at path under parent whose click calls target.method(coreButtonEventData) with
+        /// this button index, as the scene's coreButtonExpander would.
+        /// </summary>
+        public static Button Button(Component parent, string path, Component target, string method, int index = -1, string label = null)
+        {
+            Button b = SceneBuilder.Child<Button>(parent, path);
+            Click(b, target, method, index);
+            if (label != null) SceneBuilder.Label(b, label);
+            return b;
+        }
+
+        public static void Click(Button b, Component target, string method, int index = -1)
+        {
+            coreButtonExpander e = b.GetComponent<coreButtonExpander>() ?? (coreButtonExpander)Placeholders.Add(b.gameObject, typeof(coreButtonExpander));
+            e.buttonIndex = index;
+            SceneBuilder.Get<coreButtonEvent>(e, "m_OnClick").AddPersistentListener(target, method);
+        }
+
+        // ---- scenes ----
+
+        // The title: new game and extra go on along the graph (DebugButton's label jump), continue
+        // opens the save list to load, quit asks the player to quit.
+        static void TitleMenu(SceneBuilder s)
+        {
+            SaveLoadControl saveLoad = SaveLoad(s);
+            GameObject menu = s.Root("TitleMenu");
+            string[] items = { "NewGame", "Continue", "Extra", "Quit" };
+            string[] labels = { "はじめから", "つづきから", "エクストラ", "終了" };
+            for (int i = 0; i < items.Length; i++)
+            {
+                Button b = SceneBuilder.Child<Button>(menu.transform, items[i]);
+                SceneBuilder.Label(b, labels[i]);
+                switch (items[i])
+                {
+                    case "NewGame":
+                    case "Extra":
+                        DebugButton jump = s.Script<DebugButton>(b.gameObject, d => { d.numeric = false; d.id = items[i] == "NewGame" ? "newgame" : "extra"; });
+                        b.onClick.AddPersistentListener(jump, "OnJumpID");
+                        break;
+                    case "Continue":
+                        b.onClick.AddPersistentListener(saveLoad, "Show", SaveLoadControl.ModeType.Load);
+                        break;
+                    case "Quit":
+                        b.onClick.AddPersistentListener(saveLoad, "onQuit");
+                        break;
+                }
+            }
+            s.Modal();
+        }
+
+        // The main menu (MenuHandler's fifteen items) over the map picture; the save list is added.
+        static void MainScene(SceneBuilder s)
+        {
+            MainControl main = s.Root<MainControl>("Main", c => SceneBuilder.Set(c, "m_ViewBase",
+                s.Script<MainView>(c.gameObject, v => SceneBuilder.Set(v, "m_menuPanel", SceneBuilder.Child<MenuHandler>(v, "MenuPanelPrefab")))));
+            MenuHandler menu = main.GetComponentInChildren<MenuHandler>(true);
+            string[] items = { "Map", "Treatment", "Formation", "Equipment", "Barrack", "Research", "Info", "WinSkip",
+                "End", "Save", "Load", "QuickSave", "QuickLoad", "Option", "Help" };
+            var menus = new Selectable[items.Length];
+            for (int i = 0; i < items.Length; i++)
+                menus[i] = Button(menu, items[i], menu, "OnManuScene", i, items[i]);
+            SceneBuilder.Set(menu, "_menus", menus);
+            SceneBuilder.Set(menu, "_startTarget", menus[0].gameObject);
+            main.firstSelected = menus[0].gameObject;
+            Button(main, "MissionDone", main, "onMissionDone", -1, "MissionDone");
+            Button(main, "MapDone", main, "onMapDone", -1, "MapDone");
+            s.Modal("SaveLoadScene");
+        }
+
+        // The save/load list: eleven slots (0 quick save, 1..10 of the page), eleven page tabs,
+        // execute, delete, return, home (title).
+        static SaveLoadControl SaveLoad(SceneBuilder s)
+        {
+            SaveLoadControl c = s.Root<SaveLoadControl>("SaveLoad", ctl =>
+            {
+                SaveLoadView v = s.Script<SaveLoadView>(ctl.gameObject);
+                SceneBuilder.Set(ctl, "m_ViewBase", v);
+            });
+            GameObject[] slots = SceneBuilder.Get<GameObject[]>(c.GetComponent<SaveLoadView>(), "m_pageButtons");
+            for (int i = 0; i < slots.Length; i++)
+            {
+                Button b = slots[i].GetComponent<Button>() ?? (Button)Placeholders.Add(slots[i], typeof(Button));
+                s.Script<SaveloadButtonHandler>(slots[i]);
+                Click(b, c, "OnSaveLoad", i);
+                Button del = SceneBuilder.Child<Button>(slots[i].GetComponent<SaveloadButtonHandler>(), "DeleteButton");
+                Click(del, c, "OnDeletSaveLoad", i);
+            }
+            // the page tabs show the page (OnPageMove turns one on); the arrows step pages
+            ToggleGroup tab = SceneBuilder.Get<ToggleGroup>(c.GetComponent<SaveLoadView>(), "m_pageButton");
+            for (int p = 0; p <= 10; p++)
+                SceneBuilder.Child<Toggle>(tab, "Page" + p).group = tab;
+            SceneBuilder.Child<Button>(tab, "<<-").onClick.AddPersistentListener(c, "OnPageMoveCount", -1);
+            SceneBuilder.Child<Button>(tab, "->>").onClick.AddPersistentListener(c, "OnPageMoveCount", 1);
+            Button(c, "Panel/ButtonPanel/ButtonExec", c, "OnSaveLoadSkip", -1);
+            // delete acts on the selected slot, as its own delete button does
+            Button del = SceneBuilder.Child<Button>(c, "Panel/ButtonPanel/ButtonDel");
+            del.onClick.AddListener(() =>
+            {
+                int i = Array.IndexOf(slots, EventSystem.current.currentSelectedGameObject);
+                if (i >= 0) slots[i].GetComponent<SaveloadButtonHandler>().transform.Find("DeleteButton").GetComponent<Button>().onClick.Invoke();
+            });
+            SceneBuilder.Child<Button>(c, "Panel/ButtonPanel/ButtonR").onClick.AddPersistentListener(c, "Hide");
+            SceneBuilder.Label(SceneBuilder.Get<Button>(c, "m_HomeButtom"), "タイトル");
+            SceneBuilder.Get<Button>(c, "m_HomeButtom").onClick.AddPersistentListener(c, "OnTitleGobback");
+            return c;
+        }
+
+        // The dialog box: yes / no / ok answer through onButtonEvent.
+        static GameObject Dialog()
+        {
+            DialogControl d = Prefab<DialogControl>("DefaultDialogPrefab");
+            SceneBuilder.Get<Button>(d, "m_yesButton").onClick.AddPersistentListener(d, "onButtonEvent", true);
+            SceneBuilder.Get<Button>(d, "m_noButton").onClick.AddPersistentListener(d, "onButtonEvent", false);
+            SceneBuilder.Get<Button>(d, "m_okButton").onClick.AddPersistentListener(d, "onButtonEvent", true);
+            SceneBuilder.Label(SceneBuilder.Get<Button>(d, "m_yesButton"), "はい");
+            SceneBuilder.Label(SceneBuilder.Get<Button>(d, "m_noButton"), "いいえ");
+            SceneBuilder.Label(SceneBuilder.Get<Button>(d, "m_okButton"), "OK");
+            return d.gameObject;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for DOTween (DG.Tweening): controlling a tween once it runs.
+using DG.Tweening.Core;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t == null || !t.active || t.sequenced) return;
+            if (complete) t.Complete();
+            t.KillTween();
+        }
+
+        public static T Play<T>(this T t) where T : Tween
+        {
+            if (t != null && t.active) t.playing = true;
+            return t;
+        }
+
+        public static bool IsPlaying(this Tween t)
+        {
+            return t != null && t.active && t.playing && !t.completed;
+        }
+
+        // Waits in a coroutine until the tween has completed or has been killed.
+        public static YieldInstruction WaitForCompletion(this Tween t)
+        {
+            if (t == null) return null;
+            return DOTweenComponent.WaitFor(t);
+        }
+    }
+}

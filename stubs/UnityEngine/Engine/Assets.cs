@@ -1,0 +1,373 @@
+// Stands in for the Unity engine: assets (TextAsset, Sprite, textures, Material, Font, AudioClip,
+// ScriptableObject) and the non-script components (Camera, Renderer, SpriteRenderer, AudioSource,
+// ParticleSystem). No rendering or sound: they hold their state.
+using System;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] m_bytes;
+
+        public TextAsset() : this("") { }
+
+        public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
+
+        internal TextAsset(byte[] bytes) { m_bytes = bytes; }
+
+        public byte[] bytes { get { return (byte[])m_bytes.Clone(); } }
+
+        public string text
+        {
+            get
+            {
+                int start = m_bytes.Length >= 3 && m_bytes[0] == 0xEF && m_bytes[1] == 0xBB && m_bytes[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(m_bytes, start, m_bytes.Length - start);
+            }
+        }
+
+        public override string ToString() { return text; }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+
+        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
+    }
+
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+
+    public class Texture : Object
+    {
+        internal int m_width, m_height;
+
+        public virtual int width { get { return m_width; } set { m_width = value; } }
+        public virtual int height { get { return m_height; } set { m_height = value; } }
+        public FilterMode filterMode { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        Color32[] m_pixels;
+        byte[] m_encoded;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            m_width = width;
+            m_height = height;
+            format = textureFormat;
+            m_pixels = new Color32[width * height];
+        }
+
+        public TextureFormat format { get; private set; }
+
+        // takes a PNG (or JPEG) image: its size is read from the header, its bytes kept as they are
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length == 0) return false;
+            int w, h;
+            if (!Png.ReadSize(data, out w, out h)) return false;
+            m_width = w;
+            m_height = h;
+            m_pixels = new Color32[w * h];
+            m_encoded = (byte[])data.Clone();
+            return true;
+        }
+
+        // copies from the screen, which the stand-in player doesn't draw: the area reads blank
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        {
+            m_encoded = null;
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                {
+                    int dx = destX + x, dy = destY + y;
+                    if (dx < m_width && dy < m_height) m_pixels[dy * m_width + dx] = new Color32(0, 0, 0, 255);
+                }
+        }
+
+        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
+
+        public Color[] GetPixels()
+        {
+            var result = new Color[m_pixels.Length];
+            for (int i = 0; i < m_pixels.Length; i++) result[i] = m_pixels[i];
+            return result;
+        }
+
+        public void SetPixels(Color[] colors)
+        {
+            m_encoded = null;
+            for (int i = 0; i < m_pixels.Length && i < colors.Length; i++) m_pixels[i] = colors[i];
+        }
+
+        // new size, content undefined (as in Unity)
+        public bool Resize(int width, int height)
+        {
+            m_encoded = null;
+            m_width = width;
+            m_height = height;
+            m_pixels = new Color32[width * height];
+            return true;
+        }
+
+        public void Apply() { }
+
+        // the image as it was loaded, else the pixels encoded as PNG
+        public byte[] EncodeToPNG() { return m_encoded != null ? (byte[])m_encoded.Clone() : Png.Encode(m_width, m_height, m_pixels); }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
+        {
+            m_width = width;
+            m_height = height;
+            this.depth = depth;
+            this.format = format;
+        }
+
+        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
+
+        public int depth { get; set; }
+        public RenderTextureFormat format { get; set; }
+    }
+
+    public class MovieTexture : Texture
+    {
+        public AudioClip audioClip { get; internal set; }
+        public float duration { get; internal set; }
+        public bool isPlaying { get; private set; }
+        public bool loop { get; set; }
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+    }
+
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; }
+        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
+
+        Sprite() { }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            return new Sprite
+            {
+                texture = texture,
+                rect = rect,
+                pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
+                pixelsPerUnit = pixelsPerUnit,
+                name = texture == null ? "" : texture.name,
+            };
+        }
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+        public Vector3 extents { get { return size * 0.5f; } }
+        public Vector3 min { get { return center - extents; } }
+        public Vector3 max { get { return center + extents; } }
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Material : Object
+    {
+        public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
+
+        public Material(Material source)
+        {
+            shader = source.shader;
+            color = source.color;
+            mainTexture = source.mainTexture;
+            name = source.name;
+        }
+
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Texture mainTexture { get; set; }
+    }
+
+    public class Font : Object
+    {
+        public Font() { }
+        public Font(string name) { this.name = name; }
+    }
+
+    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+
+    public enum TextAnchor
+    {
+        UpperLeft = 0, UpperCenter = 1, UpperRight = 2,
+        MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5,
+        LowerLeft = 6, LowerCenter = 7, LowerRight = 8,
+    }
+
+    public sealed class AudioClip : Object
+    {
+        public float length { get; internal set; }
+        public int samples { get; internal set; }
+        public int channels { get; internal set; }
+        public int frequency { get; internal set; }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        bool m_playing;
+
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float time { get; set; }
+
+        // no sound device: a clip plays for its length of simulated time (or until stopped if looping)
+        double m_endTime;
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (!m_playing) return false;
+                if (!loop && Time.s_time >= m_endTime) m_playing = false;
+                return m_playing;
+            }
+        }
+
+        public void Play()
+        {
+            if (clip == null) return;
+            m_playing = true;
+            m_endTime = Time.s_time + (clip.length / Math.Max(pitch, 1E-06f));
+        }
+
+        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+
+        public void PlayOneShot(AudioClip c, float volumeScale) { }
+
+        public void Stop() { m_playing = false; }
+
+        public void Pause() { m_playing = false; }
+    }
+
+    public class Renderer : Component
+    {
+        Material m_material;
+
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public Material sharedMaterial { get { return m_material; } set { m_material = value; } }
+        public Material material { get { return m_material; } set { m_material = value; } }
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        bool m_playing;
+
+        public bool isPlaying { get { return m_playing; } }
+        public bool isStopped { get { return !m_playing; } }
+
+        public void Play() { Play(true); }
+        public void Play(bool withChildren)
+        {
+            m_playing = true;
+            if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_playing = true;
+        }
+
+        public void Stop() { Stop(true); }
+        public void Stop(bool withChildren)
+        {
+            m_playing = false;
+            if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_playing = false;
+        }
+
+        public void Pause() { m_playing = false; }
+        public void Clear() { }
+    }
+
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public sealed class Camera : Behaviour
+    {
+        public float fieldOfView { get; set; } = 60f;
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float nearClipPlane { get; set; } = 0.3f;
+        public float farClipPlane { get; set; } = 1000f;
+        public float depth { get; set; }
+        public Color backgroundColor { get; set; }
+        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+        public RenderTexture targetTexture { get; set; }
+
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        // the first enabled camera whose object is tagged "MainCamera"
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in FindObjectsOfType<Camera>())
+                    if (c.CompareTag("MainCamera")) return c;
+                return null;
+            }
+        }
+
+        // x, y in 0..1 across the view, z the distance in front of the camera
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            if (orthographic)
+                return new Vector3(0.5f + p.x / (2f * orthographicSize * aspect), 0.5f + p.y / (2f * orthographicSize), p.z);
+            float h = p.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+            if (Math.Abs(h) < 1E-06f) return new Vector3(0.5f, 0.5f, p.z);
+            return new Vector3(0.5f + p.x / (2f * h * aspect), 0.5f + p.y / (2f * h), p.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 v = WorldToViewportPoint(position);
+            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
+        }
+    }
+
+    public static class Graphics
+    {
+        // draws the source into the destination: the stand-in has no GPU and keeps no pixels of
+        // render textures, so there is nothing to copy
+        public static void Blit(Texture source, RenderTexture dest) { }
+    }
+}

@@ -1,0 +1,267 @@
+// Stands in for the Unity engine (UnityEngine.GameObject): name, components, active state, searches.
+// Every GameObject here carries a RectTransform (a Transform with a rectangle): the game is all UI and
+// its scenes are built by the host, so each object can be laid out.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_components = new List<Component>();
+        internal bool m_activeSelf = true;
+        internal bool m_dontDestroyOnLoad;
+        internal string m_tag = "Untagged";
+        internal int m_layer;
+        internal string m_scene;
+        internal bool m_isAsset;   // part of a prefab asset (built by EngineHost.PrefabLoader)
+        RectTransform m_transform;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name) : this(name, true) { }
+
+        public GameObject(string name, params Type[] components) : this(name, true)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        internal GameObject(string name, bool register)
+        {
+            this.name = name;
+            m_transform = new RectTransform();
+            AttachComponent(m_transform);
+            m_scene = EngineHost.LoadingScene ?? EngineHost.ActiveSceneName;
+            m_isAsset = EngineHost.s_buildingAsset;
+            EngineHost.Register(this);
+        }
+
+        public Transform transform { get { return m_transform; } }
+
+        public GameObject gameObject { get { return this; } }
+
+        public bool activeSelf { get { return m_activeSelf; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_destroyed || !m_activeSelf || m_isAsset) return false;
+                Transform p = m_transform.parent;
+                return p == null || p.gameObject.activeInHierarchy;
+            }
+        }
+
+        public string tag { get { return m_tag; } set { m_tag = value; } }
+
+        public int layer { get { return m_layer; } set { m_layer = value; } }
+
+        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(m_scene); } }
+
+        public void SetActive(bool value)
+        {
+            if (m_destroyed || m_activeSelf == value) return;
+            bool was = activeInHierarchy;
+            if (!value && was) EngineHost.Deactivate(this);
+            m_activeSelf = value;
+            if (value && activeInHierarchy) EngineHost.Activate(this);
+        }
+
+        // ---- components ----
+
+        internal void AttachComponent(Component c)
+        {
+            c.m_gameObject = this;
+            m_components.Add(c);
+            MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null) EngineHost.Register(mb);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (m_destroyed) return null;
+            if (typeof(Transform).IsAssignableFrom(componentType))
+                return componentType.IsInstanceOfType(m_transform) ? m_transform : null;
+            foreach (RequireComponent rc in componentType.GetCustomAttributes<RequireComponent>(true))
+                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                    if (req != null && GetComponent(req) == null) AddComponent(req);
+            if (componentType.GetCustomAttribute<DisallowMultipleComponent>(true) != null)
+            {
+                Component existing = GetComponent(componentType);
+                if (existing != null) return null;
+            }
+            var c = (Component)ObjectCloner.NewInstance(componentType);
+            AttachComponent(c);
+            Behaviour b = c as Behaviour;
+            if (b != null && activeInHierarchy) EngineHost.ActivateBehaviour(b);
+            return c;
+        }
+
+        internal IEnumerable<Component> LiveComponents()
+        {
+            return m_components.Where(c => !c.m_destroyed);
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_components)
+                if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in m_components)
+                if (!c.m_destroyed && c.GetType().Name == type) return c;
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return GetComponents(typeof(T)).Cast<T>().ToArray();
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            return m_components.Where(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            results.AddRange(GetComponents<T>());
+        }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            return ComponentsInChildren(type, includeInactive).FirstOrDefault();
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return ComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            results.AddRange(GetComponentsInChildren<T>(includeInactive));
+        }
+
+        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        {
+            return ComponentsInChildren(type, includeInactive).ToArray();
+        }
+
+        // this object and its descendants, depth first in sibling order
+        IEnumerable<Component> ComponentsInChildren(Type type, bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy) yield break;
+            foreach (Component c in GetComponents(type)) yield return c;
+            foreach (Transform child in m_transform.m_children.ToArray())
+            {
+                if (child.m_destroyed) continue;
+                foreach (Component c in child.gameObject.ComponentsInChildren(type, includeInactive)) yield return c;
+            }
+        }
+
+        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
+
+        public T GetComponentInParent<T>(bool includeInactive)
+        {
+            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
+
+        public Component GetComponentInParent(Type type, bool includeInactive)
+        {
+            return ComponentsInParent(type, includeInactive).FirstOrDefault();
+        }
+
+        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            return ComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
+        }
+
+        IEnumerable<Component> ComponentsInParent(Type type, bool includeInactive)
+        {
+            for (Transform t = m_transform; t != null; t = t.parent)
+            {
+                GameObject go = t.gameObject;
+                if (!includeInactive && !go.activeInHierarchy) continue;
+                foreach (Component c in go.GetComponents(type)) yield return c;
+            }
+        }
+
+        // ---- searches ----
+
+        // an active object by name, or by path "a/b/c" from a root
+        public static GameObject Find(string name)
+        {
+            if (string.IsNullOrEmpty(name)) return null;
+            if (name.Contains("/"))
+            {
+                bool rooted = name.StartsWith("/");
+                string path = name.TrimStart('/');
+                int slash = path.IndexOf('/');
+                string first = path.Substring(0, slash), rest = path.Substring(slash + 1);
+                foreach (GameObject root in EngineHost.RootObjects)
+                {
+                    if (root.name != first || !root.activeInHierarchy) continue;
+                    Transform t = root.transform.Find(rest);
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                if (rooted) return null;
+                foreach (GameObject go in EngineHost.AllGameObjects)
+                {
+                    if (!go.activeInHierarchy) continue;
+                    Transform t = go.transform.Find(path);
+                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                }
+                return null;
+            }
+            foreach (GameObject go in EngineHost.AllGameObjects)
+                if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            foreach (GameObject go in EngineHost.AllGameObjects)
+                if (go.m_tag == tag && go.activeInHierarchy) return go;
+            return null;
+        }
+
+        public bool CompareTag(string tag) { return m_tag == tag; }
+    }
+}

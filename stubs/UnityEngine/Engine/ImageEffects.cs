@@ -1,0 +1,12 @@
+// Stands in for Unity's standard assets image effect (UnityStandardAssets.ImageEffects): a camera
+// component holding its settings; the stand-in player draws nothing.
+namespace UnityStandardAssets.ImageEffects
+{
+    public class VignetteAndChromaticAberration : UnityEngine.MonoBehaviour
+    {
+        public float intensity = 0.036f;
+        public float chromaticAberration = 0.2f;
+        public float blur = 0.0f;
+        public float blurSpread = 0.75f;
+    }
+}

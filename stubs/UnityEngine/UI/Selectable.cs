@@ -1,0 +1,137 @@
+// Stands in for Unity's UI (UnityEngine.UI.Selectable and Navigation): what can be selected,
+// whether it is interactable, and where the four directions lead from it.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    // the explicit neighbours for Up / Down / Left / Right
+    [Serializable]
+    public struct Navigation
+    {
+        [SerializeField] Selectable m_SelectOnUp;
+        [SerializeField] Selectable m_SelectOnDown;
+        [SerializeField] Selectable m_SelectOnLeft;
+        [SerializeField] Selectable m_SelectOnRight;
+
+        public Selectable selectOnUp { get { return m_SelectOnUp; } set { m_SelectOnUp = value; } }
+        public Selectable selectOnDown { get { return m_SelectOnDown; } set { m_SelectOnDown = value; } }
+        public Selectable selectOnLeft { get { return m_SelectOnLeft; } set { m_SelectOnLeft = value; } }
+        public Selectable selectOnRight { get { return m_SelectOnRight; } set { m_SelectOnRight = value; } }
+    }
+
+    public class Selectable : UIBehaviour,
+        IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler,
+        ISelectHandler, IDeselectHandler
+    {
+        [SerializeField] Navigation m_Navigation;
+        [SerializeField] bool m_Interactable = true;
+        [SerializeField] Graphic m_TargetGraphic;
+
+        public Navigation navigation
+        {
+            get { return m_Navigation; }
+            set { m_Navigation = value; }
+        }
+
+        // turning it off while selected clears the selection, as in Unity
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set
+            {
+                if (m_Interactable == value) return;
+                m_Interactable = value;
+                if (!m_Interactable && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
+                    EventSystem.current.SetSelectedGameObject(null);
+            }
+        }
+
+        public Graphic targetGraphic
+        {
+            get { return m_TargetGraphic; }
+            set { m_TargetGraphic = value; }
+        }
+
+        public Image image
+        {
+            get { return m_TargetGraphic as Image; }
+            set { m_TargetGraphic = value; }
+        }
+
+        // without a target graphic the Graphic on the same object is taken
+        protected override void Awake()
+        {
+            base.Awake();
+            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
+        }
+
+        // its own flag, and no enclosing CanvasGroup with interactable off
+        public virtual bool IsInteractable()
+        {
+            if (!m_Interactable) return false;
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
+                {
+                    if (g.enabled && !g.interactable) return false;
+                }
+            }
+            return true;
+        }
+
+        public virtual Selectable FindSelectableOnUp() { return m_Navigation.selectOnUp; }
+        public virtual Selectable FindSelectableOnDown() { return m_Navigation.selectOnDown; }
+        public virtual Selectable FindSelectableOnLeft() { return m_Navigation.selectOnLeft; }
+        public virtual Selectable FindSelectableOnRight() { return m_Navigation.selectOnRight; }
+
+        static Selectable Next(Selectable s, MoveDirection dir)
+        {
+            switch (dir)
+            {
+                case MoveDirection.Up: return s.FindSelectableOnUp();
+                case MoveDirection.Down: return s.FindSelectableOnDown();
+                case MoveDirection.Left: return s.FindSelectableOnLeft();
+                case MoveDirection.Right: return s.FindSelectableOnRight();
+            }
+            return null;
+        }
+
+        // Moves the selection to the neighbour in that direction. A neighbour that is inactive or
+        // not interactable is passed over to its own neighbour in the same direction; with none
+        // left the selection stays.
+        public virtual void OnMove(AxisEventData eventData)
+        {
+            var seen = new HashSet<Selectable> { this };
+            Selectable sel = Next(this, eventData.moveDir);
+            while (sel != null && !(sel.IsActive() && sel.IsInteractable()))
+            {
+                if (!seen.Add(sel)) return;
+                sel = Next(sel, eventData.moveDir);
+            }
+            if (sel != null && seen.Add(sel)) eventData.selectedObject = sel.gameObject;
+        }
+
+        // a left press selects it while it is interactable
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            if (IsInteractable() && EventSystem.current != null)
+                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+        }
+
+        // In Unity the rest only change the drawn state (normal / highlighted / pressed / selected).
+        public virtual void OnPointerUp(PointerEventData eventData) { }
+        public virtual void OnPointerEnter(PointerEventData eventData) { }
+        public virtual void OnPointerExit(PointerEventData eventData) { }
+        public virtual void OnSelect(BaseEventData eventData) { }
+        public virtual void OnDeselect(BaseEventData eventData) { }
+
+        public virtual void Select()
+        {
+            if (EventSystem.current == null || EventSystem.current.alreadySelecting) return;
+            EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+    }
+}

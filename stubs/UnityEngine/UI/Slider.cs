@@ -1,0 +1,71 @@
+// Stands in for Unity's UI (UnityEngine.UI.Slider): a value between minValue and maxValue;
+// onValueChanged fires when it changes; Left / Right step it when no neighbour lies that way.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable
+    {
+        [Serializable]
+        public class SliderEvent : UnityEvent<float> { }
+
+        [SerializeField] float m_MinValue = 0f;
+        [SerializeField] float m_MaxValue = 1f;
+        [SerializeField] bool m_WholeNumbers;
+        [SerializeField] float m_Value;
+        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
+        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value); } }
+
+        public SliderEvent onValueChanged
+        {
+            get { return m_OnValueChanged; }
+            set { m_OnValueChanged = value; }
+        }
+
+        public virtual float value
+        {
+            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            set { Set(value); }
+        }
+
+        float ClampValue(float input)
+        {
+            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            return m_WholeNumbers ? Mathf.Round(v) : v;
+        }
+
+        void Set(float input)
+        {
+            float newValue = ClampValue(input);
+            if (m_Value == newValue) return;
+            m_Value = newValue;
+            m_OnValueChanged.Invoke(newValue);
+        }
+
+        float stepSize
+        {
+            get { return m_WholeNumbers ? 1f : (m_MaxValue - m_MinValue) * 0.1f; }
+        }
+
+        // a horizontal slider, left to right
+        public override void OnMove(AxisEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable())
+            {
+                base.OnMove(eventData);
+                return;
+            }
+            if (eventData.moveDir == MoveDirection.Left && FindSelectableOnLeft() == null)
+                Set(value - stepSize);
+            else if (eventData.moveDir == MoveDirection.Right && FindSelectableOnRight() == null)
+                Set(value + stepSize);
+            else
+                base.OnMove(eventData);
+        }
+    }
+}

@@ -29,6 +29,15 @@ namespace Player
             { "MainScene", MainScene },
             // added to MainScene by its CoreModalControl
             { "SaveLoadScene", s => SaveLoad(s) },
+            // the story layer (StoryScenes): adventure, scenario check / debug, extras pages
+            { "avgViews", StoryScenes.AvgViews },
+            { "AvgCheck", StoryScenes.AvgCheck },
+            { "ExtraScene", StoryScenes.ExtraCg },
+            { "ExtraBgmScene", StoryScenes.ExtraBgm },
+            { "ExtraReplayScene", StoryScenes.ExtraReplay },
+            // added to a scene by its CoreModalControl: option panels, notices with the activity log
+            { "OptionScene", StoryScenes.Options },
+            { "InformationScene", StoryScenes.Information },
         };
 
         /// <summary>
@@ -37,7 +46,7 @@ namespace Player
         public static readonly Dictionary<string, Func<GameObject>> Prefabs = new Dictionary<string, Func<GameObject>>
         {
             { "DefaultDialogPrefab", Dialog },
-            { "DefaultHelpPrefab", () => Prefab<HelpControl>("DefaultHelpPrefab").gameObject },
+            { "DefaultHelpPrefab", StoryScenes.HelpPrefab },
             { "DebugCanvasScenePrefab", () => new GameObject("DebugCanvasScenePrefab") },
         };
 

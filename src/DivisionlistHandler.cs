@@ -2,6 +2,7 @@ using DataSet;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using CoreSystem;
 
 //------------------------------------------------------------------------------
 //

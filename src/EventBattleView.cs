@@ -18,7 +18,7 @@ public class EventBattleView : ViewBase
 	/// <summary>
 	/// Not read by any code in this class.
 	/// </summary>
-	[SerializeField] MapMenuHandler		m_menuPanel;
+	[SerializeField] MenuHandler		m_menuPanel;
 
 	[SerializeField] Image _Front;
 

@@ -97,8 +97,8 @@ public class MissionReward : MonoBehaviour {
 
 	//メダル取得量
 	public int RewardMedallion {get{
-		return	(int)(Math.Sqrt((Double)(float)HDDataSetDef.REMPOINT[EvaluateTurn])
-			+ Math.Sqrt(RateField)/2);
+		return	(int)(Math.Sqrt((double)(Double)(float)HDDataSetDef.REMPOINT[EvaluateTurn])
+			+ Math.Sqrt((double)RateField)/2);
 		}
 	}
 

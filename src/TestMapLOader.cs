@@ -13,6 +13,6 @@ public class TestMapLOader : MonoBehaviour
 		gd.userData = ud;
 		ud.OnExternalLoad(gd);
 		ud.OnInitialization();
-		ud.OnPostInitialization();
+		ud.OnRestor();
 	}
 }

@@ -15,6 +15,7 @@ namespace AvgSystem
 
         public bool GetSceneLogCheck(string name) { return sceneLog.Contains(name); }
         public bool CheckSceneLog2(string name) { return sceneLog.Contains(name); }
+        public void SetSceneLog(string name) { if (!sceneLog.Contains(name)) sceneLog.Add(name); }
 
         /// <summary>その画像そのものを見たか</summary>
         public bool CheckImageLog(string name) { return imageLog.Contains(name); }

@@ -44,18 +44,18 @@ namespace BattleSystem
                                 // The unit's own CalcE001 is stacked onto the shared percent the
                                 // same way. Shared 60 and own 30 give (10000 - 40 * 70) / 100 =
                                 // 72.
-                                this.battleDivision[i].unit[k].battle.CalcE001_2 = (((Double)10000f - ((Double)100f - percent) * (double)(100 - this.battleDivision[i].unit[k].battle.CalcE001)) / 100d);
+                                this.battleDivision[i].unit[k].battle.CalcE001_2 = ((double)((Double)10000f - ((Double)100f - percent) * (double)(100 - this.battleDivision[i].unit[k].battle.CalcE001)) / 100d);
                             }
                             else
                             {
-                                this.battleDivision[i].unit[k].battle.CalcE001_2 = (Double)(float)this.battleDivision[i].unit[k].battle.CalcE001;
+                                this.battleDivision[i].unit[k].battle.CalcE001_2 = (double)(Double)(float)this.battleDivision[i].unit[k].battle.CalcE001;
                             }
                         }
                         else
                         {
                             // Units without their own value take the shared percent unchanged,
                             // including 0 when no unit contributed.
-                            this.battleDivision[i].unit[k].battle.CalcE001_2 = percent;
+                            this.battleDivision[i].unit[k].battle.CalcE001_2 = (double)percent;
                         }
                     }
                 }
@@ -89,16 +89,16 @@ namespace BattleSystem
                             {
                                 // This uses the same stacking as CalcE001_2: shared 60 and own 30
                                 // give 72.
-                                this.battleDivision[i].unit[k].battle.CalcE005_2 = (((Double)10000f - ((Double)100f - percent) * (double)(100 - this.battleDivision[i].unit[k].battle.CalcE005)) / 100d);
+                                this.battleDivision[i].unit[k].battle.CalcE005_2 = ((double)((Double)10000f - ((Double)100f - percent) * (double)(100 - this.battleDivision[i].unit[k].battle.CalcE005)) / 100d);
                             }
                             else
                             {
-                                this.battleDivision[i].unit[k].battle.CalcE005_2 = (Double)(float)this.battleDivision[i].unit[k].battle.CalcE005;
+                                this.battleDivision[i].unit[k].battle.CalcE005_2 = (double)(Double)(float)this.battleDivision[i].unit[k].battle.CalcE005;
                             }
                         }
                         else
                         {
-                            this.battleDivision[i].unit[k].battle.CalcE005_2 = percent;
+                            this.battleDivision[i].unit[k].battle.CalcE005_2 = (double)percent;
                         }
                     }
                 }
@@ -138,16 +138,16 @@ namespace BattleSystem
                             int negate = ((this.battleDivision[i].unit[k].battle.CalcJ023 + this.battleDivision[i].unit[k].battle.CalcJ015) > 100) ? 100 : (this.battleDivision[i].unit[k].battle.CalcJ023 + this.battleDivision[i].unit[k].battle.CalcJ015);
                             if (percent > 0.0)
                             {
-                                this.battleDivision[i].unit[k].battle.CalcJ023_2 = (((Double)10000f - ((Double)100f - percent) * (double)(100 - negate)) / 100d);
+                                this.battleDivision[i].unit[k].battle.CalcJ023_2 = ((double)((Double)10000f - ((Double)100f - percent) * (double)(100 - negate)) / 100d);
                             }
                             else
                             {
-                                this.battleDivision[i].unit[k].battle.CalcJ023_2 = (Double)(float)negate;
+                                this.battleDivision[i].unit[k].battle.CalcJ023_2 = (double)(Double)(float)negate;
                             }
                         }
                         else
                         {
-                            this.battleDivision[i].unit[k].battle.CalcJ023_2 = percent;
+                            this.battleDivision[i].unit[k].battle.CalcJ023_2 = (double)percent;
                         }
                     }
                 }

@@ -88,10 +88,10 @@ namespace BattleSystem {
 				//2.吸収力計算処理の実行
 				#region ダメージ計算
 				//攻撃ダメージの計算（能力値とアイテムの計算を含む）
-				atkHealth = unitFrom.BTL_GetAttackDamage(divTo, unitTo[targetCount]);
+				atkHealth = (double)unitFrom.BTL_GetAttackDamage(divTo, unitTo[targetCount]);
 				Debug.Log("攻撃ダメージ：" + atkHealth);
 				//必殺付与ダメージ計算（レア度無しは必殺発動）
-				atkHealth = unitFrom.BTL_GetCriticalDamage(atkHealth);
+				atkHealth = (double)unitFrom.BTL_GetCriticalDamage(atkHealth);
 				//スキル[N002]でのクリティカル増加処理
 				if (unitFrom.battle.criticalDamageUP > 0) {
 					defend[targetCount].panelDef.Add("V001");
@@ -104,12 +104,12 @@ namespace BattleSystem {
 					// The attribute bonus applies only to a hit that was neither parried nor
 					// evaded. Those hits still go through the rest of the chain here, and they are
 					// zeroed after the intercept step.
-					atkHealth = unitFrom.BTL_GetTokkouDamage(divFrom, unitTo[targetCount], atkHealth, ref defend[targetCount].panelEnv, ref defend[targetCount].panelDef);
+					atkHealth = (double)unitFrom.BTL_GetTokkouDamage(divFrom, unitTo[targetCount], atkHealth, ref defend[targetCount].panelEnv, ref defend[targetCount].panelDef);
 				}
 				//全方位ダメージアップの計算
-				atkHealth = unitFrom.BTL_GetZenryokuDamage(atkHealth, ref attack.panelAtt);
+				atkHealth = (double)unitFrom.BTL_GetZenryokuDamage(atkHealth, ref attack.panelAtt);
 				//2回攻撃などダメージ計算処理が入る
-				atkHealth = unitFrom.BTL_GetMultiAttack(atkHealth, ref attack.dmgCount, ref attack.panelAtt);
+				atkHealth = (double)unitFrom.BTL_GetMultiAttack(atkHealth, ref attack.dmgCount, ref attack.panelAtt);
 				//痛撃ダメージ計算
 				if (unitTo[targetCount].battle.CalcJ025 > 0 && unitFrom.battle.CalcI018 == 0 && unitFrom.battle.CalcJ025 == 0) {
 					// Percentage cut, for example 1000 damage with CalcJ025 = 30 becomes 700. It
@@ -127,16 +127,16 @@ namespace BattleSystem {
 				}
 
 				//アイテムLO文字防御計算
-				atkHealth = unitTo[targetCount].BTL_GetDiffBody(atkHealth, ref defend[targetCount].panelDef);
+				atkHealth = (double)unitTo[targetCount].BTL_GetDiffBody(atkHealth, ref defend[targetCount].panelDef);
 				//スキル[J026]文字による固定ダメージ防御処理
-				atkHealth = unitTo[targetCount].BTL_ExclusiveDefense(atkHealth, ref defend[targetCount].panelDef, ref attack.panelAtt,
+				atkHealth = (double)unitTo[targetCount].BTL_ExclusiveDefense(atkHealth, ref defend[targetCount].panelDef, ref attack.panelAtt,
 					//スキル[P010]対固定型特攻の発動（条件）
 					(unitTo[targetCount].skills.skills.GetSkillIdActiveCount("J026") == 0)
 					&& (divFrom.battle.CalcP010 > 0)
 					&& (unitTo[targetCount].location == targetTag)
 					? true : false);
 				//スキル[H002][H003]職スキルによる軽減計算
-				atkHealth = unitTo[targetCount].BTL_JobCorrect(unitFrom, atkHealth, ref attack.panelEnv);
+				atkHealth = (double)unitTo[targetCount].BTL_JobCorrect(unitFrom, atkHealth, ref attack.panelEnv);
 
 				//反撃ダメージ計算
 				if (targetCount == 0 && unitTo[0].battle.CalcH104 < 2 && unitTo[0].battle.CalcH106 == 0) {
@@ -163,9 +163,9 @@ namespace BattleSystem {
 
 						// The counter runs the same chain as the main hit, with the roles swapped
 						// and V008 taking the place of parry.
-						cntHealth = unitFrom.BTL_GetAttackDamageCounter(divFrom, unitTo[targetCount]);
+						cntHealth = (double)unitFrom.BTL_GetAttackDamageCounter(divFrom, unitTo[targetCount]);
 						Debug.Log("反撃ダメージ：" + cntHealth);
-						cntHealth = unitTo[targetCount].BTL_GetCriticalDamage(cntHealth);
+						cntHealth = (double)unitTo[targetCount].BTL_GetCriticalDamage(cntHealth);
 						if (unitTo[targetCount].battle.criticalDamageUP > 0) {
 							attack.panelDef.Add("V007");
 							if (unitTo[targetCount].battle.CalcI011 > 0) {
@@ -173,11 +173,11 @@ namespace BattleSystem {
 							}
 						}
 						if (attack.panelDef.FindIndex(a => a == "V008") == -1) {
-							cntHealth = unitTo[targetCount].BTL_GetTokkouDamageCounter(divTo, unitFrom, cntHealth, ref attack.panelEnv, ref attack.panelDef);
+							cntHealth = (double)unitTo[targetCount].BTL_GetTokkouDamageCounter(divTo, unitFrom, cntHealth, ref attack.panelEnv, ref attack.panelDef);
 						}
 						//スキル[H004][H005][R002][L029]職スキルによる反撃耐性低下
-						cntHealth = unitFrom.BTL_GetZenryokuDamage(cntHealth, ref attack.panelAtt);
-						cntHealth = unitFrom.BTL_GetResistDamageCounter(cntHealth, ref attack.panelDef);
+						cntHealth = (double)unitFrom.BTL_GetZenryokuDamage(cntHealth, ref attack.panelAtt);
+						cntHealth = (double)unitFrom.BTL_GetResistDamageCounter(cntHealth, ref attack.panelDef);
 						if (unitFrom.battle.CalcJ025 > 0 && unitTo[targetCount].battle.CalcI018 == 0 && unitTo[targetCount].battle.CalcJ025 == 0) {
 							cntHealth -= (cntHealth * unitFrom.battle.CalcJ025 / 100);
 							attack.panelDef.Add("J025");
@@ -190,16 +190,16 @@ namespace BattleSystem {
 							}
 						}
 						//アイテムLO文字防御計算
-						cntHealth = unitFrom.BTL_GetDiffBody(cntHealth, ref attack.panelDef);
+						cntHealth = (double)unitFrom.BTL_GetDiffBody(cntHealth, ref attack.panelDef);
 						//スキル[H002][H003]職スキルによる軽減計算
-						cntHealth = unitFrom.BTL_JobCorrect(unitTo[targetCount], cntHealth, ref defend[targetCount].panelEnv);
+						cntHealth = (double)unitFrom.BTL_JobCorrect(unitTo[targetCount], cntHealth, ref defend[targetCount].panelEnv);
 
 						//スキル[I005]竜リン族攻撃軽減
-						atkEnvHealth = unitTo[targetCount].BTL_RyurinProtect(unitFrom, atkHealth, cntHealth, ref defend[targetCount].panelDef);
+						atkEnvHealth = (double)unitTo[targetCount].BTL_RyurinProtect(unitFrom, atkHealth, cntHealth, ref defend[targetCount].panelDef);
 						// Both protections are computed from the values before either one is
 						// applied. They are assigned afterwards so that the second call does not
 						// see an already reduced first value.
-						cntEnvHealth = unitFrom.BTL_RyurinProtect(unitTo[targetCount], cntHealth, atkHealth, ref attack.panelDef);
+						cntEnvHealth = (double)unitFrom.BTL_RyurinProtect(unitTo[targetCount], cntHealth, atkHealth, ref attack.panelDef);
 						atkHealth = atkEnvHealth;
 						cntHealth = cntEnvHealth;
 					} else {
@@ -256,7 +256,7 @@ namespace BattleSystem {
 				if (unitFrom.skills.skills.GetSkillIdActiveCount("H105") == 0 && unitFrom.battle.CalcH106 == 0 && atkHealth > 0) {
 					//スキル[H001]ヤブーの攻撃吸血
 					if (unitFrom.skills.skills.GetSkillNameActiveCount("複数異常") > 0 || targetCount == 0) {
-						healCounter += unitFrom.BTL_DamageHeal(unitTo[targetCount], ref attack.panelAtt);
+						healCounter += (double)unitFrom.BTL_DamageHeal(unitTo[targetCount], ref attack.panelAtt);
 					}
 				}
 				if (healCounter > 0) {
@@ -269,7 +269,7 @@ namespace BattleSystem {
 					if (unitTo[0].skills.skills.GetSkillIdActiveCount("H105") == 0 && unitTo[0].battle.CalcH106 == 0 && cntHealth > 0) {
 						if (unitTo[0].skills.skills.GetSkillNameActiveCount("反撃異常") > 0) {
 							//スキル[H001]ヤブーの攻撃吸血
-							updHealth = unitTo[0].BTL_DamageHeal(unitFrom, ref defend[0].panelAtt);
+							updHealth = (double)unitTo[0].BTL_DamageHeal(unitFrom, ref defend[0].panelAtt);
 						}
 					}
 					if (updHealth > 0) {
@@ -309,7 +309,7 @@ namespace BattleSystem {
 				// overwrite each other.
 				if ((unitTo[targetCount].battle.CalcI013 > 0) && ((float)(divTo.barrier + unitTo[targetCount].HP) - atkHealth < 0)) {
 					Debug.Log("自爆スキルダメージ計算（防御側死亡時）");
-					cnt2Health[unitTo[targetCount].location] = unitTo[targetCount].BTL_DestructDamage(unitFrom, false);
+					cnt2Health[unitTo[targetCount].location] = (double)unitTo[targetCount].BTL_DestructDamage(unitFrom, false);
 					if (unitFrom.battle.CheckAttackSkill[1] || unitFrom.battle.CheckAttackSkill[2] || unitFrom.tribe.NTCompareStr("炎", "超")) {
 						// Halved when the attacker's attack skill 1 or 2 is set, or its tribe
 						// matches 炎/超.
@@ -327,7 +327,7 @@ namespace BattleSystem {
 					// 次元斬撃, or 炎/超.
 					if (unitFrom.battle.CalcI013 > 0 && ((float)(divFrom.barrier + unitFrom.HP) - cntHealth < 0)) {
 						Debug.Log("自爆スキルダメージ計算（攻撃側死亡時）");
-						destructHealth = unitFrom.BTL_DestructDamage(unitTo[targetCount], true);
+						destructHealth = (double)unitFrom.BTL_DestructDamage(unitTo[targetCount], true);
 						if ((unitTo[targetCount].skills.skills.GetSkillNameActiveCount("遠隔攻撃") > 0 && divFrom.GetActiveSkills("遠隔無効") == 0)
 							|| unitTo[targetCount].skills.skills.GetSkillNameActiveCount("次元斬撃") > 0 || unitTo[targetCount].tribe.NTCompareStr("炎", "超")) {
 							// atkCounter adds the attacker's self-destruct damage onto the first

@@ -22,6 +22,11 @@ namespace BattleSystem
 
 		private bool end;
 
+		void Start()
+		{
+			panel.SetActive(false);
+		}
+
 		public override void OnOpen()
 		{
 			isShow = true;

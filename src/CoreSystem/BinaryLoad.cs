@@ -86,15 +86,12 @@ namespace CoreSystem
 		}
 
 		/// <summary>
-		/// The sprite called name out of the sprite sheet (or folder) sheet in Resources.
+		/// The sprite called name out of the sprite set sheet in Resources (one image per sprite,
+		/// in the folder of that name).
 		/// </summary>
 		public static Sprite LoadSpriteMultiple(string sheet, string name)
 		{
-			foreach (Sprite s in UnityEngine.Resources.LoadAll<Sprite>(sheet))
-			{
-				if (s.name == name) return s;
-			}
-			return null;
+			return UnityEngine.Resources.Load<Sprite>(sheet + "/" + name);
 		}
 
 		static Sprite CreateSprite(Texture2D tex, float px, float py, float pixelsPerUnit)

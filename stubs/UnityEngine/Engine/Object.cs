@@ -9,7 +9,7 @@ namespace UnityEngine
     public class Object
     {
         static int s_nextId;
-        readonly int m_instanceId = ++s_nextId;
+        int m_instanceId = ++s_nextId;
         string m_name = "";
 
         // set once the object has been destroyed: it then compares equal to null
@@ -28,7 +28,7 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             Object o = other as Object;
-            if (o == null && other != null) return false;
+            if ((object)o == null && other != null) return false;
             return this == o;
         }
 
@@ -71,7 +71,12 @@ namespace UnityEngine
             GameObject go = target as GameObject;
             if (go == null && target is Component) go = ((Component)target).gameObject;
             if (go == null) return;
-            go.transform.root.gameObject.m_dontDestroyOnLoad = true;
+            if (go.transform.parent != null)
+            {
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                return;
+            }
+            go.m_dontDestroyOnLoad = true;
         }
 
         // ---- searches ----
@@ -170,7 +175,8 @@ namespace UnityEngine
             if (srcGo == null)
             {
                 // an asset (Sprite, Material, ...): a field-wise copy
-                Object copy = (Object)ObjectCloner.NewInstance(original.GetType());
+                Object copy = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(original.GetType());
+                copy.m_instanceId = ++s_nextId;
                 ObjectCloner.CopyFields(original, copy, new Dictionary<Object, Object>(), true);
                 copy.name = original.name + "(Clone)";
                 return copy;

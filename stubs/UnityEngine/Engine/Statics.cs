@@ -225,3 +225,26 @@ namespace UnityEngine.Rendering
 {
     public enum GraphicsDeviceType { Null = 4 }
 }
+
+namespace UnityEngine
+{
+    public enum TouchScreenKeyboardType { Default = 0 }
+
+    // the on-screen keyboard: the stand-in player has no touch screen, so an opened keyboard holds its
+    // text and is never shown
+    public sealed class TouchScreenKeyboard
+    {
+        TouchScreenKeyboard(string text) { this.text = text; }
+
+        public static bool isSupported { get { return false; } }
+
+        public string text { get; set; }
+
+        public bool active { get { return false; } }
+
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
+        {
+            return new TouchScreenKeyboard(text);
+        }
+    }
+}

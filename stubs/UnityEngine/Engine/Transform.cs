@@ -229,6 +229,17 @@ namespace UnityEngine
 
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
+        // turns the z axis towards the point, the y axis up as far as it can
+        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 d = worldPosition - position;
+            if (d.sqrMagnitude > 1E-10f) rotation = Quaternion.LookRotation(d, worldUp);
+        }
+
+        public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
+
         internal virtual void CopyLocalFrom(Transform src)
         {
             m_localPosition = src.m_localPosition;

@@ -144,5 +144,13 @@ namespace UnityEngine.UI
             get { return m_Texture; }
             set { m_Texture = value; }
         }
+
+        [SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
+
+        public Rect uvRect
+        {
+            get { return m_UVRect; }
+            set { m_UVRect = value; }
+        }
     }
 }

@@ -87,6 +87,9 @@ namespace Player
 
             if (typeof(UnityEngine.Object).IsAssignableFrom(ft))
             {
+                // a GameObject field without a path is a target the code sets (a selection, the
+                // open panel), not a part of the script's object
+                if (ft == typeof(GameObject) && path == null) return;
                 if ((UnityEngine.Object)value == null)
                 {
                     UnityEngine.Object o = Make(script, ft, path ?? NameOf(f), path == null, depth);

@@ -168,8 +168,7 @@ namespace Player
                 Button b = slots[i].GetComponent<Button>() ?? (Button)Placeholders.Add(slots[i], typeof(Button));
                 s.Script<SaveloadButtonHandler>(slots[i]);
                 Click(b, c, "OnSaveLoad", i);
-                Button del = SceneBuilder.Child<Button>(slots[i].GetComponent<SaveloadButtonHandler>(), "DeleteButton");
-                Click(del, c, "OnDeletSaveLoad", i);
+                Click(SceneBuilder.Child<Button>(slots[i].GetComponent<SaveloadButtonHandler>(), "DeleteButton"), c, "OnDeletSaveLoad", i);
             }
             // the page tabs show the page (OnPageMove turns one on); the arrows step pages
             ToggleGroup tab = SceneBuilder.Get<ToggleGroup>(c.GetComponent<SaveLoadView>(), "m_pageButton");

@@ -38,7 +38,7 @@ namespace Player
             {
                 // the scenario button (a prefab): its click hands the clicked (selected) button to OnAvgRoot
                 Button btn = SceneBuilder.Child<Button>(c, "btn");
-                btn.onClick.AddPersistentListener(c, "OnAvgRoot", new BaseEventData(EventSystem.current));
+                btn.onClick.AddPersistentListener(c, "OnAvgRoot", new ClickEventData());
                 c.btn = btn.gameObject;
             });
             Button back = SceneBuilder.Child<Button>(check, "Back");
@@ -79,6 +79,13 @@ namespace Player
                 SceneBuilder.Child<Button>(data, m).onClick.AddPersistentListener(data, m);
             DebugEventControl title = s.Script<DebugEventControl>(debug);
             SceneBuilder.Child<Button>(debug.transform, "ReturnTitle").onClick.AddPersistentListener(title, "OnReturnTitle");
+        }
+
+        // the event data a scene's event trigger hands over (selectedObject: the clicked button); made
+        // without arguments so that a copy of the button (Instantiate) carries its own
+        class ClickEventData : BaseEventData
+        {
+            public ClickEventData() : base(EventSystem.current) { }
         }
 
         // a flag row: a Toggle with its Label, its flag script named as the flag; a flip sets the flag

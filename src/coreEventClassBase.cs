@@ -37,7 +37,9 @@ public class coreEventClassBase : DataSet.HDDataSetDef {
 				return ret is int ? (int)ret : -1;
 			}
 		}
-		Debug.Log("execFunction: no method " + name);
+		if (!string.IsNullOrEmpty(name)) {
+			Debug.Log("execFunction: no method " + name);
+		}
 		return -1;
 	}
 

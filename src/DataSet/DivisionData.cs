@@ -18,10 +18,6 @@ namespace DataSet
 	public class DivisionData : ICloneable
 	{
 		/// <summary>
-		/// Element names in the order of the divine numbers 0 to 5, as the battle status panel reads them.
-		/// </summary>
-		private static readonly string[] DIVINENAME = { "火", "水", "風", "土", "光", "闇" };
-		/// <summary>
 		/// Living-unit thresholds of the T039 trick (3, 5 and 7 units).
 		/// </summary>
 		private static readonly int[] T039COUNT = { 3, 5, 7 };
@@ -1470,14 +1466,14 @@ namespace DataSet
 					m.job = u.job;
 					foreach (int d in u.divine)
 					{
-						if (d > -1 && d < DIVINENAME.Length)
+						if (d > -1 && d < HDDataSetDef.STRDIVINE.Count)
 						{
-							m.divine.Add(DIVINENAME[d]);
+							m.divine.Add(HDDataSetDef.STRDIVINE[d]);
 						}
 					}
 					if (m.divine.Count == 0)
 					{
-						m.divine.Add(DIVINENAME[0]);
+						m.divine.Add(HDDataSetDef.STRDIVINE[0]);
 					}
 					m.leader = i == leader;
 					m.target = i == target;

@@ -145,7 +145,7 @@ namespace DataSet
 
         /// <summary>
         /// ミッション開始：ミッションのマップ（MissionMapDataSet の表 mapdataset）で拠点を上書きし（overrideMap のとき）、
-        /// 敵師団を表「mapdataset_難易度」（DivisionDataSet）から作って配置する
+        /// 敵師団を表「mapdataset_難易度」（DivisionDataSet）から作り、拠点の corps に書かれた師団をその拠点に置く
         /// </summary>
         public void SetMapBase(string mapdataset, int difficulty, bool overrideMap, List<DivisionData> enemy)
         {
@@ -161,7 +161,13 @@ namespace DataSet
                 enemy.Clear();
                 foreach (DivisionDataSet d in ds) enemy.Add(new DivisionData(d));
             }
-            UpdateCrops(enemy);
+            // 駐留（corps）に書かれた師団は、その拠点から出撃する
+            foreach (MapBaseDataSet map in mapBase) {
+                foreach (int c in map.corps) {
+                    DivisionData d = (c == CorpsUtility.CO_EMPTY) ? null : enemy.Find(a => a.index == c);
+                    if (d != null) d.position = map.id;
+                }
+            }
             attackMap.Clear();
         }
 
@@ -179,14 +185,14 @@ namespace DataSet
 
         /// <summary>
         /// 駐留を作り直す。出撃中（position が -1 より大きい）で生き残っている敵師団を、その拠点に置く。
-        /// mode 0 は行動できる師団だけ、mode 1 は全部
+        /// mode 0 は敗走中（待機2）の師団を除く、mode 1（イベント戦闘）は全部
         /// </summary>
         public void UpdateCrops(List<DivisionData> enemy, int mode = 0)
         {
             foreach (MapBaseDataSet map in mapBase) map.ResetCrops();
             foreach (DivisionData d in enemy) {
                 if (d.position < 0 || d.CheckAllDeath()) continue;
-                if (mode == 0 && !d.CheckActive) continue;
+                if (mode == 0 && d.GetStandby(2)) continue;
                 MapBaseDataSet map = GetMapBase(d.position);
                 if (map != null) map.AddCrops(d.index);
             }

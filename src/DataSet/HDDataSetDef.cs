@@ -320,10 +320,10 @@ namespace DataSet
         public const int UNITDATA_TITLE = 3;
         public const int UNITDATA_TRICK = 1;
         public const int UNITDATA_TACTICS = 2;
-        public const int UNITDATA_ATTACK = 2;
-        public const int UNITDATA_SCRIPT = 4;
-        public const int UNITDATA_WINCOMM = 2;
-        public const int UNITDATA_IMAGE1 = 2;
+        public const int UNITDATA_ATTACK = 3;
+        public const int UNITDATA_SCRIPT = 5;
+        public const int UNITDATA_WINCOMM = 3;
+        public const int UNITDATA_IMAGE1 = 5;
         public const int UNITDATASET_SKILLBASE = 4;
         public const int UNITDATASET_LEADER = 1;
         public const int UNITDATASET_SKILLETITLE = UNITDATA_SKILLTITLE;
@@ -338,10 +338,10 @@ namespace DataSet
         /// <summary>属性名（divineで引く。火0 水1 風2 土3 光4 闇5）</summary>
         public static readonly List<string> STRDIVINE = new List<string> { "火", "水", "風", "土", "光", "闇" };
         public static readonly List<string> STRTYPE = new List<string> { "英雄", "将軍", "兵士", "魔物" };
-        public static readonly List<string> STRTRIBE = new List<string> { "男", "女", "竜", "炎", "海", "氷", "雷", "毒", "死", "獣", "機" };
+        public static readonly List<string> STRTRIBE = new List<string> { "男", "女", "竜", "炎", "海", "氷", "雷", "毒", "死", "獣", "機", "飛行", "魔法", "不死", "聖", "植", "虫", "鳥", "霊", "巨", "全" };
         public enum ENUMTRIBE { 竜 = 2 }
-        public static readonly List<string> STRSPECIAL = new List<string> { "男", "女", "竜", "炎", "海", "氷", "雷", "毒", "死", "獣", "機", "飛行", "魔法", "不死", "聖" };
-        public static readonly List<string> STRCHECKATTACKSKILL = new List<string> { "通常攻撃", "戦術攻撃", "反撃" };
+        public static readonly List<string> STRSPECIAL = new List<string> { "男", "女", "竜", "炎", "海", "氷", "雷", "毒", "死", "獣", "機", "飛行", "魔法", "不死", "聖", "植", "虫", "鳥", "霊", "巨", "全" };
+        public static readonly List<string> STRCHECKATTACKSKILL = new List<string> { "通常攻撃", "戦術攻撃", "反撃", "I001", "I002", "I003", "I004", "追撃" };
         public enum ENUMCHECKATTACKSKILL { }
 
         //--------------------------------
@@ -474,9 +474,9 @@ namespace DataSet
         public const int MAXTACTICSDATASETPOWER = 9999;
         public const int TACTICSDATASET_DISPLAY = 3;
         public const int TACTICSDATASET_EFFECT = 3;
-        public enum ENUMTACTICSDATASETTIMING { ラウンド開始時のみ, ラウンド終了時のみ, チャージ後即発動 }
+        public enum ENUMTACTICSDATASETTIMING { チャージ後即発動, ラウンド開始時のみ, ラウンド終了時のみ }
         public const int MINUSER = 0;
-        public const int MAXUSER = 2;
+        public const int MAXUSER = 5;
         public const int MINSKILLDATAPOW = -9999;
         public const int MAXSKILLDATAPOW = 9999;
         public const int MINSKILLDATAVALUE = -9999;

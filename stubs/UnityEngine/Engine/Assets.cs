@@ -41,20 +41,17 @@ namespace UnityEngine
 
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
 
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-
     public class Texture : Object
     {
         internal int m_width, m_height;
 
         public virtual int width { get { return m_width; } set { m_width = value; } }
         public virtual int height { get { return m_height; } set { m_height = value; } }
-        public FilterMode filterMode { get; set; }
     }
 
     public class Texture2D : Texture
     {
-        Color32[] m_pixels;
+        Color[] m_pixels;
         byte[] m_encoded;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
@@ -64,7 +61,7 @@ namespace UnityEngine
             m_width = width;
             m_height = height;
             format = textureFormat;
-            m_pixels = new Color32[width * height];
+            m_pixels = new Color[width * height];
         }
 
         public TextureFormat format { get; private set; }
@@ -77,7 +74,7 @@ namespace UnityEngine
             if (!Png.ReadSize(data, out w, out h)) return false;
             m_width = w;
             m_height = h;
-            m_pixels = new Color32[w * h];
+            m_pixels = new Color[w * h];
             m_encoded = (byte[])data.Clone();
             return true;
         }
@@ -90,17 +87,13 @@ namespace UnityEngine
                 for (int x = 0; x < (int)source.width; x++)
                 {
                     int dx = destX + x, dy = destY + y;
-                    if (dx < m_width && dy < m_height) m_pixels[dy * m_width + dx] = new Color32(0, 0, 0, 255);
+                    if (dx < m_width && dy < m_height) m_pixels[dy * m_width + dx] = Color.black;
                 }
         }
 
-        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
-
         public Color[] GetPixels()
         {
-            var result = new Color[m_pixels.Length];
-            for (int i = 0; i < m_pixels.Length; i++) result[i] = m_pixels[i];
-            return result;
+            return (Color[])m_pixels.Clone();
         }
 
         public void SetPixels(Color[] colors)
@@ -115,10 +108,11 @@ namespace UnityEngine
             m_encoded = null;
             m_width = width;
             m_height = height;
-            m_pixels = new Color32[width * height];
+            m_pixels = new Color[width * height];
             return true;
         }
 
+        // uploads to the graphics card in Unity; the stand-in has none, the pixels are already in place
         public void Apply() { }
 
         // the image as it was loaded, else the pixels encoded as PNG
@@ -143,14 +137,13 @@ namespace UnityEngine
 
     public class MovieTexture : Texture
     {
+        // no video decoder: the movie is a texture that is playing or not, its length unknown (-1)
         public AudioClip audioClip { get; internal set; }
-        public float duration { get; internal set; }
         public bool isPlaying { get; private set; }
-        public bool loop { get; set; }
+        public float duration { get { return -1f; } }
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 
     public sealed class Sprite : Object
@@ -159,7 +152,6 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
-        public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f)); } }
 
         Sprite() { }
 
@@ -178,38 +170,9 @@ namespace UnityEngine
         }
     }
 
-    public struct Bounds
-    {
-        public Vector3 center;
-        public Vector3 size;
-
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-
-        public Vector3 extents { get { return size * 0.5f; } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
-    }
-
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            mainTexture = source.mainTexture;
-            name = source.name;
-        }
-
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Texture mainTexture { get; set; }
+        Material() { }
     }
 
     public class Font : Object
@@ -217,8 +180,6 @@ namespace UnityEngine
         public Font() { }
         public Font(string name) { this.name = name; }
     }
-
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
 
     public enum TextAnchor
     {
@@ -230,32 +191,46 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public float length { get; internal set; }
-        public int samples { get; internal set; }
-        public int channels { get; internal set; }
-        public int frequency { get; internal set; }
     }
 
     public sealed class AudioSource : Behaviour
     {
+        // no sound device: a clip plays for its length of simulated time, or on and on if it loops
         bool m_playing;
+        float m_time;          // play position when (re)started or paused
+        double m_startedAt;    // simulated time of that
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float time { get; set; }
 
-        // no sound device: a clip plays for its length of simulated time (or until stopped if looping)
-        double m_endTime;
+        float Elapsed { get { return m_time + (float)(Time.s_time - m_startedAt); } }
+
+        public float time
+        {
+            get
+            {
+                if (!isPlaying) return m_time;
+                float t = Elapsed;
+                return loop && clip.length > 0f ? t % clip.length : t;
+            }
+            set
+            {
+                m_time = value;
+                m_startedAt = Time.s_time;
+            }
+        }
 
         public bool isPlaying
         {
             get
             {
-                if (!m_playing) return false;
-                if (!loop && Time.s_time >= m_endTime) m_playing = false;
+                if (m_playing && !loop && Elapsed >= clip.length)
+                {
+                    m_playing = false;
+                    m_time = 0f;
+                }
                 return m_playing;
             }
         }
@@ -264,25 +239,28 @@ namespace UnityEngine
         {
             if (clip == null) return;
             m_playing = true;
-            m_endTime = Time.s_time + (clip.length / Math.Max(pitch, 1E-06f));
+            m_startedAt = Time.s_time;
         }
 
-        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+        public void Stop()
+        {
+            m_playing = false;
+            m_time = 0f;
+        }
 
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
-
-        public void Stop() { m_playing = false; }
-
-        public void Pause() { m_playing = false; }
+        public void Pause()
+        {
+            if (!isPlaying) return;
+            m_time = time;
+            m_playing = false;
+        }
     }
 
     public class Renderer : Component
     {
         Material m_material;
 
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public Material sharedMaterial { get { return m_material; } set { m_material = value; } }
         public Material material { get { return m_material; } set { m_material = value; } }
     }
 
@@ -290,8 +268,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public sealed class ParticleSystem : Component
@@ -299,7 +275,6 @@ namespace UnityEngine
         bool m_playing;
 
         public bool isPlaying { get { return m_playing; } }
-        public bool isStopped { get { return !m_playing; } }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)
@@ -315,25 +290,15 @@ namespace UnityEngine
             if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_playing = false;
         }
 
-        public void Pause() { m_playing = false; }
-        public void Clear() { }
     }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public sealed class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public RenderTexture targetTexture { get; set; }
 
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
+        float aspect { get { return (float)Screen.width / Screen.height; } }
 
         // the first enabled camera whose object is tagged "MainCamera"
         public static Camera main
@@ -341,7 +306,7 @@ namespace UnityEngine
             get
             {
                 foreach (Camera c in FindObjectsOfType<Camera>())
-                    if (c.CompareTag("MainCamera")) return c;
+                    if (c.gameObject.tag == "MainCamera") return c;
                 return null;
             }
         }
@@ -355,12 +320,6 @@ namespace UnityEngine
             float h = p.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
             if (Math.Abs(h) < 1E-06f) return new Vector3(0.5f, 0.5f, p.z);
             return new Vector3(0.5f + p.x / (2f * h * aspect), 0.5f + p.y / (2f * h), p.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
     }
 

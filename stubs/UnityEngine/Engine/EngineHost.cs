@@ -16,11 +16,6 @@ namespace UnityEngine
         // (a GameObject asset: not in the scene, never awake; Instantiate makes live copies of it)
         public static Func<string, GameObject> PrefabLoader;
 
-        // stand-in only: raised after every Update of a frame (the tween stand-in moves its values here)
-        // and when Reset has destroyed everything
-        public static event Action AfterUpdate;
-        public static event Action AfterReset;
-
         static readonly List<GameObject> s_gameObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
         static readonly Queue<string> s_inputs = new Queue<string>();
@@ -44,8 +39,6 @@ namespace UnityEngine
         // stand-in only: Application.Quit went through (no OnApplicationQuit cancelled it)
         public static bool QuitRequested { get; internal set; }
 
-        internal static string LoadingScene { get; private set; }
-
         internal static List<string> LoadedScenes { get { return s_loadedScenes; } }
 
         public static IEnumerable<GameObject> RootObjects
@@ -54,8 +47,6 @@ namespace UnityEngine
         }
 
         internal static List<GameObject> AllGameObjects { get { return s_gameObjects.ToList(); } }
-
-        internal static int RootIndex(GameObject go) { return RootObjects.ToList().IndexOf(go); }
 
         public static void SendInput(string line) { s_inputs.Enqueue(line); }
 
@@ -79,7 +70,6 @@ namespace UnityEngine
                 }
                 foreach (MonoBehaviour b in all)
                     if (!b.m_destroyed && b.m_started && b.isActiveAndEnabled) Messages.Send(b, Messages.Update);
-                if (AfterUpdate != null) AfterUpdate();
                 Coroutines.RunReady();
                 foreach (MonoBehaviour b in s_behaviours.ToArray())
                     if (!b.m_destroyed && b.m_started && b.isActiveAndEnabled) Messages.Send(b, Messages.LateUpdate);
@@ -122,7 +112,6 @@ namespace UnityEngine
             QuitRequested = false;
             Resources.Clear();
             Time.Reset();
-            if (AfterReset != null) AfterReset();
         }
 
         // ---- registry ----
@@ -143,7 +132,10 @@ namespace UnityEngine
                 if (b != null && !b.m_destroyed && go.activeInHierarchy) ActivateBehaviour(b);
             }
             foreach (Transform child in go.transform.m_children.ToArray())
+            {
+                if (!go.activeInHierarchy) return;   // an Awake / OnEnable turned it off again
                 if (!child.m_destroyed && child.gameObject.m_activeSelf) Activate(child.gameObject);
+            }
         }
 
         internal static void ActivateBehaviour(Behaviour b)
@@ -315,16 +307,7 @@ namespace UnityEngine
                 ActiveSceneName = name;
             }
             s_loadedScenes.Add(name);
-            string before = LoadingScene;
-            LoadingScene = name;
-            try
-            {
-                if (SceneLoader != null) SceneLoader(name);
-            }
-            finally
-            {
-                LoadingScene = before;
-            }
+            if (SceneLoader != null) SceneLoader(name);
         }
     }
 }

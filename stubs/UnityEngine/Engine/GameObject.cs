@@ -14,8 +14,6 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_dontDestroyOnLoad;
         internal string m_tag = "Untagged";
-        internal int m_layer;
-        internal string m_scene;
         internal bool m_isAsset;   // part of a prefab asset (built by EngineHost.PrefabLoader)
         RectTransform m_transform;
 
@@ -33,7 +31,6 @@ namespace UnityEngine
             this.name = name;
             m_transform = new RectTransform();
             AttachComponent(m_transform);
-            m_scene = EngineHost.LoadingScene ?? EngineHost.ActiveSceneName;
             m_isAsset = EngineHost.s_buildingAsset;
             EngineHost.Register(this);
         }
@@ -56,16 +53,12 @@ namespace UnityEngine
 
         public string tag { get { return m_tag; } set { m_tag = value; } }
 
-        public int layer { get { return m_layer; } set { m_layer = value; } }
-
-        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(m_scene); } }
-
         public void SetActive(bool value)
         {
             if (m_destroyed || m_activeSelf == value) return;
             bool was = activeInHierarchy;
-            if (!value && was) EngineHost.Deactivate(this);
             m_activeSelf = value;
+            if (!value && was) EngineHost.Deactivate(this);
             if (value && activeInHierarchy) EngineHost.Activate(this);
         }
 
@@ -90,8 +83,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(componentType))
                 return componentType.IsInstanceOfType(m_transform) ? m_transform : null;
             foreach (RequireComponent rc in componentType.GetCustomAttributes<RequireComponent>(true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             if (componentType.GetCustomAttribute<DisallowMultipleComponent>(true) != null)
             {
                 Component existing = GetComponent(componentType);
@@ -254,14 +246,5 @@ namespace UnityEngine
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in EngineHost.AllGameObjects)
-                if (go.m_tag == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public bool CompareTag(string tag) { return m_tag == tag; }
     }
 }

@@ -5,8 +5,6 @@ namespace UnityStandardAssets.ImageEffects
     public class VignetteAndChromaticAberration : UnityEngine.MonoBehaviour
     {
         public float intensity = 0.036f;
-        public float chromaticAberration = 0.2f;
         public float blur = 0.0f;
-        public float blurSpread = 0.75f;
     }
 }

@@ -21,8 +21,6 @@ namespace UnityEngine
             set { m_name = value; }
         }
 
-        public int GetInstanceID() { return m_instanceId; }
-
         public override int GetHashCode() { return m_instanceId; }
 
         public override bool Equals(object other)

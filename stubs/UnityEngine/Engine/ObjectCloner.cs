@@ -38,7 +38,6 @@ namespace UnityEngine
             var go = new GameObject(src.name, false);
             go.m_activeSelf = src.m_activeSelf;
             go.m_tag = src.m_tag;
-            go.m_layer = src.m_layer;
             map[src] = go;
             map[src.transform] = go.transform;
             pairs.Add(new KeyValuePair<Component, Component>(src.transform, go.transform));

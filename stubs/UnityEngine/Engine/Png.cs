@@ -42,7 +42,7 @@ namespace UnityEngine
         static int BigEndian(byte[] d, int i) { return (d[i] << 24) | (d[i + 1] << 16) | (d[i + 2] << 8) | d[i + 3]; }
 
         // RGBA, 8 bits, rows bottom-up in the texture and top-down in the file
-        internal static byte[] Encode(int width, int height, Color32[] pixels)
+        internal static byte[] Encode(int width, int height, Color[] pixels)
         {
             var raw = new MemoryStream();
             for (int y = height - 1; y >= 0; y--)
@@ -50,8 +50,8 @@ namespace UnityEngine
                 raw.WriteByte(0);
                 for (int x = 0; x < width; x++)
                 {
-                    Color32 c = pixels[y * width + x];
-                    raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a);
+                    Color c = pixels[y * width + x];
+                    raw.WriteByte(Byte(c.r)); raw.WriteByte(Byte(c.g)); raw.WriteByte(Byte(c.b)); raw.WriteByte(Byte(c.a));
                 }
             }
             var z = new MemoryStream();
@@ -69,6 +69,8 @@ namespace UnityEngine
             Chunk(png, "IEND", new byte[0]);
             return png.ToArray();
         }
+
+        static byte Byte(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
 
         static void PutBigEndian(byte[] d, int i, int v)
         {

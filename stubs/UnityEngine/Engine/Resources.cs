@@ -87,8 +87,6 @@ namespace UnityEngine
         }
 
         internal static void Clear() { s_loaded.Clear(); }
-
-        public static void UnloadUnusedAssets() { }
     }
 
     internal static class Wav
@@ -111,10 +109,8 @@ namespace UnityEngine
                 }
                 else if (id == "data" && channels > 0 && rate > 0 && bits > 0)
                 {
-                    clip.channels = channels;
-                    clip.frequency = rate;
-                    clip.samples = len / (channels * bits / 8);
-                    clip.length = (float)clip.samples / rate;
+                    int samples = len / (channels * bits / 8);
+                    clip.length = (float)samples / rate;
                     break;
                 }
                 i += 8 + len + (len & 1);

@@ -1,8 +1,5 @@
 // Stands in for the Unity engine (UnityEngine.SceneManagement): scene loads are queued and carried out
 // at the end of the frame by EngineHost, whose registered SceneLoader builds the scene's objects.
-using System.Collections.Generic;
-using System.Linq;
-
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single = 0, Additive = 1 }
@@ -14,21 +11,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { m_name = name; }
 
         public string name { get { return m_name; } }
-
-        public bool isLoaded { get { return m_name != null && EngineHost.LoadedScenes.Contains(m_name); } }
-
-        public bool IsValid() { return m_name != null; }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            string n = m_name;
-            return EngineHost.RootObjects.Where(g => g.m_scene == n).ToArray();
-        }
-
-        public static bool operator ==(Scene a, Scene b) { return a.m_name == b.m_name; }
-        public static bool operator !=(Scene a, Scene b) { return a.m_name != b.m_name; }
-        public override bool Equals(object o) { return o is Scene && (Scene)o == this; }
-        public override int GetHashCode() { return m_name == null ? 0 : m_name.GetHashCode(); }
     }
 
     public static class SceneManager
@@ -36,8 +18,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount { get { return EngineHost.LoadedScenes.Count; } }
 
         public static Scene GetSceneAt(int index) { return new Scene(EngineHost.LoadedScenes[index]); }
-
-        public static Scene GetActiveScene() { return new Scene(EngineHost.ActiveSceneName); }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 

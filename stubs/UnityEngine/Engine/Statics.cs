@@ -8,13 +8,11 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_time, s_unscaledTime;
-        static float s_deltaTime, s_unscaledDeltaTime, s_timeScale = 1f;
+        static float s_deltaTime, s_timeScale = 1f;
         static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float unscaledTime { get { return (float)s_unscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = value; } }
         public static int frameCount { get { return s_frameCount; } }
         // the player's clock is the simulated one: no real time passes
@@ -23,7 +21,6 @@ namespace UnityEngine
         internal static void Advance(float frameTime)
         {
             s_frameCount++;
-            s_unscaledDeltaTime = frameTime;
             s_unscaledTime += frameTime;
             s_deltaTime = frameTime * s_timeScale;
             s_time += s_deltaTime;
@@ -32,13 +29,11 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_time = s_unscaledTime = 0;
-            s_deltaTime = s_unscaledDeltaTime = 0f;
+            s_deltaTime = 0f;
             s_timeScale = 1f;
             s_frameCount = 0;
         }
     }
-
-    public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -58,12 +53,6 @@ namespace UnityEngine
         public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
 
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
-
-        public static bool isPlaying { get { return true; } }
-
-        public static bool isEditor { get { return false; } }
-
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
         // asks every behaviour's OnApplicationQuit; unless one calls CancelQuit the player stops
         // (EngineHost.QuitRequested)
@@ -102,7 +91,6 @@ namespace UnityEngine
 
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Console.WriteLine(message); }
-        public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
         public static void LogWarning(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message, Object context) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine(message); }
@@ -123,10 +111,8 @@ namespace UnityEngine
 
         public static bool GetButtonDown(string buttonName) { return Line == buttonName; }
         public static bool GetButton(string buttonName) { return Line == buttonName; }
-        public static bool GetButtonUp(string buttonName) { return Line == buttonName; }
 
-        public static bool GetKeyDown(KeyCode key) { return Line == key.ToString(); }
-        public static bool GetKey(KeyCode key) { return Line == key.ToString(); }
+        // a key is pressed and let go within the frame of its line ("Space", "Return", ...)
         public static bool GetKeyUp(KeyCode key) { return Line == key.ToString(); }
 
         // "Horizontal" / "Vertical" follow the Left/Right/Up/Down lines; any axis reads the line
@@ -146,8 +132,6 @@ namespace UnityEngine
             return 0f;
         }
 
-        public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
-
         // button 0 is "click" / "click NAME", 1 "rightclick", 2 "middleclick"
         public static bool GetMouseButtonDown(int button)
         {
@@ -163,21 +147,16 @@ namespace UnityEngine
         }
 
         public static bool GetMouseButton(int button) { return GetMouseButtonDown(button); }
-        public static bool GetMouseButtonUp(int button) { return GetMouseButtonDown(button); }
 
         public static bool anyKeyDown { get { return Line != null; } }
-        public static bool anyKey { get { return Line != null; } }
 
+        // no touch screen
         public static int touchCount { get { return 0; } }
-
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        KeypadEnter = 271, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
+        Return = 13, Space = 32, KeypadEnter = 271,
     }
 
     public struct Resolution
@@ -236,11 +215,7 @@ namespace UnityEngine
     {
         TouchScreenKeyboard(string text) { this.text = text; }
 
-        public static bool isSupported { get { return false; } }
-
         public string text { get; set; }
-
-        public bool active { get { return false; } }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
         {

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World = 0, Self = 1 }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform m_parent;
@@ -44,6 +42,7 @@ namespace UnityEngine
             return m_children[index];
         }
 
+        // the children, in sibling order
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -85,30 +84,12 @@ namespace UnityEngine
             if (p != null) p.m_children.Add(this);
         }
 
-        public int GetSiblingIndex() { return m_parent == null ? EngineHost.RootIndex(gameObject) : m_parent.m_children.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             if (m_parent == null) return;
             List<Transform> list = m_parent.m_children;
             list.Remove(this);
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_children.ToArray()) c.SetParent(null, true);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-                if (t == p) return true;
-            return false;
         }
 
         // a child by name, or a path "a/b/c" below this transform (inactive ones too)
@@ -162,7 +143,7 @@ namespace UnityEngine
             set { m_localRotation = Quaternion.Euler(value); }
         }
 
-        // ---- world values ----
+        // ---- world values (through the parents) ----
 
         public Vector3 position
         {
@@ -182,63 +163,33 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = LocalPosition + m_localRotation * Vector3.Scale(m_localScale, p);
             return m_parent == null ? v : m_parent.TransformPoint(v);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = m_parent == null ? p : m_parent.InverseTransformPoint(p);
             v = Quaternion.Inverse(m_localRotation) * (v - LocalPosition);
             return new Vector3(Div(v.x, m_localScale.x), Div(v.y, m_localScale.y), Div(v.z, m_localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-        public void Translate(Vector3 translation, Space relativeTo)
-        {
-            if (relativeTo == Space.World) position += translation;
-            else position += TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = m_localRotation * q;
-            else rotation = q * rotation;
-        }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        // turns about its own axes by these angles (degrees)
+        public void Rotate(float x, float y, float z) { localRotation = m_localRotation * Quaternion.Euler(new Vector3(x, y, z)); }
 
         // turns the z axis towards the point, the y axis up as far as it can
-        public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        public void LookAt(Vector3 worldPosition)
         {
             Vector3 d = worldPosition - position;
-            if (d.sqrMagnitude > 1E-10f) rotation = Quaternion.LookRotation(d, worldUp);
+            if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
-
-        public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
 
         internal virtual void CopyLocalFrom(Transform src)
         {
@@ -250,15 +201,12 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public enum Axis { Horizontal = 0, Vertical = 1 }
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-
         Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
         Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_pivot = new Vector2(0.5f, 0.5f);
         Vector2 m_sizeDelta = new Vector2(100f, 100f);
-        // the stored place: pivot relative to the anchor reference point, plus z
-        Vector3 m_anchoredPosition3D = Vector3.zero;
+        // the stored place: the pivot relative to the anchor reference point, and z
+        Vector3 m_anchoredPosition = Vector3.zero;
 
         internal RectTransform() { }
 
@@ -269,23 +217,11 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition
         {
-            get { return m_anchoredPosition3D; }
-            set { m_anchoredPosition3D = new Vector3(value.x, value.y, m_anchoredPosition3D.z); }
+            get { return m_anchoredPosition; }
+            set { m_anchoredPosition = new Vector3(value.x, value.y, m_anchoredPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { return m_anchoredPosition3D; }
-            set { m_anchoredPosition3D = value; }
-        }
-
-        Vector2 ParentSize()
-        {
-            RectTransform p = parent as RectTransform;
-            return p == null ? Vector2.zero : p.rect.size;
-        }
-
-        // the anchor reference point in the parent's local space
+        // the anchor reference point in the parent's local space: between the anchors by the pivot
         Vector2 AnchorReference()
         {
             RectTransform p = parent as RectTransform;
@@ -300,67 +236,35 @@ namespace UnityEngine
             get
             {
                 Vector2 r = AnchorReference();
-                return new Vector3(m_anchoredPosition3D.x + r.x, m_anchoredPosition3D.y + r.y, m_anchoredPosition3D.z);
+                return new Vector3(m_anchoredPosition.x + r.x, m_anchoredPosition.y + r.y, m_anchoredPosition.z);
             }
             set
             {
                 Vector2 r = AnchorReference();
-                m_anchoredPosition3D = new Vector3(value.x - r.x, value.y - r.y, value.z);
+                m_anchoredPosition = new Vector3(value.x - r.x, value.y - r.y, value.z);
             }
         }
 
+        // the rectangle in its own space: the parent's size between the anchors plus sizeDelta
         public Rect rect
         {
             get
             {
-                Vector2 size = Vector2.Scale(ParentSize(), m_anchorMax - m_anchorMin) + m_sizeDelta;
+                RectTransform p = parent as RectTransform;
+                Vector2 parentSize = p == null ? Vector2.zero : p.rect.size;
+                Vector2 size = Vector2.Scale(parentSize, m_anchorMax - m_anchorMin) + m_sizeDelta;
                 return new Rect(-m_pivot.x * size.x, -m_pivot.y * size.y, size.x, size.y);
             }
         }
 
-        public Vector2 offsetMin
-        {
-            get { return anchoredPosition - Vector2.Scale(m_sizeDelta, m_pivot); }
-            set
-            {
-                Vector2 d = value - offsetMin;
-                m_sizeDelta -= d;
-                anchoredPosition += Vector2.Scale(d, Vector2.one - m_pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return anchoredPosition + Vector2.Scale(m_sizeDelta, Vector2.one - m_pivot); }
-            set
-            {
-                Vector2 d = value - offsetMax;
-                m_sizeDelta += d;
-                anchoredPosition += Vector2.Scale(d, m_pivot);
-            }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            int i = (int)axis;
-            Vector2 sd = m_sizeDelta;
-            sd[i] = size - ParentSize()[i] * (m_anchorMax[i] - m_anchorMin[i]);
-            m_sizeDelta = sd;
-        }
-
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin, 0f);
-            corners[1] = new Vector3(r.xMin, r.yMax, 0f);
-            corners[2] = new Vector3(r.xMax, r.yMax, 0f);
-            corners[3] = new Vector3(r.xMax, r.yMin, 0f);
-        }
-
+        // bottom left, top left, top right, bottom right
         public void GetWorldCorners(Vector3[] corners)
         {
-            GetLocalCorners(corners);
-            for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
+            Rect r = rect;
+            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0f));
+            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0f));
+            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0f));
+            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0f));
         }
 
         internal override void CopyLocalFrom(Transform src)
@@ -372,7 +276,7 @@ namespace UnityEngine
             m_anchorMax = r.m_anchorMax;
             m_pivot = r.m_pivot;
             m_sizeDelta = r.m_sizeDelta;
-            m_anchoredPosition3D = r.m_anchoredPosition3D;
+            m_anchoredPosition = r.m_anchoredPosition;
         }
     }
 }

@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using CoreSystem;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The rules of the game's UI framework that the screens rest on, driven through the engine
+    // stand-in's frame loop and input device, with the objects set up as a scene holds them.
+    public class FrameworkTests : IDisposable
+    {
+        readonly Func<string, GameObject> m_prefabLoader = EngineHost.PrefabLoader;
+
+        public FrameworkTests()
+        {
+            EngineHost.Reset();
+        }
+
+        public void Dispose()
+        {
+            EngineHost.PrefabLoader = m_prefabLoader;
+            EngineHost.Reset();
+        }
+
+        // ---- scene pieces ----
+
+        // The object at path under parent (made on the way), holding the given components.
+        static GameObject At(Transform parent, string path, params Type[] components)
+        {
+            Transform t = parent;
+            foreach (string n in path.Split('/'))
+            {
+                Transform c = t.Find(n);
+                if (c == null)
+                {
+                    c = new GameObject(n).transform;
+                    c.SetParent(t, false);
+                }
+                t = c;
+            }
+            foreach (Type c in components)
+            {
+                if (t.GetComponent(c) == null) t.gameObject.AddComponent(c);
+            }
+            return t.gameObject;
+        }
+
+        static GameObject[] Buttons(string name, int n)
+        {
+            return Enumerable.Range(0, n).Select(i => new GameObject(name + i, typeof(Button))).ToArray();
+        }
+
+        static EventSystem NewEventSystem()
+        {
+            return new GameObject("EventSystem", typeof(EventSystem)).GetComponent<EventSystem>();
+        }
+
+        // Sends each input line in its own frame; the names of the objects selected after each.
+        static string Walk(params string[] lines)
+        {
+            var names = new List<string>();
+            foreach (string line in lines)
+            {
+                EngineHost.SendInput(line);
+                EngineHost.Frame();
+                names.Add(EventSystem.current.currentSelectedGameObject.name);
+            }
+            return string.Join(" ", names);
+        }
+
+        // The dialog prefab that CoreModalControl loads: the box's parts at its CheckComponent paths,
+        // the buttons answering through onButtonEvent as the prefab wires them.
+        static GameObject DialogPrefab()
+        {
+            var go = new GameObject("DefaultDialogPrefab", typeof(GraphicRaycaster));
+            var dialog = go.AddComponent<DialogControl>();
+            At(go.transform, "Panel");
+            At(go.transform, "Back/Panel/Text", typeof(Text));
+            At(go.transform, "Back/Panel/Text2", typeof(Text));
+            string[] buttons = { "yesButton", "noButton", "okButton" };
+            bool[] answers = { true, false, true };
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                At(go.transform, "Back/Panel/" + buttons[i], typeof(Image), typeof(Button)).GetComponent<Button>()
+                    .onClick.AddPersistentListener(dialog, "onButtonEvent", answers[i]);
+            }
+            dialog.AttributeCheckComponents(false);
+            return go;
+        }
+
+        // A scene's CoreModalControl (it makes the "Dialog" from the prefab), run until it stands by.
+        static CoreModalControl ModalScene()
+        {
+            EventSystem es = NewEventSystem();
+            EngineHost.PrefabLoader = p => p == "DefaultDialogPrefab" ? DialogPrefab() : new GameObject(p);
+            var go = new GameObject("CoreModalControl");
+            go.SetActive(false);
+            var modal = go.AddComponent<CoreModalControl>();
+            modal.addSceneList = new string[0];
+            typeof(CoreModalControl).GetField("m_EventSystemTarget", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(modal, es);
+            go.SetActive(true);
+            EngineHost.RunFrames(2);
+            return modal;
+        }
+
+        // ---- a dialog's answer ----
+
+        // A queued yes/no box opens with its text and calls back with the button clicked; in Yes mode
+        // "no" closes the box without calling back.
+        [Theory]
+        [InlineData(DialogControl.Mode.YesNo, "yesButton", "True")]
+        [InlineData(DialogControl.Mode.YesNo, "noButton", "False")]
+        [InlineData(DialogControl.Mode.Yes, "noButton", "")]
+        public void DialogCallsBackWithTheButtonClicked(DialogControl.Mode mode, string button, string expected)
+        {
+            DialogControl dialog = ModalScene().GetModal("Dialog").GetComponent<DialogControl>();
+            var answers = new List<bool>();
+            dialog.QueueDialog("Save?;Slot 1", answers.Add, mode);
+            EngineHost.RunFrames(3);
+            Assert.Equal("Save?", dialog.transform.Find("Back/Panel/Text").GetComponent<Text>().text);
+            Assert.Empty(answers);
+
+            EngineHost.SendInput("click " + button);
+            EngineHost.RunFrames(3);
+
+            Assert.Equal(expected, string.Join(" ", answers));
+            Assert.False(dialog.CheckDialog());
+            Assert.False(dialog.transform.Find("Panel").gameObject.activeSelf);
+        }
+
+        // ---- the cue queue ----
+
+        // Cues run in order; a view's own cue holds the queue until the view ends it (EndSynchronized),
+        // and the callback comes when the queue is empty. The banner opens for 0.3 + 1 s, closes in 0.2 s.
+        [Fact]
+        public void CuesRunInOrderEachHoldingTheQueueUntilItsViewEndsIt()
+        {
+            var go = new GameObject("InfoCut");
+            go.SetActive(false);
+            var view = go.AddComponent<InfoCut1View>();
+            Text text = At(go.transform, "cut1/Text", typeof(Text), typeof(valueControl)).GetComponent<Text>();
+            view.AttributeCheckComponents(false);
+            go.SetActive(true);
+            bool done = false;
+
+            view.AddCue(new[] { "open,first,1,", "wait", "open,second,1," });
+            view.ExecCue(() => done = true);
+            EngineHost.RunSeconds(1f);
+            Assert.Equal("first", text.text);
+            Assert.True(text.transform.parent.gameObject.activeSelf);
+
+            EngineHost.RunSeconds(1f);
+            Assert.Equal("second", text.text);
+            Assert.False(done);
+
+            EngineHost.RunSeconds(2f);
+            Assert.True(done);
+            Assert.False(text.transform.parent.gameObject.activeSelf);
+        }
+
+        // ---- list paging ----
+
+        // The screen's side of a list: each row shows its data index, the rows form a wrapping column.
+        class ListOwner : ICoreListExpander
+        {
+            public void OnSetDrawData(GameObject g, int n, bool b)
+            {
+                g.GetComponent<Text>().text = (n < 0) ? "" : "item" + n;
+            }
+
+            public void OnSetNavigation(GameObject[] g)
+            {
+                NavigationSetters.VerticalSetter(g);
+            }
+        }
+
+        // Three rows over five items: Down on the last row scrolls one line while items lie below, the
+        // selection staying on the row; at the end of the data Down follows the rows' own wiring.
+        [Fact]
+        public void DownOnTheLastRowScrollsTheListOneLine()
+        {
+            EventSystem es = NewEventSystem();
+            var list = new GameObject("List").AddComponent<coreListExpander>();
+            for (int i = 0; i < 3; i++) At(list.transform, "row" + i, typeof(Text), typeof(Button));
+            Func<string> rows = () => string.Join(" ", list.buff.Select(g => g.GetComponent<Text>().text));
+            list.SetInit(new ListOwner());
+            list.SetDataCount(5);
+            es.SetSelectedGameObject(list.buff[0]);
+            Assert.Equal("item0 item1 item2", rows());
+
+            Assert.Equal("row1 row2 row2", Walk("Down", "Down", "Down"));
+            Assert.Equal("item1 item2 item3", rows());
+
+            Assert.Equal("row2 row0", Walk("Down", "Down"));
+            Assert.Equal("item2 item3 item4", rows());
+        }
+
+        // ---- navigation wiring ----
+
+        // A column (MissionControl's list): Down/Up go through the rows and wrap at both ends.
+        [Fact]
+        public void VerticalSetterWiresAWrappingColumn()
+        {
+            EventSystem es = NewEventSystem();
+            GameObject[] rows = Buttons("row", 3);
+            NavigationSetters.VerticalSetter(rows);
+            es.SetSelectedGameObject(rows[0]);
+
+            Assert.Equal("row1 row2 row0 row2", Walk("Down", "Down", "Down", "Up"));
+        }
+
+        // A grid two wide (the unit lists): neighbours by row and column; the edges lead where the
+        // block's own navigation leads.
+        [Fact]
+        public void GridEdgesLeadToTheControlsAroundTheBlock()
+        {
+            EventSystem es = NewEventSystem();
+            Selectable[] cells = NavigationSetters.ConvertArray(Buttons("cell", 4));
+            Selectable[] around = NavigationSetters.ConvertArray(Buttons("out", 2));
+            NavigationSetters.SetterSelectable(cells, 2);
+            NavigationSetters.SideSetterSelectable(cells, new Navigation { selectOnUp = around[0], selectOnDown = around[1] });
+            es.SetSelectedGameObject(cells[0].gameObject);
+
+            Assert.Equal("cell1 cell3 out1", Walk("Right", "Down", "Down"));
+            es.SetSelectedGameObject(cells[2].gameObject);
+            Assert.Equal("cell0 out0", Walk("Up", "Up"));
+        }
+
+        class Block : ComponentsBase
+        {
+        }
+
+        // ComponentsBase's grid setter (the battle commands): rows and columns, no wrapping at the edges.
+        [Fact]
+        public void ComponentsBaseGridSetterStopsAtTheEdges()
+        {
+            EventSystem es = NewEventSystem();
+            GameObject[] cells = Buttons("cell", 4);
+#pragma warning disable 0612
+            new GameObject("Block").AddComponent<Block>().SelectbleEventSetter(cells, 2);
+#pragma warning restore 0612
+            es.SetSelectedGameObject(cells[0]);
+
+            Assert.Equal("cell0 cell1 cell1 cell3 cell3 cell2", Walk("Left", "Right", "Right", "Down", "Down", "Left"));
+        }
+
+        // ---- attribute-driven lookup ----
+
+        // [SetComponent] fills a field from the object at its path, and an array from the formatted
+        // path for each index up to its count (Product0, Product1).
+        [Fact]
+        public void SetComponentFillsFieldsAndCountedArraysFromTheirPaths()
+        {
+            var go = new GameObject("limit0");
+            go.SetActive(false);
+            var block = go.AddComponent<InvestmentResourceBlockHandler>();
+            foreach (string p in new[] { "Product0", "Product1", "Inv0", "Button" }) At(go.transform, p, typeof(Text), typeof(valueControl));
+            GameObject comp = At(go.transform, "comp");
+            block.AttributeCheckComponents(false);
+            go.SetActive(true);
+
+            var d = new DataSet.ResourceData();
+            block.DataDaraw(d);
+
+            Assert.Equal(d.limit.ToString(), go.transform.Find("Product0").GetComponent<Text>().text);
+            Assert.Equal((d.limit + DataSet.HDDataSetDef.ADDLIMIT).ToString(), go.transform.Find("Product1").GetComponent<Text>().text);
+            Assert.False(comp.activeSelf);
+        }
+    }
+}

@@ -2,7 +2,9 @@
 // makes the EventSystem a Unity scene would hold, loads the boot scene, runs the frame loop on the
 // input lines and prints the screen (the active scene, the selected object, every active Text).
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text;
+using RootManagers;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -15,7 +17,7 @@ namespace Player
         /// <summary>
         /// Simulated seconds run after each input line, time for the screens' motions to settle.
         /// </summary>
-        public static float SettleSeconds = 2f;
+        public static float SettleSeconds = 4f;
 
         /// <summary>
         /// Simulated seconds run after the boot scene loads (the logo holds a few seconds).
@@ -29,6 +31,7 @@ namespace Player
         public static void Boot()
         {
             EngineHost.Reset();
+            FreshStatics();
             EngineHost.SceneLoader = SceneTable.Load;
             EngineHost.PrefabLoader = SceneTable.LoadPrefab;
 
@@ -36,8 +39,23 @@ namespace Player
             es.AddComponent<EventSystem>();
             Object.DontDestroyOnLoad(es);
 
-            SceneManager.LoadScene(RootManagers.RootManager.titleSceneName);
+            SceneManager.LoadScene(RootManager.titleSceneName);
             EngineHost.RunSeconds(BootSeconds);
+        }
+
+        /// <summary>
+        /// The game's statics that a new process starts without (the node graph and the game data are
+        /// made on first use), so that a second Boot in one process starts as the first did.
+        /// </summary>
+        static void FreshStatics()
+        {
+            const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+            foreach (string f in new[] { "m_nodedatas", "m_nodesystemdatas", "m_nodeEvent", "m_sceneEvent" })
+                typeof(RootManager).GetField(f, Static).SetValue(null, null);
+            typeof(RootManager).GetField("backupFile", Static).SetValue(null, "none");
+            RootManager.isStart = false;
+            typeof(GameDatas).GetField("m_instance", Static).SetValue(null, null);
+            GameDatas.isLoaded = false;
         }
 
         /// <summary>

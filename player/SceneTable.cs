@@ -25,10 +25,15 @@ namespace Player
             { "RootManagerEnd", s => s.Root<RootManager>("RootManager", r => r.mode = 2) },
             // node scene type "SplashScene": the picture holds, then the node ends (RootManagerEnd)
             { "SplashScene", s => { s.Root<SplashSceneControl>("Splash", c => SceneBuilder.Set(c, "m_startTitle", "RootManagerEnd")); s.Modal(); } },
+            // node scene type "MovieScene": the movie plays, then the node ends
+            { "MovieScene", s => { s.Root<moviePlayControl>("Movie"); s.Modal(); } },
             { "TitleMenu", TitleMenu },
             { "MainScene", MainScene },
             // added to MainScene by its CoreModalControl
             { "SaveLoadScene", s => SaveLoad(s) },
+            // a game scene opened directly (DebugRootManagerStart): RootManager mode -1 loads save
+            // slot debugStartNumber (0, the quick save)
+            { "DebugInitGameScene", s => s.Root<RootManager>("RootManager", r => r.mode = -1) },
             // the story layer (StoryScenes): adventure, scenario check / debug, extras pages
             { "avgViews", StoryScenes.AvgViews },
             { "AvgCheck", StoryScenes.AvgCheck },
@@ -150,7 +155,8 @@ namespace Player
             main.firstSelected = menus[0].gameObject;
             Button(main, "MissionDone", main, "onMissionDone", -1, "MissionDone");
             Button(main, "MapDone", main, "onMapDone", -1, "MapDone");
-            s.Modal("SaveLoadScene");
+            SceneBuilder.Set(menu, "_helpImage", "help/main01;help/main02");
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         // The save/load list: eleven slots (0 quick save, 1..10 of the page), eleven page tabs,
@@ -159,7 +165,9 @@ namespace Player
         {
             SaveLoadControl c = s.Root<SaveLoadControl>("SaveLoad", ctl =>
             {
-                SaveLoadView v = s.Script<SaveLoadView>(ctl.gameObject);
+                // the detail panel of the selected slot shows with the list
+                SaveLoadView v = s.Script<SaveLoadView>(ctl.gameObject, view => SceneBuilder.Set(view, "m_saveloadInfoHandler",
+                    SceneBuilder.Child<SaveloadInfoHandler>(ctl, "Panel/InfoPanel")));
                 SceneBuilder.Set(ctl, "m_ViewBase", v);
             });
             GameObject[] slots = SceneBuilder.Get<GameObject[]>(c.GetComponent<SaveLoadView>(), "m_pageButtons");
@@ -176,13 +184,14 @@ namespace Player
                 SceneBuilder.Child<Toggle>(tab, "Page" + p).group = tab;
             SceneBuilder.Child<Button>(tab, "<<-").onClick.AddPersistentListener(c, "OnPageMoveCount", -1);
             SceneBuilder.Child<Button>(tab, "->>").onClick.AddPersistentListener(c, "OnPageMoveCount", 1);
+            SceneBuilder.Child<Text>(c, "Panel/ButtonPanel/TitleTextImage/TitleText");
             Button(c, "Panel/ButtonPanel/ButtonExec", c, "OnSaveLoadSkip", -1);
             // delete acts on the selected slot, as its own delete button does
             Button del = SceneBuilder.Child<Button>(c, "Panel/ButtonPanel/ButtonDel");
             del.onClick.AddListener(() =>
             {
                 int i = Array.IndexOf(slots, EventSystem.current.currentSelectedGameObject);
-                if (i >= 0) slots[i].GetComponent<SaveloadButtonHandler>().transform.Find("DeleteButton").GetComponent<Button>().onClick.Invoke();
+                if (i >= 0) CoreModalControl.ExecuteEventClick(slots[i].transform.Find("DeleteButton").gameObject);
             });
             SceneBuilder.Child<Button>(c, "Panel/ButtonPanel/ButtonR").onClick.AddPersistentListener(c, "Hide");
             SceneBuilder.Label(SceneBuilder.Get<Button>(c, "m_HomeButtom"), "タイトル");

@@ -129,7 +129,6 @@ namespace Player
 
             ImageViewerControl viewer = s.Root<ImageViewerControl>("ViewCanvas");
             SceneTable.Click(SceneBuilder.Child<Button>(viewer, "Panel/Button"), viewer, "OnPointerClick");
-            SceneBuilder.Get<GameObject>(viewer, "_Panel").SetActive(false);
             s.Modal();
         }
 
@@ -227,6 +226,7 @@ namespace Player
             {
                 Toggle t = SceneBuilder.Child<Toggle>(c, "Panel/Confirmation/Confirmation_0");
                 SceneBuilder.Label(t, "クリック待ち");
+                SceneBuilder.Set(SceneBuilder.Child<ToggleSelector>(c, "Panel/Confirmation"), "_toggles", new[] { t });
             });
             string[] batRows = { "Panel/Confirmation/Confirmation_0", "Panel/BattleSpeed", "Panel/BattleMoved", "Panel/BattleCry",
                 "Panel/Cutin", "Panel/Particle", "Panel/Script" };
@@ -246,13 +246,12 @@ namespace Player
                 SliderSelector slider = row.GetComponent<SliderSelector>();
                 if (side != null)
                 {
-                    SceneBuilder.Child<Text>(row, "Label");
                     side.SetTextSelect(new[] { "オフ", "オン" });
                     list.Add(side);
                 }
                 else if (slider != null)
                 {
-                    list.Add(row.GetComponentInChildren<Slider>());
+                    list.Add(row.GetComponentInChildren<Slider>(true));
                 }
                 else
                 {
@@ -290,8 +289,6 @@ namespace Player
                 s.Script<InfoCut3View>(stage.gameObject),
             };
             SceneBuilder.Set(info, "_cutins", cutins);
-            foreach (string panel in new[] { "cut1", "cut2", "cut3" })
-                stage.Find(panel).gameObject.SetActive(false);
 
             ActiveLogViewControl log = s.Root<ActiveLogViewControl>("ViewLog");
             Button close = SceneTable.Button(log, "Panel/CloseButton", log, "OnCloseDone", -1, "閉じる");
@@ -302,17 +299,17 @@ namespace Player
 
         /// <summary>
         /// DefaultHelpPrefab: the page picture with "page / pages", next, previous and close
-        /// (HelpCancelButton, which the help key clicks).
+        /// (HelpCancelButton, which the help key clicks); unlabelled, as a copy sits in every scene
+        /// that has a CoreModalControl.
         /// </summary>
         public static GameObject HelpPrefab()
         {
             var go = new GameObject("DefaultHelpPrefab");
             HelpControl help = (HelpControl)Placeholders.Add(go, typeof(HelpControl));
-            Button next = SceneTable.Button(help, "Stage/panel/NextButton", help, "OnNextDone", -1, "次へ");
-            SceneTable.Button(help, "Stage/panel/RevButton", help, "OnRevDone", -1, "前へ");
-            SceneTable.Button(help, "Stage/panel/HelpCancelButton", help, "OnCloseDone", -1, "閉じる");
+            Button next = SceneTable.Button(help, "Stage/panel/NextButton", help, "OnNextDone");
+            SceneTable.Button(help, "Stage/panel/RevButton", help, "OnRevDone");
+            SceneTable.Button(help, "Stage/panel/HelpCancelButton", help, "OnCloseDone");
             help.firstSelected = next.gameObject;
-            SceneBuilder.Get<ViewObjectData>(help, "_Target").gameObject.SetActive(false);
             return go;
         }
     }

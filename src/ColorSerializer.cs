@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// シリアライズ可能なカラー（BinaryFormatter 用に UnityEngine.Color を置き換える）
@@ -30,18 +29,5 @@ public class ColorSerializer
         this.g = d.g;
         this.b = d.b;
         this.a = d.a;
-    }
-
-    public ColorSerializer(Color c)
-    {
-        this.r = c.r;
-        this.g = c.g;
-        this.b = c.b;
-        this.a = c.a;
-    }
-
-    public Color Get()
-    {
-        return new Color(r, g, b, a);
     }
 }

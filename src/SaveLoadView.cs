@@ -250,7 +250,7 @@ public class SaveLoadView : ViewBase {
 	public void OnPageMove(int n)
 	{
 		GameDatas.Instance.systemData.currentUserPage = n;
-		Toggle[] toggles = m_pageButton.GetComponentsInChildren<Toggle>();
+		Toggle[] toggles = m_pageButton.GetComponentsInChildren<Toggle>(true);
 
 		// The page number is used directly as the toggle index, so the Tab group needs at least 11
 		// toggles, in page order.

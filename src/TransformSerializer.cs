@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// シリアライズ可能なトランスフォーム（位置・角度(Euler)・スケール）
@@ -25,21 +24,5 @@ public class TransformSerializer
         this.position = new Vector3Serializer(d.position);
         this.rotation = new Vector3Serializer(d.rotation);
         this.scale = new Vector3Serializer(d.scale);
-    }
-
-    public TransformSerializer(Transform t)
-    {
-        this.position = new Vector3Serializer(t.localPosition);
-        this.rotation = new Vector3Serializer(t.localEulerAngles);
-        this.scale = new Vector3Serializer(t.localScale);
-    }
-
-    /// <summary>値をトランスフォームへ反映する
-    /// </summary>
-    public void Set(Transform t)
-    {
-        t.localPosition = position.Get();
-        t.localEulerAngles = rotation.Get();
-        t.localScale = scale.Get();
     }
 }

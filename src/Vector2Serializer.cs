@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// シリアライズ可能な Vector2
@@ -9,12 +8,6 @@ public class Vector2Serializer
 {
     public float x;
     public float y;
-
-    public Vector2Serializer()
-    {
-        this.x = 0.0f;
-        this.y = 0.0f;
-    }
 
     public Vector2Serializer(float x, float y)
     {
@@ -28,16 +21,5 @@ public class Vector2Serializer
     {
         this.x = d.x;
         this.y = d.y;
-    }
-
-    public Vector2Serializer(Vector2 v)
-    {
-        this.x = v.x;
-        this.y = v.y;
-    }
-
-    public Vector2 Get()
-    {
-        return new Vector2(x, y);
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// シリアライズ可能な Vector3
@@ -32,17 +31,5 @@ public class Vector3Serializer
         this.x = d.x;
         this.y = d.y;
         this.z = d.z;
-    }
-
-    public Vector3Serializer(Vector3 v)
-    {
-        this.x = v.x;
-        this.y = v.y;
-        this.z = v.z;
-    }
-
-    public Vector3 Get()
-    {
-        return new Vector3(x, y, z);
     }
 }

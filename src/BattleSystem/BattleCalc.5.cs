@@ -277,7 +277,7 @@ namespace BattleSystem
             atk.panelEnv = (pEnv != null) ? pEnv : new List<string>();
             if ((scnam == null) && (scser == null))
             {
-                atk.script = null;
+                atk.script.Clear();
             }
             else
             {

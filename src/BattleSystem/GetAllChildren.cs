@@ -27,8 +27,9 @@ namespace BattleSystem
 		/// <param name="allChildren">All children.</param>
 		public static void GetChildren(GameObject obj, ref List<GameObject> allChildren)
 		{
-			// Finds the object's own Transform first, so the walk starts at obj itself.
-			Transform children = obj.GetComponentInChildren<Transform>();
+			// Finds the object's own Transform first, so the walk starts at obj itself (inactive objects
+			// included: hidden panels and their hidden children are walked too).
+			Transform children = obj.GetComponentInChildren<Transform>(true);
 			if (children.childCount == 0) {
 				return;
 			}

@@ -19,7 +19,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_gameObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
         static readonly Queue<string> s_inputs = new Queue<string>();
-        static readonly List<KeyValuePair<Object, double>> s_destroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> s_destroys = new List<Object>();
         static readonly List<SceneLoad> s_sceneLoads = new List<SceneLoad>();
         static readonly List<string> s_loadedScenes = new List<string>();
 
@@ -92,8 +92,8 @@ namespace UnityEngine
 
         public static void RunSeconds(float seconds)
         {
-            double end = Time.s_unscaledTime + seconds - 1e-6;
-            while (Time.s_unscaledTime < end) Frame();
+            double end = Time.s_time + seconds - 1e-6;
+            while (Time.s_time < end) Frame();
         }
 
         public static void Reset()
@@ -174,16 +174,13 @@ namespace UnityEngine
 
         // ---- destruction ----
 
-        internal static void QueueDestroy(Object obj, double time)
-        {
-            s_destroys.Add(new KeyValuePair<Object, double>(obj, time));
-        }
+        internal static void QueueDestroy(Object obj) { s_destroys.Add(obj); }
 
         static void RunDestroys()
         {
-            var due = s_destroys.Where(d => d.Value <= Time.s_time + 1e-6).ToList();
-            s_destroys.RemoveAll(d => d.Value <= Time.s_time + 1e-6);
-            foreach (var d in due) DestroyNow(d.Key);
+            Object[] due = s_destroys.ToArray();
+            s_destroys.Clear();
+            foreach (Object o in due) DestroyNow(o);
         }
 
         internal static void DestroyNow(Object obj)

@@ -17,8 +17,6 @@ namespace UnityEngine
         internal bool m_isAsset;   // part of a prefab asset (built by EngineHost.PrefabLoader)
         RectTransform m_transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, true) { }
 
         public GameObject(string name, params Type[] components) : this(name, true)
@@ -51,6 +49,7 @@ namespace UnityEngine
             }
         }
 
+        // the host tags its camera "MainCamera" (Camera.main), as a Unity scene does
         public string tag { get { return m_tag; } set { m_tag = value; } }
 
         public void SetActive(bool value)
@@ -96,16 +95,12 @@ namespace UnityEngine
             return c;
         }
 
-        internal IEnumerable<Component> LiveComponents()
-        {
-            return m_components.Where(c => !c.m_destroyed);
-        }
-
         public T GetComponent<T>()
         {
             return (T)(object)GetComponent(typeof(T));
         }
 
+        // the first live component that is a type (a class, a base class or an interface)
         public Component GetComponent(Type type)
         {
             foreach (Component c in m_components)
@@ -113,41 +108,21 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components)
-                if (!c.m_destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
-            return GetComponents(typeof(T)).Cast<T>().ToArray();
+            return Components(typeof(T)).Cast<T>().ToArray();
         }
 
-        public Component[] GetComponents(Type type)
+        IEnumerable<Component> Components(Type type)
         {
             return m_components.Where(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
         }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return ComponentsInChildren(type, includeInactive).FirstOrDefault();
+            return (T)(object)ComponentsInChildren(typeof(T), includeInactive).FirstOrDefault();
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -157,26 +132,11 @@ namespace UnityEngine
             return ComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return ComponentsInChildren(type, includeInactive).ToArray();
-        }
-
-        // this object and its descendants, depth first in sibling order
+        // this object and its descendants, depth first in sibling order; inactive ones only if asked
         IEnumerable<Component> ComponentsInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) yield break;
-            foreach (Component c in GetComponents(type)) yield return c;
+            foreach (Component c in Components(type)) yield return c;
             foreach (Transform child in m_transform.m_children.ToArray())
             {
                 if (child.m_destroyed) continue;
@@ -184,35 +144,17 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-
-        public Component GetComponentInParent(Type type, bool includeInactive)
-        {
-            return ComponentsInParent(type, includeInactive).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            return ComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
-        IEnumerable<Component> ComponentsInParent(Type type, bool includeInactive)
+        // this object and its parents, the active ones
+        public T GetComponentInParent<T>()
         {
             for (Transform t = m_transform; t != null; t = t.parent)
             {
                 GameObject go = t.gameObject;
-                if (!includeInactive && !go.activeInHierarchy) continue;
-                foreach (Component c in go.GetComponents(type)) yield return c;
+                if (!go.activeInHierarchy) continue;
+                Component c = go.GetComponent(typeof(T));
+                if (c != null) return (T)(object)c;
             }
+            return default(T);
         }
 
         // ---- searches ----

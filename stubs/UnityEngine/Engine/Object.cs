@@ -47,22 +47,20 @@ namespace UnityEngine
 
         // ---- destruction ----
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-        public static void Destroy(Object obj, float t)
+        // at the end of the frame
+        public static void Destroy(Object obj)
         {
             if (IsNull(obj)) return;
-            EngineHost.QueueDestroy(obj, Time.time + t);
+            EngineHost.QueueDestroy(obj);
         }
 
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        public static void DestroyImmediate(Object obj)
         {
             if (IsNull(obj)) return;
             EngineHost.DestroyNow(obj);
         }
 
+        // keeps a root object (and what is below it) when a scene loads
         public static void DontDestroyOnLoad(Object target)
         {
             if (IsNull(target)) return;
@@ -81,12 +79,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            return FindObjectsOfType(type).FirstOrDefault();
+            return (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
         }
 
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -95,7 +88,7 @@ namespace UnityEngine
         }
 
         // active objects and enabled behaviours only, as in Unity
-        public static Object[] FindObjectsOfType(Type type)
+        static Object[] FindObjectsOfType(Type type)
         {
             var found = new List<Object>();
             foreach (GameObject go in EngineHost.AllGameObjects)
@@ -113,59 +106,24 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // ---- instantiation ----
+        // ---- instantiation: a copy of the object (with its hierarchy), awake if active ----
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Clone(original, null, false, null, null);
+            return (T)Clone(original, null, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Clone(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Clone(original, parent, worldPositionStays, null, null);
+            return (T)Clone(original, parent, null, null);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Clone(original, null, false, position, rotation);
+            return (T)Clone(original, null, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Clone(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Clone(original, parent, false, position, rotation);
-        }
-
-        static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject;
@@ -184,7 +142,7 @@ namespace UnityEngine
             GameObject clone = ObjectCloner.CloneHierarchy(srcGo, map);
             clone.name = srcGo.name + "(Clone)";
             Transform t = clone.transform;
-            if (parent != null) t.SetParent(parent, worldStays);
+            if (parent != null) t.SetParent(parent, false);
             if (position.HasValue) t.position = position.Value;
             if (rotation.HasValue) t.rotation = rotation.Value;
             // Awake / OnEnable on the clones once every field is in place

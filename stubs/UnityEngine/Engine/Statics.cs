@@ -5,32 +5,29 @@ using System.IO;
 
 namespace UnityEngine
 {
+    // simulated time: each frame adds EngineHost.FrameTime, no real time passes
     public static class Time
     {
-        internal static double s_time, s_unscaledTime;
-        static float s_deltaTime, s_timeScale = 1f;
+        internal static double s_time;
+        static float s_deltaTime;
         static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static float timeScale { get { return s_timeScale; } set { s_timeScale = value; } }
         public static int frameCount { get { return s_frameCount; } }
-        // the player's clock is the simulated one: no real time passes
-        public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
+        public static float realtimeSinceStartup { get { return (float)s_time; } }
 
         internal static void Advance(float frameTime)
         {
             s_frameCount++;
-            s_unscaledTime += frameTime;
-            s_deltaTime = frameTime * s_timeScale;
-            s_time += s_deltaTime;
+            s_deltaTime = frameTime;
+            s_time += frameTime;
         }
 
         internal static void Reset()
         {
-            s_time = s_unscaledTime = 0;
+            s_time = 0;
             s_deltaTime = 0f;
-            s_timeScale = 1f;
             s_frameCount = 0;
         }
     }

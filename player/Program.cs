@@ -25,6 +25,7 @@ namespace Player
                 Host.Input(line);
                 screen.Write(Host.Screen());
             }
+            if (EngineHost.QuitRequested) screen.WriteLine("== quit");
             screen.Flush();
             return 0;
         }

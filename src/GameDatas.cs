@@ -57,7 +57,7 @@ public partial class GameDatas {
 	void Initialize() {
 		startPlayTimes = DateTime.Now;
 		gamePlayTimes = 0;
-		systemData = new systemDataSet();
+		systemData = loadSystemDatas();
 		rootManagerSave = new RootManagerSaveSet();
 		avgDataUser = new avgDataControlUser();
 		optoinData = new OptionDataSets();

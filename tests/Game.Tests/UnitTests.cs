@@ -93,14 +93,13 @@ namespace Game.Tests
                 u.skills.skills.BattleInitSkillExecCalc(player, enemy);
             }
             enemy.ExecSkillD();
-            player.ExecSkillD();
 
             Assert.Equal(10, enemy.wall);
         }
 
         // 開幕 and 継続 run in phases: u002's C001 (術式増幅, Passive1, 開幕継続, power 10) raises
         // the unit's amplification in phase 1 of the opening and again in phase 1 of the
-        // continuing timing, and not in the other phases.
+        // continuing timing, and not in the other phases; nor at オール, whose flags it lacks.
         [Fact]
         public void OpeningAndContinuingSkillRunsInItsPhase()
         {
@@ -118,6 +117,9 @@ namespace Game.Tests
 
             u.skills.skills.BattleRoundContinueSkillExecCalc0(player, enemy);
             u.skills.skills.BattleRoundContinueSkillExecCalc1(player, enemy);
+            Assert.Equal(20, u.battle.CalcC001);
+
+            u.skills.skills.AllTimingSkillExecCalc(player, enemy, u);
             Assert.Equal(20, u.battle.CalcC001);
         }
 

@@ -294,9 +294,8 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
+        // a default Unity camera: perspective, 60 degrees high
+        const float fieldOfView = 60f;
 
         float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -315,8 +314,6 @@ namespace UnityEngine
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            if (orthographic)
-                return new Vector3(0.5f + p.x / (2f * orthographicSize * aspect), 0.5f + p.y / (2f * orthographicSize), p.z);
             float h = p.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
             if (Math.Abs(h) < 1E-06f) return new Vector3(0.5f, 0.5f, p.z);
             return new Vector3(0.5f + p.x / (2f * h * aspect), 0.5f + p.y / (2f * h), p.z);

@@ -26,17 +26,13 @@ namespace UnityEngine
 
         public float progress { get { return m_progress; } }
 
+        // false holds a scene load at progress 0.9 until it is set true
         public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
-
-        public event Action<AsyncOperation> completed;
 
         internal void Complete()
         {
             m_progress = 1f;
             m_isDone = true;
-            if (completed != null) completed(this);
         }
     }
 

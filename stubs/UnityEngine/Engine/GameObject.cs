@@ -17,14 +17,12 @@ namespace UnityEngine
         internal bool m_isAsset;   // part of a prefab asset (built by EngineHost.PrefabLoader)
         RectTransform m_transform;
 
-        public GameObject(string name) : this(name, true) { }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
+        public GameObject(string name, params Type[] components) : this(name)
         {
             foreach (Type t in components) AddComponent(t);
         }
 
-        internal GameObject(string name, bool register)
+        public GameObject(string name)
         {
             this.name = name;
             m_transform = new RectTransform();

@@ -254,10 +254,10 @@ namespace UnityEngine
         public float height { get { return m_Height; } set { m_Height = value; } }
         public Vector2 size { get { return new Vector2(m_Width, m_Height); } }
         public Vector2 min { get { return new Vector2(m_XMin, m_YMin); } }
-        public float xMin { get { return m_XMin; } }
-        public float yMin { get { return m_YMin; } }
-        public float xMax { get { return m_XMin + m_Width; } }
-        public float yMax { get { return m_YMin + m_Height; } }
+        internal float xMin { get { return m_XMin; } }
+        internal float yMin { get { return m_YMin; } }
+        internal float xMax { get { return m_XMin + m_Width; } }
+        internal float yMax { get { return m_YMin + m_Height; } }
 
         public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
         public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }

@@ -35,7 +35,7 @@ namespace UnityEngine
         static GameObject CreateCopies(GameObject src, Transform parent, Dictionary<Object, Object> map,
             List<KeyValuePair<Component, Component>> pairs)
         {
-            var go = new GameObject(src.name, false);
+            var go = new GameObject(src.name);
             go.m_activeSelf = src.m_activeSelf;
             go.m_tag = src.m_tag;
             map[src] = go;

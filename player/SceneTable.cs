@@ -43,6 +43,10 @@ namespace Player
             // added to a scene by its CoreModalControl: option panels, notices with the activity log
             { "OptionScene", StoryScenes.Options },
             { "InformationScene", StoryScenes.Information },
+            // the battle (BattleScenes)
+            { "BattleScene", BattleScenes.Battle },
+            { "BattleSelecter", BattleScenes.Selecter },
+            { "EventBattleScene", BattleScenes.EventBattle },
         };
 
         /// <summary>

@@ -385,7 +385,7 @@ namespace DataSet
         /// <summary>パッシブ回数の「設定済み」ビットと回数の部分</summary>
         public const int COUNTPASSIVE = 0x10000;
         public const int COUNTPASSIVEAREA = 0xFFFF;
-        public static readonly string STRBATTLECALC = "BattleCalc";
+        public static readonly string STRBATTLECALC = "CanvasUi";
         public static readonly string STRT038 = "T038";
         public static readonly string STRTAGNONE = "none";
         public static readonly string STRTAGNONBGM = "none";

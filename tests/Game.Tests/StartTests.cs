@@ -1,0 +1,226 @@
+using System;
+using System.IO;
+using System.Linq;
+using Player;
+using RootManagers;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The start's jobs, driven as a player drives them: the player boots, input lines go through the
+    // frame loop (clicks on the title, the main menu, the save list and the dialog box), and the story
+    // graph advances through the scene loader.
+    public class StartTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "starttests-" + Guid.NewGuid().ToString("N"));
+
+        public StartTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            Host.Boot();
+        }
+
+        public void Dispose()
+        {
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        }
+
+        // ---- helpers ----
+
+        static void Do(params string[] lines)
+        {
+            foreach (string l in lines) Host.Input(l);
+        }
+
+        static RootManagerSaveSet Flow { get { return GameDatas.Instance.rootManagerSave; } }
+
+        static int[] Flags { get { return GameDatas.Instance.userData.Flags; } }
+
+        string Slot(int n) { return Path.Combine(dir, "user" + n.ToString("000") + ".sav"); }
+
+        static bool Visited(string file, int id)
+        {
+            return Flow.isNodes.Any(n => n.file == file && n.id == id);
+        }
+
+        static bool Shows(string text)
+        {
+            return Host.Texts().Any(t => t.EndsWith(": " + text));
+        }
+
+        static string SlotTitle(int button)
+        {
+            string line = Host.Texts().First(t => t.StartsWith("SaveLoad/Panel/ListPanel/saveload_" + button + "/TextTitle/Text: "));
+            return line.Substring(line.IndexOf(": ") + 2);
+        }
+
+        static void AssertAt(string scene, int node, string file = "rootnode_k")
+        {
+            Assert.True(EngineHost.ActiveSceneName == scene, Host.Screen());
+            Assert.Equal(file, Flow.currentNode.file);
+            Assert.Equal(node, Flow.currentNode.id);
+        }
+
+        // ---- boot and the graph ----
+
+        // Boot (node 0) passes the logo (1) and stops on the title menu (2).
+        [Fact]
+        public void BootReachesTheTitleMenu()
+        {
+            AssertAt("TitleMenu", 2);
+            Assert.True(Visited("rootnode_k", 0) && Visited("rootnode_k", 1));
+            Assert.True(Shows("はじめから") && Shows("つづきから"), Host.Screen());
+        }
+
+        // The title's buttons leave node 2 by the out-link their label names.
+        [Theory]
+        [InlineData("NewGame", 3, 60, "MainScene", 8)]
+        [InlineData("Extra", 60, 3, "ExtraScene", 61)]
+        public void TitleLabelPicksTheOutLink(string button, int taken, int notTaken, string scene, int node)
+        {
+            Do("click " + button);
+            AssertAt(scene, node);
+            Assert.True(Visited("rootnode_k", taken));
+            Assert.False(Visited("rootnode_k", notTaken));
+        }
+
+        // Node 11 branches by the chosen mission's label; a mission without a link goes on by "next".
+        [Theory]
+        [InlineData("s601", 27, 12)]
+        [InlineData("m01", 12, 27)]
+        [InlineData("q999", 12, 27)]
+        public void MissionLabelPicksTheBranch(string mission, int taken, int notTaken)
+        {
+            Do("click NewGame");
+            GameDatas.Instance.userData.gameData.mission = mission;
+            RootManager.GoToRootNode(11, null);
+            Do("wait");
+            Assert.True(Visited("rootnode_k", taken), Host.Screen());
+            Assert.False(Visited("rootnode_k", notTaken));
+            Assert.Equal("avgViews", EngineHost.ActiveSceneName);
+        }
+
+        // New game runs node 7's sub-call through rootnode_sub to its return node and comes back to
+        // node 8 of the calling file with the call stack empty.
+        [Fact]
+        public void SubCallReturnsToTheCaller()
+        {
+            Do("click NewGame");
+            Assert.True(Visited("rootnode_sub", 0) && Visited("rootnode_sub", 5));
+            AssertAt("MainScene", 8);
+            Assert.Empty(Flow.stackList);
+        }
+
+        // ---- save, load, delete ----
+
+        // Saved on the main menu, then back at the title with the state changed, "continue" loads the
+        // slot: the saved node's screen, the saved state, and isLoaded while the node resumes.
+        // The confirmation's "no" saves nothing.
+        [Fact]
+        public void SaveThenLoadRestoresNodeAndState()
+        {
+            Do("click NewGame");
+            Flags[200] = 7;
+            Do("click Save", "click saveload_1", "click noButton");
+            Assert.False(File.Exists(Slot(1)), "no must not save");
+            Do("click saveload_1", "click yesButton");
+            Assert.True(File.Exists(Slot(1)), Host.Screen());
+
+            Do("click ButtonH", "click yesButton");
+            AssertAt("TitleMenu", 2);
+            Flags[200] = 0;
+
+            Do("click Continue", "click saveload_1");
+            object before = GameDatas.Instance.userData;
+            EngineHost.SendInput("click yesButton");
+            for (int i = 0; i < 600 && GameDatas.Instance.userData == before; i++) EngineHost.Frame();
+            Assert.True(GameDatas.isLoaded);
+            Do("wait");
+            AssertAt("MainScene", 8);
+            Assert.Equal(7, Flags[200]);
+        }
+
+        // Quick save writes slot 0; quick load brings its state back.
+        [Fact]
+        public void QuickSaveThenQuickLoad()
+        {
+            Do("click NewGame");
+            Flags[200] = 5;
+            Do("click QuickSave");
+            if (Shows("はい")) Do("click yesButton");
+            Assert.True(File.Exists(Slot(0)), Host.Screen());
+
+            Flags[200] = 0;
+            Do("click QuickLoad");
+            if (Shows("はい")) Do("click yesButton");
+            AssertAt("MainScene", 8);
+            Assert.Equal(5, Flags[200]);
+        }
+
+        // The delete key on the selected slot asks first: no keeps the file, yes removes it and the
+        // slot shows empty.
+        [Fact]
+        public void DeleteEmptiesTheSelectedSlot()
+        {
+            Do("click NewGame", "click Save", "click saveload_1", "click yesButton");
+            Assert.True(File.Exists(Slot(1)));
+            Assert.NotEqual("セーブデータがありません", SlotTitle(1));
+
+            Do("ResetMode", "click noButton");
+            Assert.True(File.Exists(Slot(1)), "no must not delete");
+            Do("ResetMode", "click yesButton");
+            Assert.False(File.Exists(Slot(1)), Host.Screen());
+            Assert.Null(GameDatas.Instance.savedataList[1]);
+            Assert.Equal("セーブデータがありません", SlotTitle(1));
+        }
+
+        // The page arrow moves slot 1 of the list to data slot 11 of page 1.
+        [Fact]
+        public void NextPageSavesToItsOwnSlot()
+        {
+            Do("click NewGame", "click Save", "click ->>");
+            Assert.True(Shows("No. 11"), Host.Screen());
+            Do("click saveload_1", "click yesButton");
+            Assert.True(File.Exists(Slot(11)), Host.Screen());
+            Assert.False(File.Exists(Slot(1)));
+        }
+
+        // The chapter's end autosaves to slot 100 + chapter, shown on the last page of the list.
+        [Fact]
+        public void ChapterEndAutosaves()
+        {
+            Do("click NewGame");
+            int chapter = Flags[84] + 1;
+            RootManager.GoToRootNode(24, null);
+            Do("wait");
+            AssertAt("MainScene", 8);
+            Assert.True(File.Exists(Slot(100 + chapter)), "autosave " + (100 + chapter));
+
+            Do("click Load", "click <<-");
+            Assert.True(Shows("No. " + (100 + chapter)), Host.Screen());
+            Assert.EndsWith("-AutoSave-", SlotTitle(chapter));
+        }
+
+        // ---- dialogs and quit ----
+
+        // Quit asks first: no keeps the game running, yes quits (and the system data is written).
+        [Fact]
+        public void QuitAsksForConfirmation()
+        {
+            Do("click NewGame", "Quit");
+            Assert.True(Shows("ゲームを終了しますか？"), Host.Screen());
+            Do("click noButton");
+            Assert.False(EngineHost.QuitRequested);
+            Assert.False(Shows("ゲームを終了しますか？"));
+            AssertAt("MainScene", 8);
+
+            File.Delete(Path.Combine(dir, "system.sav"));
+            Do("Quit", "click yesButton");
+            Assert.True(EngineHost.QuitRequested);
+            Assert.True(File.Exists(Path.Combine(dir, "system.sav")));
+        }
+    }
+}

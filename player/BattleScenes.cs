@@ -1,6 +1,4 @@
-// Scene table entries for the battle (SceneTable.Scenes):
-//   { "BattleScene", BattleScenes.Battle }, { "BattleSelecter", BattleScenes.Selecter },
-//   { "EventBattleScene", BattleScenes.EventBattle }
+// Scene table entries for the battle (SceneTable.Scenes): BattleScene, BattleSelecter.
 // Taken from the code: what the battle scripts find by name ("CanvasUi", "UiPanel", "DivisionText",
 // "CanvasWaitButton", "FinalResult", "Main Camera"), what CoreModalControl registers (every ControlBase),
 // the objects BattleView's fields must carry (GetComponent on them), the prefabs the code instantiates
@@ -424,32 +422,6 @@ namespace Player
             sel.encount.onValueChanged.AddPersistentListener(sel, "SetEncount");
             SceneBuilder.Label(sel.StartButton, "戦闘開始");
             sel.StartButton.onClick.AddPersistentListener(sel, "BattleStart");
-        }
-
-        // ---- EventBattleScene ----
-
-        // The event battle map (the main menu's first item while MapSelectorControl.battleMode):
-        // EventBattleControl with its view (the map picture, the menu panel) and the base info; its
-        // open motion moves the main camera and ends by opening the "MapSelector" panel, where the
-        // battle is chosen (MapSelectorControl.onDone -> RootManager.GoRootNode("battle")). The
-        // MapSelector panel is the map scene's; this scene holds the same one.
-        public static void EventBattle(SceneBuilder s)
-        {
-            GameObject camera = s.Root<Camera>("Main Camera").gameObject;
-            camera.tag = "MainCamera";
-            EventBattleControl ctl = s.Root<EventBattleControl>("EventBattle", c => SceneBuilder.Set(c, "m_ViewBase",
-                s.Script<EventBattleView>(c.gameObject, v => SceneBuilder.Set(v, "m_menuPanel", SceneBuilder.Child<MenuHandler>(v, "MenuPanelPrefab")))));
-            MenuHandler menu = ctl.GetComponentInChildren<MenuHandler>(true);
-            string[] items = { "Map", "Treatment", "Formation", "Equipment", "Barrack", "Research", "Info", "WinSkip",
-                "End", "Save", "Load", "QuickSave", "QuickLoad", "Option", "Help" };
-            var menus = new Selectable[items.Length];
-            for (int i = 0; i < items.Length; i++)
-                menus[i] = SceneTable.Button(menu, items[i], menu, "OnManuScene", i, items[i]);
-            SceneBuilder.Set(menu, "_menus", menus);
-            SceneBuilder.Set(menu, "_startTarget", menus[0].gameObject);
-            SceneTable.Button(ctl, "EasyWin", ctl, "OnEasyWinDone", -1, "EasyWin");
-            SceneTable.Button(ctl, "Next", ctl, "OnNextDone", -1, "Next");
-            s.Modal();
         }
     }
 }

@@ -56,6 +56,7 @@ namespace Player
             RootManager.isStart = false;
             typeof(GameDatas).GetField("m_instance", Static).SetValue(null, null);
             GameDatas.isLoaded = false;
+            DialogControl.Quiting = false;
         }
 
         /// <summary>

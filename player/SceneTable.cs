@@ -43,10 +43,19 @@ namespace Player
             // added to a scene by its CoreModalControl: option panels, notices with the activity log
             { "OptionScene", StoryScenes.Options },
             { "InformationScene", StoryScenes.Information },
+            // the strategy layer (StrategyScenes): mission select and clear, the maps, the menu's screens
+            { "MissionScene", StrategyScenes.MissionScene },
+            { "MissionClearScene", StrategyScenes.MissionClearScene },
+            { "MapScene", StrategyScenes.MapScene },
+            { "TreatmentScene", StrategyScenes.TreatmentScene },
+            { "FormationScene", StrategyScenes.FormationScene },
+            { "EquipmentScene", StrategyScenes.EquipmentScene },
+            { "BarrackScene", StrategyScenes.BarrackScene },
+            { "ResearchScene", StrategyScenes.ResearchScene },
             // the battle (BattleScenes)
             { "BattleScene", BattleScenes.Battle },
             { "BattleSelecter", BattleScenes.Selecter },
-            { "EventBattleScene", BattleScenes.EventBattle },
+            { "EventBattleScene", StrategyScenes.EventBattleScene },
         };
 
         /// <summary>

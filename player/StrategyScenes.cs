@@ -283,7 +283,7 @@ namespace Player
         // the three command buttons (battle or occupy / - / cancel, or surrender in an event
         // battle; MapSelectorControl sets their index and label), the unit info, and the menu bar
         // it finds as "SelectorMenuPanelPrefab".
-        static MapSelectorControl MapSelector(SceneBuilder s)
+        public static MapSelectorControl MapSelector(SceneBuilder s)
         {
             MapSelectorControl c = Screen<MapSelectorControl, MapSelectorView>(s, "MapSelector");
             foreach (string f in new[] { "m_Player", "m_Enemy", "m_Command", "m_Info" })
@@ -438,7 +438,7 @@ namespace Player
         }
 
         // The map's camera (with the vignette the selector darkens) and the point it looks at.
-        static void MapCamera(SceneBuilder s)
+        public static void MapCamera(SceneBuilder s)
         {
             GameObject cam = s.Root("Main Camera");
             cam.tag = "MainCamera";

@@ -632,6 +632,7 @@ namespace BattleSystem
 				for (int ii = 0; ii < battleDivision[side].unit.Length; ii++)
 				{
 					if (!battleDivision[side].CheckUnit(ii) || battleDivision[side].unit[ii].DEATH) continue;	// モデル情報が無い or 死亡は非表示
+					battleDivision[side].unit[ii].SetInitiative();
 					initiativeList.Add(new InitiativeData(side, ii, battleDivision[side].unit[ii], battleDivision[side].unit[ii].battle.initiative));
 				}
 			}

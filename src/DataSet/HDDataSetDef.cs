@@ -324,12 +324,12 @@ namespace DataSet
         public const int UNITDATA_SCRIPT = 5;
         public const int UNITDATA_WINCOMM = 3;
         public const int UNITDATA_IMAGE1 = 5;
-        public const int UNITDATASET_SKILLBASE = 4;
-        public const int UNITDATASET_LEADER = 1;
-        public const int UNITDATASET_SKILLETITLE = UNITDATA_SKILLTITLE;
+        public const int UNITDATASET_SKILLBASE = 8;
+        public const int UNITDATASET_LEADER = 2;
+        public const int UNITDATASET_SKILLETITLE = 2;
         public const int UNITDATASET_SKILLEQUIP = UNITDATA_SKILLEQUIP;
         public const int UNITDATASET_TRICK = UNITDATA_TRICK;
-        public const int UNITDATASET_TACTICS = UNITDATA_TACTICS;
+        public const int UNITDATASET_TACTICS = 5;
         public enum barrackIndex { barrack = 0, camp = 1 }
         public enum ENUMJOB { ブレイダー, ランサー, シューター, キャスター, ガーダー, デストロイヤー }
         public static readonly List<string> STRJOBNAME = new List<string> { "ブレイダー", "ランサー", "シューター", "キャスター", "ガーダー", "デストロイヤー" };

@@ -113,12 +113,14 @@ public class ResearchMatrixSet : ICloneable
 
 	public string [] openimage 		{ 
 		get{ return _openimage; }
+		private set{ _openimage = value; }
 	}
 
 	//--解放ユニットＩＤ
 
 	public int    [] opendata 	{ 
 		get{ return _opendata;}
+		private set{ _opendata = value; }
 	}
 
 	//--メダルリオンアイコンＮＯ
@@ -170,12 +172,14 @@ public class ResearchMatrixSet : ICloneable
 
 	public string [] function 		{ 
 		get{ return _function;} 
+		private set{ _function = value; }
 	}
 
 	//--インフォテキスト
 
 	public string [] infotext 		{ 
 		get{ return _infotext;}
+		private set{ _infotext = value; }
 	}
 
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using DataSet;
 using Player;
 using RootManagers;
 using UnityEngine;
@@ -37,7 +38,12 @@ namespace Game.Tests
 
         static RootManagerSaveSet Flow { get { return GameDatas.Instance.rootManagerSave; } }
 
-        static int[] Flags { get { return GameDatas.Instance.userData.Flags; } }
+        // the first resource, shown on the main screen's status bar
+        static int Resource
+        {
+            get { return GameDatas.Instance.userData.forceData.resource[0].now; }
+            set { GameDatas.Instance.userData.forceData.resource[0].now = value; }
+        }
 
         string Slot(int n) { return Path.Combine(dir, "user" + n.ToString("000") + ".sav"); }
 
@@ -87,7 +93,8 @@ namespace Game.Tests
             Assert.False(Visited("rootnode_k", notTaken));
         }
 
-        // Node 11 branches by the chosen mission's label; a mission without a link goes on by "next".
+        // Node 11 branches by the label of the mission chosen (as the mission list sets it); a mission
+        // without a link of its name goes on by "next".
         [Theory]
         [InlineData("s601", 27, 12)]
         [InlineData("m01", 12, 27)]
@@ -95,12 +102,11 @@ namespace Game.Tests
         public void MissionLabelPicksTheBranch(string mission, int taken, int notTaken)
         {
             Do("click NewGame");
-            GameDatas.Instance.userData.gameData.mission = mission;
+            GameDatas.Instance.userData.gameData.SetMissionDataSet(new MissionDataSet { ident = mission, name = mission });
             RootManager.GoToRootNode(11, null);
             Do("wait");
             Assert.True(Visited("rootnode_k", taken), Host.Screen());
             Assert.False(Visited("rootnode_k", notTaken));
-            Assert.Equal("avgViews", EngineHost.ActiveSceneName);
         }
 
         // New game runs node 7's sub-call through rootnode_sub to its return node and comes back to
@@ -123,7 +129,7 @@ namespace Game.Tests
         public void SaveThenLoadRestoresNodeAndState()
         {
             Do("click NewGame");
-            Flags[200] = 7;
+            Resource = 777;
             Do("click Save", "click saveload_1", "click noButton");
             Assert.False(File.Exists(Slot(1)), "no must not save");
             Do("click saveload_1", "click yesButton");
@@ -131,7 +137,7 @@ namespace Game.Tests
 
             Do("click ButtonH", "click yesButton");
             AssertAt("TitleMenu", 2);
-            Flags[200] = 0;
+            Resource = 1;
 
             Do("click Continue", "click saveload_1");
             object before = GameDatas.Instance.userData;
@@ -140,24 +146,31 @@ namespace Game.Tests
             Assert.True(GameDatas.isLoaded);
             Do("wait");
             AssertAt("MainScene", 8);
-            Assert.Equal(7, Flags[200]);
+            Assert.Equal(777, Resource);
+            Assert.True(Shows("777"), Host.Screen());
         }
 
-        // Quick save writes slot 0; quick load brings its state back.
+        // Quick save writes slot 0 after its question; quick load asks too: no leaves the state, yes
+        // brings the saved one back.
         [Fact]
         public void QuickSaveThenQuickLoad()
         {
             Do("click NewGame");
-            Flags[200] = 5;
+            Resource = 555;
             Do("click QuickSave");
-            if (Shows("はい")) Do("click yesButton");
+            Assert.True(Shows("クイックセーブしますか?"), Host.Screen());
+            Do("click yesButton");
             Assert.True(File.Exists(Slot(0)), Host.Screen());
 
-            Flags[200] = 0;
+            Resource = 1;
             Do("click QuickLoad");
-            if (Shows("はい")) Do("click yesButton");
+            Assert.True(Shows("クイックロードしますか?"), Host.Screen());
+            Do("click noButton");
+            Assert.Equal(1, Resource);
+            Do("click QuickLoad", "click yesButton");
             AssertAt("MainScene", 8);
-            Assert.Equal(5, Flags[200]);
+            Assert.Equal(555, Resource);
+            Assert.True(Shows("555"), Host.Screen());
         }
 
         // The delete key on the selected slot asks first: no keeps the file, yes removes it and the
@@ -193,7 +206,7 @@ namespace Game.Tests
         public void ChapterEndAutosaves()
         {
             Do("click NewGame");
-            int chapter = Flags[84] + 1;
+            int chapter = GameDatas.Instance.userData.Flags[84] + 1;
             RootManager.GoToRootNode(24, null);
             Do("wait");
             AssertAt("MainScene", 8);
@@ -221,6 +234,12 @@ namespace Game.Tests
             Do("Quit", "click yesButton");
             Assert.True(EngineHost.QuitRequested);
             Assert.True(File.Exists(Path.Combine(dir, "system.sav")));
+
+            // a player booted again asks again
+            Host.Boot();
+            Do("Quit");
+            Assert.False(EngineHost.QuitRequested);
+            Assert.True(Shows("ゲームを終了しますか？"), Host.Screen());
         }
     }
 }

@@ -1,0 +1,289 @@
+using System;
+using System.IO;
+using System.Linq;
+using AvgSystem;
+using Player;
+using RootManagers;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The story layer's jobs, driven as a player drives them: the player boots to the title, input
+    // lines go through the frame loop, and the graph moves between the scenes. Scenario m01: cut 0
+    // sets flag 120; the choice goes to "go" (ヒルデ's affinity +1) or to "wait" (flag 122, then "go",
+    // and cut 4 is skipped); it shows picture cg_m01_a and plays track bgm01.
+    public class StoryTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "storytests-" + Guid.NewGuid().ToString("N"));
+
+        public StoryTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            AvgDataControl.sceneRecollectionMode = false;
+            AvgDataControl.skipMode = false;
+            GameDatas.debugLevel = 0;
+            Host.Boot();
+        }
+
+        public void Dispose()
+        {
+            GameDatas.debugLevel = 0;
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        }
+
+        // ---- helpers ----
+
+        static void Do(params string[] lines)
+        {
+            foreach (string l in lines) Host.Input(l);
+        }
+
+        // the text shown at path, or null
+        static string Shown(string path)
+        {
+            string line = Host.Texts().FirstOrDefault(t => t.StartsWith(path + ": "));
+            return line == null ? null : line.Substring(path.Length + 2);
+        }
+
+        static int[] Flags { get { return GameDatas.Instance.userData.Flags; } }
+
+        static avgDataControlSystem Seen { get { return GameDatas.Instance.systemData.avgDataControl; } }
+
+        static void AssertAt(string scene, int node)
+        {
+            Assert.True(EngineHost.ActiveSceneName == scene, Host.Screen());
+            Assert.Equal(node, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
+        // New game with the debug level on goes from node 4 to the scenario check screen (node 70).
+        static void OpenScenarioCheck()
+        {
+            GameDatas.debugLevel = 1;
+            Do("click NewGame");
+            AssertAt("AvgCheck", 70);
+        }
+
+        // Plays m01 from the check screen, taking the first choice, back to the check screen.
+        static void PlayM01()
+        {
+            OpenScenarioCheck();
+            Do("click m01", "Submit", "Submit", "Submit", "Submit", "Submit");
+            AssertAt("AvgCheck", 70);
+        }
+
+        static ImageViewerControl Viewer { get { return UnityEngine.Object.FindObjectOfType<ImageViewerControl>(); } }
+
+        const string Window = "avgPrefab/UiControl/Window/Text";
+        const string PlayTrack = "ExtraBgm/Panel/BgmMode/PlayTrackText";
+
+        // ---- adventure ----
+
+        // A scenario button on the check screen plays the file in avgViews (node 71); text goes on
+        // with Submit, the first choice takes "go"; at the end the callbacks' flags are set, the
+        // scene is logged and the graph goes on to node 70 again.
+        [Fact]
+        public void ScenarioPlayedToItsEndSetsItsFlagsAndReturnsToTheGraph()
+        {
+            OpenScenarioCheck();
+            Do("click m01");
+            AssertAt("avgViews", 71);
+            Assert.Equal("出撃の朝。", Shown(Window));
+            Assert.Equal(1, Flags[120]);
+
+            Do("Submit");
+            Assert.Equal("すぐに出る", Shown("avgPrefab/UiControl/Select/Select0/Text"));
+            Assert.Equal("少し待つ", Shown("avgPrefab/UiControl/Select/Select1/Text"));
+            Do("Submit");
+            Assert.Equal("行きましょう。", Shown(Window));
+            Assert.Equal(1, Flags[1]);
+            Do("Submit");
+            Assert.Equal("すぐに出発した。", Shown(Window));
+            Do("Submit", "Submit");
+
+            AssertAt("AvgCheck", 70);
+            Assert.Equal(0, Flags[122]);
+            Assert.Contains("m01", GameDatas.Instance.avgDataUser.scenarioLog);
+            Assert.True(Seen.CheckSceneLog2("m01"));
+        }
+
+        // The second choice (clicked) takes the "wait" branch: its flag is set and the callback that
+        // tests it skips cut 4 on the way to the end.
+        [Fact]
+        public void ChoiceTakesItsBranch()
+        {
+            OpenScenarioCheck();
+            Do("click m01", "Submit", "click Select1");
+            Assert.Equal("しばらく待った。", Shown(Window));
+            Assert.Equal(1, Flags[122]);
+
+            Do("Submit");
+            Assert.Equal("行きましょう。", Shown(Window));
+            Do("Submit");
+            Assert.Equal("（おわり）", Shown(Window));
+            Do("Submit");
+            AssertAt("AvgCheck", 70);
+        }
+
+        // ---- notices and the activity log ----
+
+        // New game's chapter start queues notices; when a screen lets them out (as the map does on
+        // opening) each banner shows in turn and goes into the log that the status bar's log button
+        // opens.
+        [Fact]
+        public void NoticesShowAndGoIntoTheActivityLog()
+        {
+            Do("click NewGame");
+            AssertAt("MainScene", 8);
+            string[] queued = GameDatas.Instance.userData.DialogQueue.Select(q => q.log).ToArray();
+            Assert.NotEmpty(queued);
+
+            InformationCutinControl.isDialog = true;
+            EngineHost.RunSeconds(1f);
+            Assert.Equal(queued[0], Shown("InformationCutin/Stage/cut3/Text/Text"));
+            EngineHost.RunSeconds(4f * queued.Length);
+            Assert.Empty(GameDatas.Instance.userData.DialogQueue);
+
+            UnityEngine.Object.FindObjectOfType<StatusHandler>().OnViewLog(null);
+            Do("wait");
+            string log = Shown("ViewLog/Panel/Text");
+            Assert.NotNull(log);
+            Assert.Equal(queued.Reverse().Select(s => "1>" + s), log.Split(new[] { " / " }, StringSplitOptions.None));
+        }
+
+        // ---- extras ----
+
+        // Nothing seen yet: the gallery is at 0 % and its cell opens no picture, the track does not
+        // play, the replay cell goes nowhere.
+        [Fact]
+        public void ExtrasKeepWhatWasNotSeenLocked()
+        {
+            Do("click Extra");
+            AssertAt("ExtraScene", 61);
+            Assert.Equal("0", Shown("ExtraCg/Panel/ParText/Text"));
+            Assert.Null(Shown("ExtraCg/Panel/Select/CgPrefab (0)/Count/Text"));
+            Do("click CgPrefab (0)");
+            Assert.True(Viewer.Images == null || Viewer.Images.Length == 0);
+
+            Do("click Toggle1");
+            Assert.Equal("ExtraBgmScene", EngineHost.ActiveSceneName);
+            Do("click track0");
+            Assert.Null(Shown(PlayTrack));
+
+            Do("click Toggle2");
+            Assert.Equal("ExtraReplayScene", EngineHost.ActiveSceneName);
+            Do("click CgPrefab (0)");
+            Assert.Equal("ExtraReplayScene", EngineHost.ActiveSceneName);
+        }
+
+        // The picture m01 showed unlocks in the gallery; its cell opens the viewer on it, and a click
+        // on the picture closes the viewer.
+        [Fact]
+        public void SeenPictureUnlocksInTheGallery()
+        {
+            PlayM01();
+            Do("click ReturnTitle", "click Extra");
+            AssertAt("ExtraScene", 61);
+            Assert.Equal("100", Shown("ExtraCg/Panel/ParText/Text"));
+            Assert.Equal("1/1", Shown("ExtraCg/Panel/Select/CgPrefab (0)/Count/Text"));
+
+            Do("click CgPrefab (0)");
+            Assert.Equal(new[] { "cg_m01_a" }, Viewer.Images);
+            Assert.NotNull(GameObject.Find("ViewCanvas/Panel"));
+            Do("click ViewCanvas/Panel/Button");
+            Assert.Null(GameObject.Find("ViewCanvas/Panel"));
+        }
+
+        // The track m01 played can be played in the music room.
+        [Fact]
+        public void SeenTrackPlaysInTheMusicRoom()
+        {
+            PlayM01();
+            Do("click ReturnTitle", "click Extra", "click Toggle1");
+            Assert.Equal("ExtraBgmScene", EngineHost.ActiveSceneName);
+            Assert.Equal("出撃の朝", Shown("ExtraBgm/Panel/BgmMode/TrackText"));
+            Do("click track0");
+            Assert.Equal("出撃の朝", Shown(PlayTrack));
+            Do("click track0");
+            Assert.Null(Shown(PlayTrack));
+        }
+
+        // A seen scene's replay cell goes through the album node (62) to the scene's node (63),
+        // which plays it; at its end the graph returns to the extras.
+        [Fact]
+        public void ReplayReachesTheScenesNode()
+        {
+            PlayM01();
+            Do("click ReturnTitle", "click Extra", "click Toggle2", "click CgPrefab (0)");
+            AssertAt("avgViews", 63);
+            Assert.Equal("出撃の朝。", Shown(Window));
+
+            Do("Submit", "Submit", "Submit", "Submit", "Submit");
+            AssertAt("ExtraScene", 61);
+        }
+
+        // ---- options and help (main menu) ----
+
+        // The adventure option and the battle option clicked on the option panels are kept in
+        // optoinData, and shown again when the panel reopens.
+        [Fact]
+        public void OptionChangesAreKept()
+        {
+            OptionDataSets options = GameDatas.Instance.optoinData;
+            Do("click NewGame", "click Option");
+            Assert.False(options.avgOption.skipModeType);
+            Assert.Equal("オフ", Shown("OptionScene/Panel/TextSkip/text"));
+
+            Do("click TextSkip");
+            Assert.True(options.avgOption.skipModeType);
+            Do("click BattleButton", "click Confirmation_0");
+            Assert.True(options.battleOption.clickWait);
+
+            Do("click OptionBattle/Panel/ButtonPanels/ReturnButton", "click OptionScene/Panel/ButtonPanels/ReturnButton");
+            Assert.Null(Shown("OptionScene/Panel/TextSkip/text"));
+            Do("click Option");
+            Assert.Equal("オン", Shown("OptionScene/Panel/TextSkip/text"));
+            Assert.Same(options, GameDatas.Instance.optoinData);
+            Assert.True(options.avgOption.skipModeType);
+            Assert.True(options.battleOption.clickWait);
+        }
+
+        // The menu's help shows page 1 of the screen's two; next and previous turn the pages and stop
+        // at the ends; the cancel button closes it.
+        [Fact]
+        public void HelpPagesTurn()
+        {
+            const string Page = "HelpScene/Stage/panel/Text/Text";
+            Do("click NewGame", "click Help");
+            Assert.Equal("1/2", Shown(Page));
+            Do("click NextButton");
+            Assert.Equal("2/2", Shown(Page));
+            Do("click NextButton");
+            Assert.Equal("2/2", Shown(Page));
+            Do("click RevButton");
+            Assert.Equal("1/2", Shown(Page));
+            Do("click HelpCancelButton");
+            Assert.Null(Shown(Page));
+        }
+
+        // ---- debug tools ----
+
+        // The check screen's flag rows set and clear the seen-picture and heard-track flags.
+        [Fact]
+        public void DebugFlagTogglesSetTheFlags()
+        {
+            OpenScenarioCheck();
+            Assert.False(Seen.CheckImageLog("cg_m01_a"));
+            Assert.False(Seen.CheckBgmLog("bgm01"));
+
+            Do("click cg_m01_a", "click bgm01");
+            Assert.True(Seen.CheckImageLog("cg_m01_a"));
+            Assert.True(Seen.CheckBgmLog("bgm01"));
+
+            Do("click cg_m01_a");
+            Assert.False(Seen.CheckImageLog("cg_m01_a"));
+        }
+    }
+}

@@ -66,7 +66,7 @@ namespace Game.Tests
                 {
                     var s = new Snap { Proc = ctl.battleProc, Sw = ctl.procWaitSwitch, Round = GameDatas.Instance.userData.gameData.roundCount, Texts = Host.Texts() };
                     BattleCalc bc = ctl.bc;
-                    if (bc.battleDivision != null && bc.battleDivision[0] != null)
+                    if (bc.battleDivision != null && bc.battleDivision.Count > 1 && bc.battleDivision[0] != null)
                     {
                         s.AttSide = bc.preAttackSide; s.AttIdx = bc.preAttackIndex;
                         for (int d = 0; d < 2; d++)

@@ -9,104 +9,373 @@ using RootManagers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
-    public class BattleTests : IDisposable
+    // The battle's jobs, driven as the player drives them: the graph's battle node (or the debug
+    // selecter) loads BattleScene through the scene loader, BattleControl's main loop runs on the
+    // frame loop, and the input device clicks the fight command and the "next" button. One battle
+    // takes about a second, so the mission battle is run once (MissionBattle) and recorded step by
+    // step; the tests read that record.
+    public class BattleTests : IClassFixture<BattleTests.MissionBattle>
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "battletests-" + Guid.NewGuid().ToString("N"));
-        readonly ITestOutputHelper o;
+        readonly MissionBattle run;
 
-        public BattleTests(ITestOutputHelper o)
+        public BattleTests(MissionBattle run)
         {
-            this.o = o;
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            Host.Boot();
+            this.run = run;
         }
 
-        public void Dispose()
-        {
-            EngineHost.Reset();
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-        }
+        // ---- the shared run ----
 
-        class Snap
+        // What the screen and the two battling divisions hold when the main loop moves to a new
+        // phase or sub-step (and when a "next" click is sent).
+        public class Step
         {
             public BattleControl.BattleProc Proc;
-            public int Sw, Round, AttSide, AttIdx;
-            public int[][] Hp = { new int[6], new int[6] };
-            public int[][] Ini = { new int[6], new int[6] };
+            public int Sub, Round, AttackSide, AttackUnit;
+            public bool Click;
+            public int[][] Hp = { new int[6], new int[6] }, Spd = { new int[6], new int[6] }, Initiative = { new int[6], new int[6] };
             public int[] Barrier = new int[2], Force = new int[2];
-            public string Tactic;
+            public string EnemyTactic;
             public List<string> Texts;
-            public override string ToString()
+
+            public bool Shows(string path, string text)
             {
-                return Proc + "/" + Sw + " r" + Round + " att=" + AttSide + "." + AttIdx + " hp=" + string.Join(",", Hp[0]) + " | " + string.Join(",", Hp[1])
-                    + " ini=" + string.Join(",", Ini[0]) + " | " + string.Join(",", Ini[1])
-                    + " bar=" + Barrier[0] + "/" + Barrier[1] + " force=" + Force[0] + "/" + Force[1] + " tac=" + Tactic;
+                return Texts.Contains(path + ": " + text);
+            }
+
+            public int HpSum(int side)
+            {
+                return Hp[side].Where(a => a > 0).Sum();
             }
         }
 
-        static List<Snap> Drive(float seconds)
+        // Runs frames until done() (or maxSeconds of simulated time): "click Battle" when the loop
+        // waits for a command, "click WaitButton" when the wait button has been up for 1.5 s (timed
+        // waits release themselves sooner; a pause such as the result panel waits for the click).
+        public static List<Step> Drive(Func<bool> done, float maxSeconds)
         {
-            var snaps = new List<Snap>();
+            var steps = new List<Step>();
             BattleControl ctl = null;
-            GameObject wait = null;
-            int lastClick = -100, frames = (int)(seconds / EngineHost.FrameTime);
-            for (int f = 0; f < frames; f++)
+            BattleUiHandler ui = null;
+            GameObject next = null;
+            int nextUp = 0, lastInput = -100;
+            for (int f = 0; f < maxSeconds / EngineHost.FrameTime && !done(); f++)
             {
                 EngineHost.Frame();
-                if (ctl == null) { ctl = UnityEngine.Object.FindObjectOfType<BattleControl>(); wait = null; }
-                if (ctl == null) continue;
-                if (wait == null) wait = EngineHost.RootObjects.First(r => r.name == "CanvasWaitButton").transform.Find("Panel/WaitButton").gameObject;
-                Snap last = snaps.LastOrDefault();
-                if (last == null || last.Proc != ctl.battleProc || last.Sw != ctl.procWaitSwitch)
+                if (ctl == null)
                 {
-                    var s = new Snap { Proc = ctl.battleProc, Sw = ctl.procWaitSwitch, Round = GameDatas.Instance.userData.gameData.roundCount, Texts = Host.Texts() };
-                    BattleCalc bc = ctl.bc;
-                    if (bc.battleDivision != null && bc.battleDivision.Count > 1 && bc.battleDivision[0] != null)
-                    {
-                        s.AttSide = bc.preAttackSide; s.AttIdx = bc.preAttackIndex;
-                        for (int d = 0; d < 2; d++)
-                        {
-                            DivisionData div = bc.battleDivision[d];
-                            s.Barrier[d] = div.barrier; s.Force[d] = div.force;
-                            for (int i = 0; i < 6; i++) { s.Hp[d][i] = div.CheckUnit(i) ? div.unit[i].HP : -1; s.Ini[d][i] = div.CheckUnit(i) ? div.unit[i].battle.initiative : -1; }
-                        }
-                        s.Tactic = bc.battleDivision[1].tactics.id;
-                    }
-                    snaps.Add(s);
+                    ctl = UnityEngine.Object.FindObjectOfType<BattleControl>();
+                    if (ctl == null) continue;
+                    ui = UnityEngine.Object.FindObjectOfType<BattleUiHandler>();
+                    next = EngineHost.RootObjects.First(a => a.name == "CanvasWaitButton").transform.Find("Panel/WaitButton").gameObject;
                 }
-                if (f - lastClick > 20)
+                nextUp = next.activeInHierarchy ? nextUp + 1 : 0;
+                string input = f - lastInput < 5 ? null
+                    : nextUp > 45 ? "click WaitButton"
+                    : ctl.battleProc == BattleControl.BattleProc.コマンド入力 && ctl.procWaitSwitch == 1 && ui.commandMode == -1 ? "click Battle"
+                    : null;
+                Step last = steps.LastOrDefault();
+                if (last == null || last.Proc != ctl.battleProc || last.Sub != ctl.procWaitSwitch || input != null)
+                    steps.Add(Record(ctl, input != null));
+                if (input != null)
                 {
-                    if (ctl.procWaitSwitch == 1 && ctl.battleProc == BattleControl.BattleProc.コマンド入力) { EngineHost.SendInput("click Battle"); lastClick = f; }
-                    else if (wait.activeInHierarchy) { EngineHost.SendInput("click WaitButton"); lastClick = f; }
+                    EngineHost.SendInput(input);
+                    lastInput = f;
+                    nextUp = 0;
                 }
             }
-            return snaps;
+            return steps;
         }
 
-        [Fact]
-        public void Explore()
+        static Step Record(BattleControl ctl, bool click)
         {
+            var s = new Step { Proc = ctl.battleProc, Sub = ctl.procWaitSwitch, Click = click, Texts = Host.Texts() };
+            s.Round = GameDatas.Instance.userData.gameData.roundCount;
+            s.AttackSide = ctl.bc.preAttackSide;
+            s.AttackUnit = ctl.bc.preAttackIndex;
+            List<DivisionData> divs = ctl.bc.battleDivision;
+            if (divs == null || divs.Count < 2 || divs[1] == null) return s;
+            for (int d = 0; d < 2; d++)
+            {
+                s.Barrier[d] = divs[d].barrier;
+                s.Force[d] = divs[d].force;
+                for (int i = 0; i < 6; i++)
+                {
+                    bool has = divs[d].CheckUnit(i);
+                    s.Hp[d][i] = has ? divs[d].unit[i].HP : -1;
+                    s.Spd[d][i] = has ? divs[d].unit[i].SPD : -1;
+                    s.Initiative[d][i] = has ? divs[d].unit[i].battle.initiative : -1;
+                }
+            }
+            s.EnemyTactic = divs[1].tactics.id;
+            return s;
+        }
+
+        // A new game's mission m01 battle from the graph: division 1 (six units, a barrier of 100)
+        // against the mission's enemy division, started at the battle node (17) with the settings
+        // the map makes, fought to its end and back to the graph.
+        public class MissionBattle : IDisposable
+        {
+            readonly string dir = Path.Combine(Path.GetTempPath(), "battletests-" + Guid.NewGuid().ToString("N"));
+
+            public readonly List<Step> Steps;
+            public readonly string PlayerName, EnemyName, Scene;
+            public readonly int[] PlayerHp, EnemyHp, ExpBefore, ExpAfter, EnemyHpAfter;
+            public readonly int Node, Result, KillsBefore, KillsAfter, WinsBefore, WinsAfter, EnemyHpMax, T002Cost;
+            public readonly List<int> Rewards;
+
+            public MissionBattle()
+            {
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+                Host.Boot();
+                Host.Input("click NewGame");
+                userDataSet user = GameDatas.Instance.userData;
+                user.fieldMap.SetMapBase("m01", user.gameData.difficulty, false, user.Divisions.enemy);
+                user.Divisions.CreateEnemyUnits(user.Divisions.enemy, user.UnitData.enemy);
+                var setting = new GameData.BattleSettingData();
+                setting.battling[0] = 1;
+                setting.battling[1] = 0;
+                user.gameData.battleSettingData.Add(setting);
+                DivisionData player = user.Divisions.player[1], enemy = user.Divisions.enemy[0];
+                player.barrier = 100;
+
+                PlayerName = player.unique;
+                EnemyName = enemy.unique;
+                PlayerHp = player.unit.Select(u => u != null ? u.HP : -1).ToArray();
+                EnemyHp = enemy.unit.Select(u => u != null ? u.HP : -1).ToArray();
+                EnemyHpMax = enemy.HPMAXALL;
+                ExpBefore = player.GetUnits().Select(u => u.exp).ToArray();
+                KillsBefore = user.forceData.killing;
+                WinsBefore = user.forceData.resultNow[0];
+                T002Cost = user.tacticsDatas.Find(a => a.id == "T002").cost;
+
+                RootManager.GoToRootNode(17, null);
+                Steps = Drive(() => EngineHost.ActiveSceneName == "MapScene", 300);
+                EngineHost.RunSeconds(1);
+
+                Scene = EngineHost.ActiveSceneName;
+                Node = GameDatas.Instance.rootManagerSave.currentNode.id;
+                Result = user.gameData.battleSettingData[0].result[0];
+                ExpAfter = player.GetUnits().Select(u => u.exp).ToArray();
+                EnemyHpAfter = enemy.GetUnits().Select(u => u.HP).ToArray();
+                KillsAfter = user.forceData.killing;
+                WinsAfter = user.forceData.resultNow[0];
+                Rewards = new List<int>(user.gameData.finalRewardList);
+            }
+
+            public void Dispose()
+            {
+                EngineHost.Reset();
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            }
+        }
+
+        Step First(BattleControl.BattleProc proc, int round = -1)
+        {
+            return run.Steps.First(a => a.Proc == proc && (round < 0 || a.Round == round));
+        }
+
+        Step Last(BattleControl.BattleProc proc, int round)
+        {
+            return run.Steps.Last(a => a.Proc == proc && a.Round == round);
+        }
+
+        // The steps at which round 1's unit battles finished: one attacker each.
+        List<Step> Round1Attacks()
+        {
+            return run.Steps.Where(a => a.Proc == BattleControl.BattleProc.ユニット戦闘 && a.Round == 1 && a.Sub == 2).ToList();
+        }
+
+        // ---- start, opening, tactics, rounds, result ----
+
+        // The settings pick player division 1 and enemy division 0: once set up (before the
+        // opening), the screen shows both divisions' names and every unit of each side in its
+        // slot at full HP.
+        [Fact]
+        public void BattleFromSettingsSetsUpBothSides()
+        {
+            Step s = First(BattleControl.BattleProc.工作演出);
+            Assert.True(s.Shows("CanvasUi/UiPanel/DivisionText/pdiviNameText", run.PlayerName), string.Join("\n", s.Texts));
+            Assert.True(s.Shows("CanvasUi/UiPanel/DivisionText/ediviNameText", run.EnemyName));
+            Assert.Equal(run.PlayerHp, s.Hp[0]);
+            Assert.Equal(run.EnemyHp, s.Hp[1]);
+            for (int i = 0; i < 12; i++)
+            {
+                int hp = i < 6 ? run.PlayerHp[i] : run.EnemyHp[i - 6];
+                if (hp >= 0) Assert.True(s.Shows(string.Format("CanvasUi/Status/status{0:00}/textHP", i), hp.ToString()), "slot " + i);
+            }
+            Assert.Equal(6, run.PlayerHp.Count(a => a > 0));
+            Assert.Equal(3, run.EnemyHp.Count(a => a > 0));
+        }
+
+        // The player's leader u006 holds A001 (火炎砲弾, 開幕): before any round, each enemy unit
+        // loses the damage shown over it, and the status panels show the new HP.
+        [Fact]
+        public void OpeningSkillTakesHpBeforeTheFirstRound()
+        {
+            Step s = run.Steps.First(a => a.Proc == BattleControl.BattleProc.戦闘前会話);
+            Assert.Equal(0, s.Round);
+            for (int i = 0; i < 3; i++)
+            {
+                int damage = run.EnemyHp[i] - s.Hp[1][i];
+                Assert.True(damage > 0, "enemy " + i);
+                Assert.True(s.Shows(string.Format("CanvasUi/HUD/{0}.Damagedamage [{1}]", 6 + i, damage), damage.ToString()), string.Join("\n", s.Texts));
+                Assert.True(s.Shows(string.Format("CanvasUi/Status/status{0:00}/textHP", 6 + i), s.Hp[1][i].ToString()));
+            }
+        }
+
+        // The enemy's u004 holds tactic T002 (術式増幅, ラウンド終了時のみ): the enemy picks it at the
+        // command input (shown on the division panel); it does not fire in the round's start and
+        // in-round tactic phases, and at the round-end tactic phase it fires, pays its cost out of
+        // the enemy's force and, being one-shot, leaves the division.
+        [Fact]
+        public void EnemyTacticFiresAtItsTimingAndPaysItsCost()
+        {
+            Step input = run.Steps.Last(a => a.Proc == BattleControl.BattleProc.コマンド入力 && a.Round == 0);
+            Assert.Equal("T002", input.EnemyTactic);
+            Assert.True(input.Shows("CanvasUi/UiPanel/DivisionText/ediviTacticsText", "Lv.0 術式増幅"), string.Join("\n", input.Texts));
+
+            foreach (BattleControl.BattleProc p in new[] { BattleControl.BattleProc.開始戦術スキル, BattleControl.BattleProc.ラウンド戦術スキル })
+            {
+                foreach (Step s in run.Steps.Where(a => a.Proc == p && a.Round == 1 && a.Sub == 0))
+                {
+                    Step after = run.Steps[run.Steps.IndexOf(s) + 1];
+                    Assert.Equal(s.Force[1], after.Force[1]);
+                    Assert.Equal("T002", after.EnemyTactic);
+                }
+            }
+
+            Step before = First(BattleControl.BattleProc.終了戦術スキル, 1);
+            Step fired = Last(BattleControl.BattleProc.終了戦術スキル, 1);
+            Assert.Equal("T002", before.EnemyTactic);
+            Assert.Equal(before.Force[1] - run.T002Cost, fired.Force[1]);
+            Assert.Equal(string.Empty, fired.EnemyTactic);
+        }
+
+        // Round 1 rolls each living unit's initiative (SPD plus two rolls of 0..SPD+4), the units
+        // attack in that order, one per unit battle, and every attack takes HP (or barrier) off the
+        // other side.
+        [Fact]
+        public void RoundRollsInitiativeAndEachAttackDealsDamage()
+        {
+            Step start = First(BattleControl.BattleProc.ラウンド開始スキル効果, 1);
+            for (int d = 0; d < 2; d++)
+                for (int i = 0; i < 6; i++)
+                    if (start.Hp[d][i] > 0)
+                    {
+                        Assert.InRange(start.Initiative[d][i], start.Spd[d][i], 3 * start.Spd[d][i] + 8);
+                    }
+
+            List<Step> attacks = Round1Attacks();
+            Assert.True(attacks.Count >= 4, attacks.Count + " attacks");
+            Step prev = start;
+            int lastInitiative = int.MaxValue;
+            var acted = new HashSet<int>();
+            foreach (Step s in attacks)
+            {
+                int ini = start.Initiative[s.AttackSide][s.AttackUnit];
+                Assert.True(ini <= lastInitiative, "attack order follows initiative");
+                Assert.True(acted.Add(s.AttackSide * 10 + s.AttackUnit), "one attack per unit");
+                lastInitiative = ini;
+                int other = 1 - s.AttackSide;
+                Assert.True(s.HpSum(other) + s.Barrier[other] < prev.HpSum(other) + prev.Barrier[other], "attack by " + s.AttackSide + "." + s.AttackUnit);
+                prev = s;
+            }
+        }
+
+        // Counter-attack: the unit attacked strikes back, so an enemy attacker loses HP in its own
+        // attack, and the counter damage shown over it is what it lost.
+        [Fact]
+        public void AttackedUnitCountersTheAttacker()
+        {
+            List<Step> attacks = Round1Attacks();
+            Step s = attacks.First(a => a.AttackSide == 1);
+            Step before = run.Steps[run.Steps.IndexOf(s) - 1];
+            Step shown = run.Steps.Skip(run.Steps.IndexOf(s)).First(a => a.Sub == 4);
+            int lost = before.Hp[1][s.AttackUnit] - s.Hp[1][s.AttackUnit];
+            Assert.True(lost > 0);
+            Assert.True(shown.Shows(string.Format("CanvasUi/HUD/{0}.Damagecounter [{1}]", 6 + s.AttackUnit, lost), lost.ToString()), string.Join("\n", shown.Texts));
+        }
+
+        // Barrier: the player's division barrier (100) takes the damage first. The enemy's opening
+        // skill leaves every player unit at full HP and lowers the barrier shown on the field; no
+        // player unit loses HP until the barrier is used up.
+        [Fact]
+        public void BarrierTakesTheDamageFirst()
+        {
+            Step set = First(BattleControl.BattleProc.工作演出);
+            Step opened = run.Steps.First(a => a.Proc == BattleControl.BattleProc.戦闘前会話);
+            Assert.True(set.Shows("CanvasUi/Field/Barrier0", "100"), string.Join("\n", set.Texts));
+            Assert.Equal(run.PlayerHp, opened.Hp[0]);
+            Assert.InRange(opened.Barrier[0], 1, 99);
+            Assert.True(opened.Shows("CanvasUi/Field/Barrier0", opened.Barrier[0].ToString()));
+
+            Step hurt = run.Steps.First(a => a.Hp[0].Zip(run.PlayerHp, (now, full) => now < full).Any(b => b));
+            Assert.Equal(0, hurt.Barrier[0]);
+        }
+
+        // A won battle: its result is a win, the felled enemy units stay down (no unit has the
+        // J018 revival skill), every player unit gains the same experience (shown in total on the
+        // result panel), the win and the felled division are counted, the enemy's HP lost is
+        // added to the turn's final result, and the loop hands back to the graph: node 17's exit
+        // goes on to the map (node 15).
+        [Fact]
+        public void WonBattleGrantsRewardsAndReturnsToTheGraph()
+        {
+            Assert.True(run.Result < 0, "result " + run.Result);
+            Assert.All(run.EnemyHpAfter, hp => Assert.Equal(0, hp));
+
+            int[] gain = run.ExpAfter.Zip(run.ExpBefore, (a, b) => a - b).ToArray();
+            Assert.True(gain[0] > 0);
+            Assert.All(gain, g => Assert.Equal(gain[0], g));
+            Step result = run.Steps.Last(a => a.Proc == BattleControl.BattleProc.戦闘結果表示 && a.Click);
+            Assert.True(result.Shows("CanvasUi/ResultPanel/Panel/expText", gain.Sum().ToString()), string.Join("\n", result.Texts));
+
+            Assert.Equal(run.KillsBefore + 1, run.KillsAfter);
+            Assert.Equal(run.WinsBefore + 1, run.WinsAfter);
+            Assert.Equal(run.EnemyHpMax, run.Rewards[4]);
+
+            Assert.Equal("MapScene", run.Scene);
+            Assert.Equal(15, run.Node);
+        }
+
+        // ---- the debug selecter ----
+
+        // BattleSelecter lists the enemy divisions of DivisionDataSet_<difficulty> from entry 10;
+        // its start button builds the player's division from entry 0 and the enemy's from the
+        // chosen entry (10), then lets the preloaded BattleScene in, which shows both.
+        [Fact]
+        public void SelecterBuildsBothDivisionsFromTheDataSet()
+        {
+            Host.Boot();
             Host.Input("click NewGame");
             userDataSet user = GameDatas.Instance.userData;
-            user.fieldMap.SetMapBase("m01", user.gameData.difficulty, false, user.Divisions.enemy);
-            user.Divisions.CreateEnemyUnits(user.Divisions.enemy, user.UnitData.enemy);
-            var bs = new GameData.BattleSettingData();
-            bs.battling[0] = 1; bs.battling[1] = 0; bs.battleField = 0; bs.result[1] = 0;
-            user.gameData.battleSettingData.Add(bs);
-            user.Divisions.player[1].barrier = 100;
-            RootManager.GoToRootNode(17, null);
-            var t0 = DateTime.Now;
-            List<Snap> snaps = Drive(150);
-            o.WriteLine("real " + (DateTime.Now - t0).TotalSeconds + " frames snaps " + snaps.Count);
-            foreach (var s in snaps) o.WriteLine(s.ToString());
-            o.WriteLine(Host.Screen());
-            o.WriteLine("node " + GameDatas.Instance.rootManagerSave.currentNode.id + " scene " + EngineHost.ActiveSceneName);
-            foreach (var s in snaps.Where(a => a.Proc == BattleControl.BattleProc.終了戦術スキル || a.Proc == BattleControl.BattleProc.コマンド入力).Take(6)) { o.WriteLine("---- " + s); foreach (var t in s.Texts) o.WriteLine("  " + t); }
+            List<DivisionDataSet> table = BinaryLoad.ReadDataSet<DivisionDataSet>("DivisionDataSet_" + user.gameData.difficulty);
+            DivisionDataSet p = table[0], e = table[10];
+
+            SceneManager.LoadScene("BattleSelecter");
+            EngineHost.RunSeconds(1);
+            Assert.StartsWith("BattleSelecter/Enemy/diviText: [010] " + e.unique, Host.Texts().First(a => a.StartsWith("BattleSelecter/Enemy/diviText")));
+
+            EngineHost.SendInput("click StartButton");
+            List<Step> steps = Drive(() => false, 10);
+            Assert.Equal("BattleScene", EngineHost.ActiveSceneName);
+            Assert.True(user.gameData.debugBattle);
+
+            DivisionData player = user.Divisions.player[0], enemy = user.Divisions.enemy[0];
+            Assert.Equal(p.divs.Select(a => a.id), player.unit.Select(u => u != null ? u.id : string.Empty));
+            Assert.Equal(p.divs.Select(a => a.level), player.GetUnits().Select(u => u.level));
+            Assert.Equal(e.divs.Select(a => a.id), enemy.unit.Select(u => u != null ? u.id : string.Empty));
+            Assert.Equal(e.divs.Where(a => a.id != string.Empty).Select(a => a.level), enemy.GetUnits().Select(u => u.level));
+
+            Step set = steps.First(a => a.Proc == BattleControl.BattleProc.工作演出);
+            Assert.True(set.Shows("CanvasUi/UiPanel/DivisionText/pdiviNameText", p.unique), string.Join("\n", set.Texts));
+            Assert.True(set.Shows("CanvasUi/UiPanel/DivisionText/ediviNameText", e.unique));
+            Assert.Equal(player.unit.Select(u => u != null ? u.MAXHP : -1), set.Hp[0]);
+            Assert.Equal(enemy.unit.Select(u => u != null ? u.MAXHP : -1), set.Hp[1]);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Game.Tests
         {
             userDataSet user = NewGame();
 
-            Assert.Equal(39, user.UnitDataSet.Count);
+            Assert.Equal(40, user.UnitDataSet.Count);
             Assert.Equal(user.UnitDataSet.Select(a => a.id), user.UnitData.player.Select(a => a.id));
 
             Assert.Equal(10, user.Divisions.player.Count);

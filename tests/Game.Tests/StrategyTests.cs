@@ -1,0 +1,287 @@
+using System;
+using System.IO;
+using System.Linq;
+using DataSet;
+using Player;
+using RootManagers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The strategy screens' jobs, driven as a player drives them: boot, new game, the main menu's
+    // button (or the graph node) that opens the screen, then clicks on its rows and buttons; each
+    // test asserts the state the clicked handler leaves.
+    public class StrategyTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "strategytests-" + Guid.NewGuid().ToString("N"));
+
+        public StrategyTests()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            // the barracks' list filters and the map's attack state are statics, which a boot in
+            // the same process keeps: start them as a new process does
+            BarrackControl.UnitlistSwitchDatas = new UnitlistHandler.SwitchDatas();
+            BarrackControl.UnitlistSwitchDatasB = new UnitlistHandler.SwitchDatas();
+            MapSelectorControl.battleMode = false;
+            MapControl.GoAttack = false;
+            MapControl.menumode = 0;
+            Host.Boot();
+            Do("click NewGame");
+            At("MainScene");
+        }
+
+        public void Dispose()
+        {
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        }
+
+        // ---- helpers ----
+
+        static void Do(params string[] lines)
+        {
+            foreach (string l in lines) Host.Input(l);
+        }
+
+        static userDataSet User { get { return GameDatas.Instance.userData; } }
+
+        static int Res(int i) { return User.forceData.resource[i].now; }
+
+        static void At(string scene)
+        {
+            Assert.True(EngineHost.ActiveSceneName == scene, Host.Screen());
+        }
+
+        // the text shown at path ("Root/.../Text")
+        static string Shown(string path)
+        {
+            string line = Host.Texts().FirstOrDefault(t => t.StartsWith(path + ": "));
+            Assert.True(line != null, path + " not shown\n" + Host.Screen());
+            return line.Substring(path.Length + 2);
+        }
+
+        // The main menu's mission button, the first listed mission (m01) and its start button; with
+        // toMap, the mission's story (node 12, five lines) is read to the strategy map (node 15).
+        static void StartMission(bool toMap = false)
+        {
+            Do("click MissionDone");
+            At("MissionScene");
+            Do("click mission0", "click ExecButton");
+            if (!toMap) return;
+            Do("Submit", "Submit", "Submit", "Submit", "Submit");
+            At("MapScene");
+        }
+
+        // ---- mission select, attack, clear ----
+
+        // m01's map puts the enemy division its corps names on base 1 and builds its units.
+        [Fact]
+        public void MissionSelectSetsTheMissionMapAndEnemies()
+        {
+            StartMission();
+            Assert.Equal("m01", User.gameData.mission);
+            Assert.Equal("m01", User.gameData.missionData.mapdataset);
+            Assert.Equal(1, Assert.Single(User.Divisions.enemy).position);
+            Assert.NotEmpty(User.UnitData.enemy);
+            Assert.Equal(12, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
+        // Nothing on the strategy map opens the map selector from a base (the map screen's script
+        // is not among the scripts), so the attack is confirmed on the event-battle map: the
+        // graph's event battle start (node 50; SetEventBattleField@1 picks base 1) loads
+        // EventBattleScene, whose view opens the selector over base 1. Division 1 is picked, and
+        // the first command button is the selector's onDone (battle).
+        [Fact]
+        public void AttackConfirmedOnTheMapSelectorWritesTheBattleSettings()
+        {
+            StartMission();
+            RootManager.GoToRootNode(50, null);
+            Do("wait");
+            At("EventBattleScene");
+            Do("click Panel/Player/List/Group1", "click Panel/Command/Button0");
+
+            GameData.BattleSettingData bs = Assert.Single(User.gameData.battleSettingData);
+            Assert.Equal(new[] { 1, 0 }, bs.battling.Take(2));
+            Assert.Equal("東の砦", bs.baseName);
+            Assert.Equal(1, bs.mapBase);
+            Assert.Equal(20, bs.wall[1]);
+            Assert.True(User.gameData.eventBattle);
+            Assert.True(MapControl.GoAttack);
+            Assert.Equal(2, MapControl.menumode);
+            Assert.Equal(54, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
+        // The clear screen adds each resource's reward (the mission's plus the held bases'
+        // material times the turn rate) and shows it; the map's win skip reaches it (node 22).
+        [Fact]
+        public void MissionClearAddsTheRewardsToTheResources()
+        {
+            StartMission(true);
+            for (int i = 0; i < 4; i++) User.forceData.resource[i].now = 100 * i;
+            Do("click MenuPanelPrefab/WinSkip", "click yesButton");
+            At("MissionClearScene");
+            int[] reward = Enumerable.Range(0, 4).Select(i => int.Parse(Shown("MissionClear/Result/Reward" + i + "/value"))).ToArray();
+            Assert.True(reward[0] > 0, Host.Screen());
+            Assert.Equal(reward.Select((r, i) => 100 * i + r), Enumerable.Range(0, 4).Select(Res));
+        }
+
+        // ---- formation ----
+
+        // The formation screen's script (the division list that opens a division's tactics) is not
+        // among the scripts, so the tactics modal is opened the way it would: SetDraw with the
+        // division, then activeModal. Unit 0 has learned 火炎砲撃 (T001); checking it sets it on the
+        // division.
+        [Fact]
+        public void TacticCheckedInTheOperationModalIsSetOnTheDivision()
+        {
+            DivisionData div = User.Divisions.player[0];
+            div.unit[0].tactics.Add(new TacticsData { id = "T001" });
+            Do("click Formation");
+            At("FormationScene");
+            OperationControl op = UnityEngine.Object.FindObjectOfType<OperationControl>();
+            op.SetDraw(div);
+            CoreModalControl.Instance.activeModal(op.gameObject);
+            Do("wait", "click unitList/icon0", "click skillList/Toggle0", "click Operation/Panel/Panel/CloseButton");
+
+            Assert.Equal("T001", div.tactics.id);
+            Assert.Equal(0, div.tactics.user);
+            Assert.Equal(0, div.unit[0].tacticsIndex);
+        }
+
+        // ---- barracks, medallions ----
+
+        // The front list filtered to units in no division starts with u003 (the new game's
+        // sub-call takes it out of division 0); its tile opens the title screen, closed again, and
+        // HomeMode on the tile sends it to the barracks, taking off its sword.
+        [Fact]
+        public void UnitMovedIntoTheBarracksLosesItsEquipment()
+        {
+            UnitData u = User.UnitData.player.First(a => a.id == "u003");
+            ItemDataSet sword = User.itemDatas[0];
+            sword.max = 1;
+            u.SetEquip(0, sword.index);
+            Assert.Equal(1, sword.equips);
+
+            Do("click Barrack", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
+                "click MedallionSet/Stage/CloseButton", "HomeMode");
+            Assert.Equal(1, u.barrack);
+            Assert.Equal(string.Empty, u.equip[0].name);
+            Assert.Equal(0, sword.equips);
+        }
+
+        // With blank medallions in stock and kind 1 released, the forge's first tile makes one
+        // (paid in resource 2); then u003's title screen picks it for the first slot (title 勇猛,
+        // whose medallion asks rank 1) and gives the title, spending the medallion.
+        [Fact]
+        public void MedallionForgedThenGivenAsATitle()
+        {
+            User.forceData.medals[0] = 3;
+            User.forceData.medals[1] = 0;
+            UnitData u = User.UnitData.player.First(a => a.id == "u003");
+            u.rank = 1;
+            Do("click Barrack", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion0");
+            Assert.Equal(1, User.forceData.medals[1]);
+            Assert.Equal(2, User.forceData.medals[0]);
+            Assert.Equal(900, Res(2));
+
+            Do("click MedallionBuy/Stage/CloseButton", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
+                "click MedallionSet/Stage/MedallionList/List/Medallion0", "click MedallionSet/Stage/SetButton");
+            Assert.Equal("勇猛", u.title[0].name);
+            Assert.Equal(0, User.forceData.medals[1]);
+        }
+
+        // ---- equipment ----
+
+        // One visit: buy a sword (mode 1), sell it (mode 2), buy it again and put it on division
+        // 0's first unit (mode 0: select the unit and the item, "Equip0"), then use the healing
+        // incense (mode 3, consumables filter) on the wounded unit.
+        [Fact]
+        public void ItemsAreBoughtSoldEquippedAndUsed()
+        {
+            User.forceData.resource[3].now = 1000;
+            ItemDataSet sword = User.itemDatas[0], incense = User.itemDatas[3];
+            UnitData u = User.Divisions.player[0].unit[0];
+            Do("click Equipment");
+            At("EquipmentScene");
+
+            Do("click type1", "click Item0");
+            Assert.Equal(1, sword.max);
+            Assert.Equal(900, Res(3));
+            Do("click type2", "click Item0");
+            Assert.Equal(0, sword.max);
+            Assert.Equal(925, Res(3));
+            Do("click type1", "click Item0", "click type0", "click DivisionInfo/List/Unit0", "click Item0", "click Equip0");
+            Assert.Equal(825, Res(3));
+            Assert.Equal(sword.name, u.equip[0].name);
+            Assert.Equal(1, sword.equips);
+
+            u.hp.now = 10;
+            Do("click type3", "click filter/Toggle11", "click Item0");
+            Assert.Equal(0, incense.max);
+            Assert.Equal(110, u.hp.now);
+        }
+
+        // ---- research, investment ----
+
+        // Research row 0 (UnitOpen, opening unit 39): the matrix node and the confirm box's OK pay
+        // the cost, raise the level, add lab exp and hire the unit into the chosen barrack (the
+        // front line, 0, as the screen starts).
+        [Fact]
+        public void ResearchLevelUpPaysAndHiresItsUnit()
+        {
+            UnitData recruit = User.UnitData.player[39];
+            Assert.Equal(2, recruit.barrack);
+            Do("click Research");
+            At("ResearchScene");
+            Do("click Res0", "click okButton");
+
+            Assert.Equal(1, User.ResearchMatrixData[0].level);
+            Assert.Equal(10, User.forceData.labExp);
+            Assert.Equal(900, Res(2));
+            Assert.Equal(0, recruit.barrack);
+            Assert.True(recruit.isResearch);
+        }
+
+        // The research screen's investment button; city 0's button raises its rank, paid in its
+        // pay resource; a limit button raises resource 0's limit, paid in resource 2.
+        [Fact]
+        public void InvestmentRaisesABaseRankAndPaysForIt()
+        {
+            Do("click Research", "click InvestmentButton");
+            BaseInfo city = User.forceData.domestic.city[0];
+            int rank = city.rank, pay = city.type[0], cost = city.next, funds = Res(pay);
+            Do("click Investment/Stage/List/item0/Button");
+            Assert.Equal(rank + 1, city.rank);
+            Assert.Equal(funds - cost, Res(pay));
+
+            int limit = User.forceData.resource[0].limit, stock = Res(2);
+            Do("click Investment/Stage/List/item6/limit0/Button");
+            Assert.Equal(2 * limit, User.forceData.resource[0].limit);
+            Assert.Equal(stock - limit / 2, Res(2));
+        }
+
+        // ---- status bar ----
+
+        // On the strategy map the bar shows turn, phase, the four resources (green at the limit)
+        // and the base counts (player, enemy, all) of m01's map, and follows a change.
+        [Fact]
+        public void StatusBarShowsTurnResourcesAndBaseCounts()
+        {
+            StartMission(true);
+            Assert.Equal((User.gameData.turn + User.gameData.missions).ToString(), Shown("StatusBar/uiInfo/turn/Text"));
+            Assert.Equal((User.gameData.missionClear + 1).ToString(), Shown("StatusBar/uiInfo/phase/Text"));
+            Assert.Equal(new[] { "500", "500", "1000", "0" }, Enumerable.Range(0, 4).Select(i => Shown("StatusBar/uiInfo/resource" + i + "/Text")));
+            Assert.Equal(new[] { "1", "1", "3" }, Enumerable.Range(0, 3).Select(i => Shown("StatusBar/uiInfo/total" + i + "/Text")));
+            Assert.Equal(Color.green, GameObject.Find("StatusBar/uiInfo/resource2/Text").GetComponent<Text>().color);
+            Assert.Equal(Color.white, GameObject.Find("StatusBar/uiInfo/resource0/Text").GetComponent<Text>().color);
+
+            User.forceData.resource[1].now = 123;
+            Do("wait 1");
+            Assert.Equal("123", Shown("StatusBar/uiInfo/resource1/Text"));
+        }
+    }
+}

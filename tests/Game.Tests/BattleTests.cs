@@ -29,7 +29,8 @@ namespace Game.Tests
         // ---- the shared run ----
 
         // What the screen and the two battling divisions hold when the main loop moves to a new
-        // phase or sub-step (and when a "next" click is sent).
+        // phase or sub-step (and when a click is sent). Round is the round count, raised in the
+        // round-start phase; AttackSide/AttackUnit is the unit that acted last.
         public class Step
         {
             public BattleControl.BattleProc Proc;

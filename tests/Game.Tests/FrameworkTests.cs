@@ -133,6 +133,22 @@ namespace Game.Tests
             Assert.False(dialog.transform.Find("Panel").gameObject.activeSelf);
         }
 
+        // An info box (QueueDialog with a time) and a switch dialog whose switch is off both answer
+        // yes without a click: the info box once it opens, the switched-off one at once.
+        [Fact]
+        public void InfoAndSkippedSwitchDialogsAnswerYesWithoutAClick()
+        {
+            DialogControl dialog = ModalScene().GetModal("Dialog").GetComponent<DialogControl>();
+            var answers = new List<bool>();
+            dialog.QueueDialogSwitch("Skip?", answers.Add, DialogControl.Mode.YesNo, false);
+            Assert.Equal(new[] { true }, answers);
+
+            dialog.QueueDialog("Saving", answers.Add, 0);
+            EngineHost.RunFrames(3);
+            Assert.Equal("Saving", dialog.transform.Find("Back/Panel/Text").GetComponent<Text>().text);
+            Assert.Equal(new[] { true, true }, answers);
+        }
+
         // ---- the cue queue ----
 
         // Cues run in order; a view's own cue holds the queue until the view ends it (EndSynchronized),

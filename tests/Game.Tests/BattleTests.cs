@@ -195,6 +195,15 @@ namespace Game.Tests
         // The settings pick player division 1 and enemy division 0: once set up (before the
         // opening), the screen shows both divisions' names and every unit of each side in its
         // slot at full HP.
+        // The enemy division's script (1 in the mission's table) plays its talk: the start line in
+        // the pre-battle talk, the win line in the after-battle talk.
+        [Fact]
+        public void DivisionScriptTalksBeforeAndAfterTheBattle()
+        {
+            Assert.Contains(run.Steps, st => st.Proc == BattleControl.BattleProc.戦闘前会話 && st.Shows("CanvasBattleScript/Panel/Lines", "ここは通さん！"));
+            Assert.Contains(run.Steps, st => st.Proc == BattleControl.BattleProc.戦闘後会話 && st.Shows("CanvasBattleScript/Panel/Lines", "砦は落ちた。"));
+        }
+
         [Fact]
         public void BattleFromSettingsSetsUpBothSides()
         {

@@ -27,23 +27,9 @@ namespace Player
             return s.Script<T>(Obj(parent, path), setup);
         }
 
-        // a template's script, its values set before its placeholders are filled
-        static T Tmpl<T>(GameObject go, System.Action<T> setup) where T : Component
-        {
-            T c = go.AddComponent<T>();
-            setup(c);
-            Placeholders.Fill(c);
-            return c;
-        }
-
         static GameObject With<T>(Component parent, string path) where T : Component
         {
             return SceneBuilder.Child<T>(parent, path).gameObject;
-        }
-
-        static T Add<T>(GameObject go) where T : Component
-        {
-            return go.GetComponent<T>() ?? (T)Placeholders.Add(go, typeof(T));
         }
 
         static List<T> Many<T>(Component parent, string format, int count) where T : Component
@@ -77,7 +63,7 @@ namespace Player
             public List<GameObject> effects = new List<GameObject>();
         }
 
-        static Templates MakeTemplates()
+        static Templates MakeTemplates(SceneBuilder s)
         {
             var holder = new GameObject("BattlePrefabs");
             holder.SetActive(false);
@@ -86,30 +72,30 @@ namespace Player
 
             // damage number: a Text with DamageView (fonts: counter, recovery, restore, damage72 ...)
             t.damage = Placeholders.Child(h, "DamageView").gameObject;
-            Add<Text>(t.damage);
-            DamageView dv = Add<DamageView>(t.damage);
+            SceneBuilder.Add<Text>(t.damage);
+            DamageView dv = SceneBuilder.Add<DamageView>(t.damage);
             dv.fonts = new List<Font> { null, null, null, null, null };
             t.damage.AddComponent<TypefaceAnimator>();
             t.damage.AddComponent<TypefaceAnimator>();
 
             // skill plate: an Image with PlateView and its caption
             t.plate = Placeholders.Child(h, "PlateView").gameObject;
-            Add<Image>(t.plate);
-            Add<PlateView>(t.plate);
+            SceneBuilder.Add<Image>(t.plate);
+            SceneBuilder.Add<PlateView>(t.plate);
 
             // field skill icon
             t.icon = Placeholders.Child(h, "FieldIcon").gameObject;
-            Add<Image>(t.icon);
-            Tmpl<FieldIconControl>(t.icon, f => f.particle = Obj(f, "Particle"));
+            SceneBuilder.Add<Image>(t.icon);
+            s.Script<FieldIconControl>(t.icon, f => f.particle = Obj(f, "Particle"));
 
             // final result division row
             t.divi = Placeholders.Child(h, "Divi").gameObject;
-            Tmpl<UnitListControl>(t.divi, u =>
+            s.Script<UnitListControl>(t.divi, u =>
             {
                 u.enemysUnitIcon = ManyObj(u, "Enemy{0}", 6);
                 u.playerUnitIcon = ManyObj(u, "Player{0}", 6);
-                foreach (GameObject g in u.enemysUnitIcon) Add<Image>(g);
-                foreach (GameObject g in u.playerUnitIcon) Add<Image>(g);
+                foreach (GameObject g in u.enemysUnitIcon) SceneBuilder.Add<Image>(g);
+                foreach (GameObject g in u.playerUnitIcon) SceneBuilder.Add<Image>(g);
                 u.gauges = Obj(u, "Gauges");
                 SceneBuilder.Child<Text>(u.gauges.transform, "HP");
                 SceneBuilder.Child<Image>(u.gauges.transform, "gaug_hp");
@@ -121,15 +107,15 @@ namespace Player
 
             // trick cut-in portrait and caption
             t.trickImage = Placeholders.Child(h, "TrickImage").gameObject;
-            Add<Image>(t.trickImage);
+            SceneBuilder.Add<Image>(t.trickImage);
             t.trickScript = Placeholders.Child(h, "TrickScript").gameObject;
-            Add<Text>(t.trickScript);
+            SceneBuilder.Add<Text>(t.trickScript);
 
             // unit status panels: [0] player side, [1] enemy side
             for (int side = 0; side < 2; side++)
             {
                 GameObject go = Placeholders.Child(h, side == 0 ? "StatusPlayer" : "StatusEnemy").gameObject;
-                StatusControl sc = Tmpl<StatusControl>(go, c =>
+                StatusControl sc = s.Script<StatusControl>(go, c =>
                 {
                     c.backs = With<Image>(c, "backs");
                     c.image = With<Image>(c, "image");
@@ -169,7 +155,7 @@ namespace Player
         // division info panel are modal panels of their own.
         public static void Battle(SceneBuilder s)
         {
-            Templates t = MakeTemplates();
+            Templates t = MakeTemplates(s);
             Camera cam = s.Root<Camera>("Main Camera");
 
             BattleControl ctl = s.Root<BattleControl>("CanvasUi", c =>
@@ -255,7 +241,7 @@ namespace Player
             SceneBuilder.Set(v, "MainCamera", cam.gameObject);
             SceneBuilder.Set(v, "fadePanel", SceneBuilder.Child<Image>(v, "FadePanel").gameObject);
             GameObject stage = Obj(v, "Stage");
-            Add<SpriteRenderer>(stage);
+            SceneBuilder.Add<SpriteRenderer>(stage);
             s.Script<StageData>(stage);
             SceneBuilder.Set(v, "stage", stage);
             SceneBuilder.Set(v, "engage", SceneBuilder.Child<Image>(v, "Engage").gameObject);
@@ -297,8 +283,8 @@ namespace Player
                 c.BV = v;
                 c.cutinBG = Obj(c, "CutinBG");
                 c.line = Obj(c, "Line");
-                Add<RawImage>(c.cutinBG);
-                Add<UVScroll>(c.cutinBG);
+                SceneBuilder.Add<RawImage>(c.cutinBG);
+                SceneBuilder.Add<UVScroll>(c.cutinBG);
                 c.image = SceneBuilder.Child<Image>(c, "Image").gameObject;
                 c.graphic = SceneBuilder.Child<Image>(c, "Graphic").gameObject;
                 c.text = SceneBuilder.Child<Text>(c, "Text").gameObject;
@@ -335,7 +321,7 @@ namespace Player
                     int col = c.unit / 3, row = c.unit % 3;
                     c.transform.position = new Vector3((c.divi == 0 ? 1 : -1) * (3f + col * 2f), 1f - row * 1.5f, 0f);
                     c.image = Obj(c, "Image");
-                    Add<SpriteRenderer>(c.image);
+                    SceneBuilder.Add<SpriteRenderer>(c.image);
                     s.Script<UnitMotionControl>(c.image, m => m.ailmentPrefab = new List<GameObject>(new GameObject[12]));
                     c.effectData = effects;
                     c.fontPrefab = t.damage;
@@ -351,7 +337,7 @@ namespace Player
             EncountControl enc = Make<EncountControl>(s, v, "EncountPanel", e =>
             {
                 e.flags = ManyObj(e, "Flag{0}", 2);
-                foreach (GameObject g in e.flags) Add<Image>(g);
+                foreach (GameObject g in e.flags) SceneBuilder.Add<Image>(g);
                 e.views = ManyObj(e, "View{0}", 2);
                 e.window = Obj(e, "Window");
                 e.textImage = With<Image>(e, "TextImage");
@@ -360,8 +346,8 @@ namespace Player
                 e.result = SceneBuilder.Child<Image>(e, "Result").gameObject;
                 e.player = ManyObj(e, "Player{0}", 4);
                 e.enemy = ManyObj(e, "Enemy{0}", 4);
-                foreach (GameObject g in e.player) Add<Image>(g);
-                foreach (GameObject g in e.enemy) Add<Image>(g);
+                foreach (GameObject g in e.player) SceneBuilder.Add<Image>(g);
+                foreach (GameObject g in e.enemy) SceneBuilder.Add<Image>(g);
             });
             SceneBuilder.Set(v, "encountPanel", enc.gameObject);
 
@@ -410,9 +396,9 @@ namespace Player
                 b.Equip1 = new List<string>(b.unit);
                 b.Suffix = new List<string>(b.unit);
                 b.Prefix = new List<string>(b.unit);
-                b.divisionSelecter = Make<DivisionSelecter>(s, b, "Enemy", d => { d.BS = b; Add<Dropdown>(d.gameObject); });
+                b.divisionSelecter = Make<DivisionSelecter>(s, b, "Enemy", d => { d.BS = b; SceneBuilder.Add<Dropdown>(d.gameObject); });
                 b.selectEnemy = b.divisionSelecter.GetComponent<Dropdown>();
-                b.fieldSelecter = Make<FieldSelecter>(s, b, "Field", f => { f.BS = b; Add<Dropdown>(f.gameObject); });
+                b.fieldSelecter = Make<FieldSelecter>(s, b, "Field", f => { f.BS = b; SceneBuilder.Add<Dropdown>(f.gameObject); });
             });
             sel.selectEnemy.onValueChanged.AddPersistentListener(sel.divisionSelecter, "OnValueChanged");
             sel.fieldSelecter.GetComponent<Dropdown>().onValueChanged.AddPersistentListener(sel.fieldSelecter, "OnValueChanged");

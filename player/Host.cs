@@ -57,6 +57,15 @@ namespace Player
             typeof(GameDatas).GetField("m_instance", Static).SetValue(null, null);
             GameDatas.isLoaded = false;
             DialogControl.Quiting = false;
+            GameDatas.debugLevel = 0;
+            AvgSystem.AvgDataControl.sceneRecollectionMode = false;
+            AvgSystem.AvgDataControl.skipMode = false;
+            BarrackControl.UnitlistSwitchDatas = new UnitlistHandler.SwitchDatas();
+            BarrackControl.UnitlistSwitchDatasB = new UnitlistHandler.SwitchDatas();
+            EquipmentControl.switchDatas = new UnitlistHandler.SwitchDatas();
+            MapSelectorControl.battleMode = false;
+            MapControl.GoAttack = false;
+            MapControl.menumode = 0;
         }
 
         /// <summary>

@@ -93,7 +93,7 @@ namespace Player
             return Prefabs.TryGetValue(path, out build) ? build() : null;
         }
 
-        static T Prefab<T>(string name) where T : Component
+        public static T Prefab<T>(string name) where T : Component
         {
             var go = new GameObject(name);
             return (T)Placeholders.Add(go, typeof(T));
@@ -115,7 +115,7 @@ namespace Player
 
         public static void Click(Button b, Component target, string method, int index = -1)
         {
-            coreButtonExpander e = b.GetComponent<coreButtonExpander>() ?? (coreButtonExpander)Placeholders.Add(b.gameObject, typeof(coreButtonExpander));
+            coreButtonExpander e = SceneBuilder.Add<coreButtonExpander>(b.gameObject);
             e.buttonIndex = index;
             SceneBuilder.Get<coreButtonEvent>(e, "m_OnClick").AddPersistentListener(target, method);
         }
@@ -158,6 +158,17 @@ namespace Player
             MainControl main = s.Root<MainControl>("Main", c => SceneBuilder.Set(c, "m_ViewBase",
                 s.Script<MainView>(c.gameObject, v => SceneBuilder.Set(v, "m_menuPanel", SceneBuilder.Child<MenuHandler>(v, "MenuPanelPrefab")))));
             MenuHandler menu = main.GetComponentInChildren<MenuHandler>(true);
+            main.firstSelected = MenuItems(menu)[0].gameObject;
+            Button(main, "MissionDone", main, "onMissionDone", -1, "MissionDone");
+            Button(main, "MapDone", main, "onMapDone", -1, "MapDone");
+            SceneBuilder.Set(menu, "_helpImage", "help/main01;help/main02");
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
+        }
+
+        // MenuHandler's fifteen items: each button calls OnManuScene with its index; the first is
+        // where the menu starts.
+        public static Selectable[] MenuItems(MenuHandler menu)
+        {
             string[] items = { "Map", "Treatment", "Formation", "Equipment", "Barrack", "Research", "Info", "WinSkip",
                 "End", "Save", "Load", "QuickSave", "QuickLoad", "Option", "Help" };
             var menus = new Selectable[items.Length];
@@ -165,11 +176,7 @@ namespace Player
                 menus[i] = Button(menu, items[i], menu, "OnManuScene", i, items[i]);
             SceneBuilder.Set(menu, "_menus", menus);
             SceneBuilder.Set(menu, "_startTarget", menus[0].gameObject);
-            main.firstSelected = menus[0].gameObject;
-            Button(main, "MissionDone", main, "onMissionDone", -1, "MissionDone");
-            Button(main, "MapDone", main, "onMapDone", -1, "MapDone");
-            SceneBuilder.Set(menu, "_helpImage", "help/main01;help/main02");
-            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
+            return menus;
         }
 
         // The save/load list: eleven slots (0 quick save, 1..10 of the page), eleven page tabs,
@@ -186,7 +193,7 @@ namespace Player
             GameObject[] slots = SceneBuilder.Get<GameObject[]>(c.GetComponent<SaveLoadView>(), "m_pageButtons");
             for (int i = 0; i < slots.Length; i++)
             {
-                Button b = slots[i].GetComponent<Button>() ?? (Button)Placeholders.Add(slots[i], typeof(Button));
+                Button b = SceneBuilder.Add<Button>(slots[i]);
                 s.Script<SaveloadButtonHandler>(slots[i]);
                 Click(b, c, "OnSaveLoad", i);
                 Click(SceneBuilder.Child<Button>(slots[i].GetComponent<SaveloadButtonHandler>(), "DeleteButton"), c, "OnDeletSaveLoad", i);

@@ -304,13 +304,12 @@ namespace Player
         /// </summary>
         public static GameObject HelpPrefab()
         {
-            var go = new GameObject("DefaultHelpPrefab");
-            HelpControl help = (HelpControl)Placeholders.Add(go, typeof(HelpControl));
+            HelpControl help = SceneTable.Prefab<HelpControl>("DefaultHelpPrefab");
             Button next = SceneTable.Button(help, "Stage/panel/NextButton", help, "OnNextDone");
             SceneTable.Button(help, "Stage/panel/RevButton", help, "OnRevDone");
             SceneTable.Button(help, "Stage/panel/HelpCancelButton", help, "OnCloseDone");
             help.firstSelected = next.gameObject;
-            return go;
+            return help.gameObject;
         }
     }
 }

@@ -32,11 +32,11 @@ namespace Player
             for (int i = 0; i < 6; i++)
             {
                 GameObject g = Row<Button, coreButtonExpander>(content, "Row" + i);
-                if (g.GetComponent<valueControl>() == null) Placeholders.Add(g, typeof(valueControl));
+                SceneBuilder.Add<valueControl>(g);
                 OnClick(g).AddPersistentListener(c, "OnMissionSelect");
             }
             GameObject exec = SceneBuilder.Get<GameObject>(c, "_ExecButton");
-            Button b = exec.GetComponent<Button>() ?? (Button)Placeholders.Add(exec, typeof(Button));
+            Button b = SceneBuilder.Add<Button>(exec);
             SceneTable.Click(b, c, "OnMissionDone");
             SceneBuilder.Label(b, "出撃");
             s.Modal();
@@ -91,7 +91,7 @@ namespace Player
             InfoUnit(s);
             MapCamera(s);
             MapSelector(s);
-            NoActive(s.Modal());
+            s.Modal();
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace Player
             for (int i = 0; i < slots.Length; i++)
             {
                 Row<Toggle, coreButtonExpander>(slots[i]);
-                if (slots[i].GetComponent<UnitBlockHandler>() == null) Placeholders.Add(slots[i], typeof(UnitBlockHandler));
+                SceneBuilder.Add<UnitBlockHandler>(slots[i]);
                 slots[i].GetComponent<coreButtonExpander>().buttonIndex = i;
                 OnSelect(slots[i]).AddPersistentListener(info, "OnSelect");
             }
@@ -212,7 +212,7 @@ namespace Player
             SceneBuilder.Get<coreButtonEvent>(front, "_OnClick").AddPersistentListener(c, "OnMedallionSetShow");
             foreach (coreButtonExpander t in front.transform.Find("ListPanel/Content").GetComponentsInChildren<coreButtonExpander>(true))
             {
-                coreKeyExpander k = t.GetComponent<coreKeyExpander>() ?? (coreKeyExpander)Placeholders.Add(t.gameObject, typeof(coreKeyExpander));
+                coreKeyExpander k = SceneBuilder.Add<coreKeyExpander>(t.gameObject);
                 SceneBuilder.Get<coreButtonEvent>(k, "m_OnHome").AddPersistentListener(c, "OnSetBarrackClick");
             }
             SceneBuilder.Get<coreButtonEvent>(back, "_OnClick").AddPersistentListener(c, "OnSetBarrackClick");
@@ -263,7 +263,7 @@ namespace Player
             MenuBar(s);
             StatusBar(s);
             Operation(s);
-            NoActive(s.Modal());
+            s.Modal();
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace Player
         {
             MenuBar(s);
             StatusBar(s);
-            NoActive(s.Modal());
+            s.Modal();
         }
 
         // ---- modals ----
@@ -292,7 +292,7 @@ namespace Player
                 if (r.GetComponent<CanvasGroup>() == null) r.gameObject.AddComponent<CanvasGroup>();
             }
             GameObject info = SceneBuilder.Get<GameObject>(c, "m_InfoUnitMini");
-            if (info.GetComponent<UnitInfoHandler>() == null) Placeholders.Add(info, typeof(UnitInfoHandler));
+            SceneBuilder.Add<UnitInfoHandler>(info);
             foreach (string side in new[] { "_PlayerList", "_EnemyList" })
             {
                 MapListPlayerHandler list = SceneBuilder.Get<MapListPlayerHandler>(c, side);
@@ -306,8 +306,8 @@ namespace Player
             GameObject[] buttons = SceneBuilder.Get<GameObject[]>(c, "m_Button");
             for (int i = 0; i < buttons.Length; i++)
             {
-                Button b = buttons[i].GetComponent<Button>() ?? (Button)Placeholders.Add(buttons[i], typeof(Button));
-                if (buttons[i].GetComponent<valueControl>() == null) Placeholders.Add(buttons[i], typeof(valueControl));
+                Button b = SceneBuilder.Add<Button>(buttons[i]);
+                SceneBuilder.Add<valueControl>(buttons[i]);
                 SceneTable.Click(b, c, i == 2 ? "onCancelDone" : "onDone", i == 0 ? 0 : -1);
             }
             MenuBar(s, "SelectorMenuPanelPrefab").transform.SetParent(c.transform, false);
@@ -322,8 +322,10 @@ namespace Player
             TitleRows(SceneBuilder.Get<TitleListHandler>(c, "_titleListHandler"));
             MedallionListHandler list = SceneBuilder.Get<MedallionListHandler>(c, "_MedallionListHandler");
             MedallionBlockHandler[] medals = SceneBuilder.Get<MedallionBlockHandler[]>(list, "_medals");
+            // tile i's button has index i (kind i + 1, as OnCreateMedal and OnSetMedalA read it),
+            // beside its toggle (whose index DrawData sets to the kind)
             for (int i = 0; i < medals.Length; i++)
-                MedalButton(medals[i], i).AddPersistentListener(c, "OnCreateMedal");
+                SceneTable.Click(SceneBuilder.Add<Button>(medals[i].gameObject), c, "OnCreateMedal", i);
             Changed(SceneBuilder.Get<SideSelectorButton>(c, "_count")).AddPersistentListener(c, "OnSetCountPer");
             Changed(SceneBuilder.Get<SideSelectorButton>(c, "_sideSelectorButton")).AddPersistentListener(c, "SetToAutoMedalBuy");
             SceneTable.Button(c, "Stage/CloseButton", c, "OnCloseClick", -1, "閉じる");
@@ -340,11 +342,11 @@ namespace Player
             MedallionListHandler list = SceneBuilder.Get<MedallionListHandler>(c, "_MedallionListHandler");
             MedallionBlockHandler[] medals = SceneBuilder.Get<MedallionBlockHandler[]>(list, "_medals");
             for (int i = 0; i < medals.Length; i++)
-                MedalButton(medals[i], i).AddPersistentListener(c, "OnSetMedalA");
+                SceneTable.Click(SceneBuilder.Add<Button>(medals[i].gameObject), c, "OnSetMedalA", i);
             SceneTable.Button(c, "Stage/SetButton", c, "OnSetTiles", -1, "称号を付ける");
             SceneTable.Button(c, "Stage/MedallionList/namechenge/SetName", c, "OnSetUnique", -1, "名前");
             GameObject rank = SceneBuilder.Get<valueControl>(c, "_RankupButton").gameObject;
-            SceneTable.Click(rank.GetComponent<Button>() ?? (Button)Placeholders.Add(rank, typeof(Button)), c, "OnRankUp");
+            SceneTable.Click(SceneBuilder.Add<Button>(rank), c, "OnRankUp");
             SceneTable.Button(c, "Stage/CloseButton", c, "OnCloseClick", -1, "閉じる");
             return c;
         }
@@ -392,14 +394,14 @@ namespace Player
             GameObject[] icons = SceneBuilder.Get<GameObject[]>(h, "_icon");
             for (int i = 0; i < icons.Length; i++)
             {
-                Button b = icons[i].GetComponent<Button>() ?? (Button)Placeholders.Add(icons[i], typeof(Button));
-                if (icons[i].GetComponent<valueControl>() == null) Placeholders.Add(icons[i], typeof(valueControl));
+                Button b = SceneBuilder.Add<Button>(icons[i]);
+                SceneBuilder.Add<valueControl>(icons[i]);
                 SceneTable.Click(b, h, "SetUnitList", i);
             }
             foreach (GameObject g in SceneBuilder.Get<GameObject[]>(h, "_Item"))
             {
                 Row<Toggle, coreToggleExpander>(g);
-                if (g.GetComponent<valueControl>() == null) Placeholders.Add(g, typeof(valueControl));
+                SceneBuilder.Add<valueControl>(g);
                 OnClick(g).AddPersistentListener(h, "SetSkillList");
                 OnSelect(g).AddPersistentListener(h, "OnViewInfo");
             }
@@ -415,13 +417,7 @@ namespace Player
         static MenuHandler MenuBar(SceneBuilder s, string name = "MenuPanelPrefab")
         {
             MenuHandler menu = s.Root<MenuHandler>(name);
-            string[] items = { "Map", "Treatment", "Formation", "Equipment", "Barrack", "Research", "Info", "WinSkip",
-                "End", "Save", "Load", "QuickSave", "QuickLoad", "Option", "Help" };
-            var menus = new Selectable[items.Length];
-            for (int i = 0; i < items.Length; i++)
-                menus[i] = SceneTable.Button(menu, items[i], menu, "OnManuScene", i, items[i]);
-            SceneBuilder.Set(menu, "_menus", menus);
-            SceneBuilder.Set(menu, "_startTarget", menus[0].gameObject);
+            SceneTable.MenuItems(menu);
             return menu;
         }
 
@@ -466,13 +462,6 @@ namespace Player
             });
         }
 
-        // No panel is open when the scene starts (the field is not a scene reference).
-        static void NoActive(CoreModalControl m)
-        {
-            if (m.avtiveGameObject != null) UnityEngine.Object.DestroyImmediate(m.avtiveGameObject);
-            m.avtiveGameObject = null;
-        }
-
         // A result line of the clear screen: an object under "Result" with Text children.
         static GameObject Result(Component m, string name, params string[] texts)
         {
@@ -490,8 +479,8 @@ namespace Player
 
         static GameObject Row<S, E>(GameObject g) where S : Selectable where E : coreExpanderEventBase
         {
-            if (g.GetComponent<S>() == null) Placeholders.Add(g, typeof(S));
-            if (g.GetComponent<E>() == null) Placeholders.Add(g, typeof(E));
+            SceneBuilder.Add<S>(g);
+            SceneBuilder.Add<E>(g);
             return g;
         }
 
@@ -524,7 +513,7 @@ namespace Player
         static UnitGroupHandler UnitGroup(GameObject g)
         {
             Row<Toggle, coreToggleExpander>(g);
-            UnitGroupHandler h = g.GetComponent<UnitGroupHandler>() ?? (UnitGroupHandler)Placeholders.Add(g, typeof(UnitGroupHandler));
+            UnitGroupHandler h = SceneBuilder.Add<UnitGroupHandler>(g);
             foreach (GameObject icon in SceneBuilder.Get<GameObject[]>(h, "_Icons"))
                 if (icon.GetComponent<Image>() == null) icon.AddComponent<Image>();
             return h;
@@ -544,7 +533,7 @@ namespace Player
             for (int i = 0; i < count; i++)
             {
                 GameObject g = Row<Button, coreButtonExpander>(content, "Unit" + i);
-                if (g.GetComponent<SingleUnitBlockHandler>() == null) Placeholders.Add(g, typeof(SingleUnitBlockHandler));
+                SceneBuilder.Add<SingleUnitBlockHandler>(g);
                 OnSelect(g).AddPersistentListener(list, "OnSelect");
             }
         }
@@ -555,16 +544,6 @@ namespace Player
             foreach (TitleListBlockHandler b in SceneBuilder.Get<TitleListBlockHandler[]>(titles, "_titleLists"))
                 foreach (SingleTitleBlockHandler r in SceneBuilder.Get<SingleTitleBlockHandler[]>(b, "_titles"))
                     Row<Toggle, coreToggleExpander>(r.gameObject);
-        }
-
-        // A medallion tile's button, index i (kind i + 1, as OnCreateMedal and OnSetMedalA read
-        // it), beside its toggle (whose index DrawData sets to the kind).
-        static coreButtonEvent MedalButton(MedallionBlockHandler m, int i)
-        {
-            if (m.GetComponent<Button>() == null) Placeholders.Add(m.gameObject, typeof(Button));
-            coreButtonExpander b = m.GetComponent<coreButtonExpander>() ?? (coreButtonExpander)Placeholders.Add(m.gameObject, typeof(coreButtonExpander));
-            b.buttonIndex = i;
-            return SceneBuilder.Get<coreButtonEvent>(b, "m_OnClick");
         }
 
         // Sets a reference field to an object of the scene, removing the blank stand-in it held.

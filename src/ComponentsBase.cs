@@ -147,81 +147,8 @@ public abstract class ComponentsBase : MonoBehaviour
         return flg;
     }
 
-    /// <summary>
-    /// Fills the fields marked [SetComponent] or [CheckComponent] from their paths: a component of
-    /// the field's type on the object found there (the object itself for GameObject fields, one
-    /// element per formatted path for arrays). With b false only fields still null (or empty
-    /// arrays) are filled; a path that finds nothing leaves the field as it was. Public so that the
-    /// host, which builds the scenes, can wire a component it has just set up.
-    /// </summary>
-    public void AttributeCheckComponents(bool b) {
+    protected void AttributeCheckComponents(bool b) {
 
-        for (Type t = GetType(); t != null && t != typeof(ComponentsBase); t = t.BaseType)
-        {
-            foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                SetComponentAttribute sc = (SetComponentAttribute)Attribute.GetCustomAttribute(field, typeof(SetComponentAttribute));
-                CheckComponentAttribute cc = (CheckComponentAttribute)Attribute.GetCustomAttribute(field, typeof(CheckComponentAttribute));
-                if (sc == null && cc == null) continue;
-
-                object now = field.GetValue(this);
-                if (!b && !NullCheckComponents(field) && !(now is Array && ((Array)now).Length == 0)) continue;
-
-                string path = (sc != null) ? sc.path : cc.path;
-                int count = (sc != null) ? sc.count : 0;
-
-                if (field.FieldType.IsArray)
-                {
-                    Type et = field.FieldType.GetElementType();
-                    Array arr = Array.CreateInstance(et, count);
-                    for (int i = 0; i < count; i++)
-                    {
-                        arr.SetValue(FindAttributeObject(string.Format(path, i), et), i);
-                    }
-                    field.SetValue(this, arr);
-                }
-                else
-                {
-                    object o = FindAttributeObject(count > 0 ? string.Format(path, 0) : path, field.FieldType);
-                    if (o != null)
-                    {
-                        field.SetValue(this, o);
-                    }
-                }
-            }
-        }
-    }
-
-    /// <summary>
-    /// "this" is this GameObject, "./name" an object named name under the same root (else found in
-    /// the scene), anything else a path below this transform. Null when nothing is there.
-    /// </summary>
-    object FindAttributeObject(string path, Type type)
-    {
-        Transform t = null;
-        if (path == "this")
-        {
-            t = transform;
-        }
-        else if (path.StartsWith("./"))
-        {
-            string name = path.Substring(2);
-            t = transform.root.Find(name);
-            if (t == null)
-            {
-                GameObject g = GameObject.Find(name);
-                if (g != null) t = g.transform;
-            }
-        }
-        else
-        {
-            t = transform.Find(path);
-        }
-
-        if (t == null) return null;
-        if (type == typeof(GameObject)) return t.gameObject;
-        Component c = t.GetComponent(type);
-        return (c != null) ? c : null;
     }
     
 

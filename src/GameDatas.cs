@@ -61,6 +61,11 @@ public partial class GameDatas {
 		rootManagerSave = new RootManagerSaveSet();
 		avgDataUser = new avgDataControlUser();
 		optoinData = new OptionDataSets();
+		NewUserData();
+	}
+
+	/// <summary>新規ゲームのユーザーデータ：表を読み、ユニットと師団を作り、スキルと戦闘HPを整える</summary>
+	public void NewUserData() {
 		userData = new userDataSet();
 		userData.OnExternalLoad(this);
 		userData.OnInitialization();

@@ -133,9 +133,7 @@ public partial class GameDatas {
 	/// Writes the system data (settings and flags shared by every slot).
 	/// </summary>
 	public void saveSystemDatas() {
-		using (FileStream fs = File.Create(SystemFile)) {
-			new BinaryFormatter().Serialize(fs, systemData);
-		}
+		new avgDataSaveLoad().SaveToBinaryFile(systemData, SystemFile);
 	}
 
 	/// <summary>
@@ -145,9 +143,7 @@ public partial class GameDatas {
 		if (!File.Exists(SystemFile)) {
 			return new systemDataSet();
 		}
-		using (FileStream fs = File.OpenRead(SystemFile)) {
-			return (systemDataSet)new BinaryFormatter().Deserialize(fs);
-		}
+		return (systemDataSet)new avgDataSaveLoad().LoadFromBinaryFile(SystemFile);
 	}
 
 	/// <summary>

@@ -5,7 +5,7 @@ using System;
 /// it: "this" is the component's own GameObject, "./Name" is an object named Name beside it (under
 /// the same root, else anywhere in the scene), any other path is a child path for Transform.Find.
 /// With a count the field is an array and the path a format, e.g. ("item{0}", 6) gives item0..item5.
-/// ComponentsBase.AttributeCheckComponents fills the fields from these paths.
+/// The scene (here the player's scene loader) fills the fields from these paths.
 /// </summary>
 [AttributeUsage(AttributeTargets.Field)]
 public class SetComponentAttribute : Attribute

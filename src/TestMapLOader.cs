@@ -8,11 +8,6 @@ public class TestMapLOader : MonoBehaviour
 {
 	public void SetData()
 	{
-		GameDatas gd = GameDatas.GetInstance();
-		userDataSet ud = new userDataSet();
-		gd.userData = ud;
-		ud.OnExternalLoad(gd);
-		ud.OnInitialization();
-		ud.OnRestor();
+		GameDatas.GetInstance().NewUserData();
 	}
 }

@@ -35,10 +35,6 @@ namespace AvgSystem
         bool m_waitText;
         bool m_waitSelect;
 
-        /// <summary>テキストログ
-        /// </summary>
-        public List<LogControlData> textLog = new List<LogControlData>();
-
         avgDataControlUser avgDataUser { get { return GameDatas.Instance.avgDataUser; } }
 
         void Start()
@@ -202,7 +198,6 @@ namespace AvgSystem
                 text = string.Join("\n", System.Array.FindAll(cut.window.str, a => !string.IsNullOrEmpty(a)));
             }
             _ui.SetText(cut.window.name, text);
-            textLog.Add(new LogControlData(cut.window.name, text, cut.audio.voice.file));
 
             string bg = string.Empty;
             foreach (avgViewImageData d in cut.bgimage)

@@ -58,18 +58,6 @@ namespace CoreSystem
 			set { m_enableClick = value; }
 		}
 
-		public bool enableEnter
-		{
-			get { return m_enableEnter; }
-			set { m_enableEnter = value; }
-		}
-
-		public bool enableExit
-		{
-			get { return m_enableExit; }
-			set { m_enableExit = value; }
-		}
-
 		protected override void Awake()
 		{
 			base.Awake();

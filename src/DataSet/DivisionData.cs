@@ -1432,8 +1432,8 @@ namespace DataSet
 			}
 			foreach (UnitData u in GetUnits())
 			{
+				// Dec indexes the saved list by skill, so it is brought in line first; Dec rebuilds both lists.
 				u.skills.SetSkillBaseAll();
-				u.skills.SetSkillTypeAll();
 				u.skills.Dec();
 			}
 		}

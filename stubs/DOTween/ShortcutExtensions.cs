@@ -5,31 +5,31 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
             return new ValueTweener<float>(target, () => target.position.x,
-                x => { Vector3 p = target.position; target.position = new Vector3(Values.Snap(x, snapping), p.y, p.z); },
+                x => { Vector3 p = target.position; target.position = new Vector3(x, p.y, p.z); },
                 endValue, duration, Values.Lerp, Values.Add);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return new ValueTweener<float>(target, () => target.position.y,
-                y => { Vector3 p = target.position; target.position = new Vector3(p.x, Values.Snap(y, snapping), p.z); },
+                y => { Vector3 p = target.position; target.position = new Vector3(p.x, y, p.z); },
                 endValue, duration, Values.Lerp, Values.Add);
         }
 
-        public static Tweener DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveZ(this Transform target, float endValue, float duration)
         {
             return new ValueTweener<float>(target, () => target.position.z,
-                z => { Vector3 p = target.position; target.position = new Vector3(p.x, p.y, Values.Snap(z, snapping)); },
+                z => { Vector3 p = target.position; target.position = new Vector3(p.x, p.y, z); },
                 endValue, duration, Values.Lerp, Values.Add);
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return new ValueTweener<Vector3>(target, () => target.localPosition,
-                v => target.localPosition = Values.Snap(v, snapping),
+                v => target.localPosition = v,
                 endValue, duration, Values.Lerp, Values.Add);
         }
 
@@ -41,7 +41,7 @@ namespace DG.Tweening
             return t;
         }
 
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
             ValueTweener<Vector3> t = new ValueTweener<Vector3>(target, () => target.localEulerAngles,
                 v => target.localEulerAngles = v, endValue, duration, Values.Lerp, Values.Add);
@@ -81,10 +81,10 @@ namespace DG.Tweening
 
         // Punches the local position towards punch and lets it swing back to where it was.
         public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10,
-            float elasticity = 1, bool snapping = false)
+            float elasticity = 1)
         {
             return new ValueTweener<Vector3>(target, () => target.localPosition,
-                v => target.localPosition = Values.Snap(v, snapping), punch, duration,
+                v => target.localPosition = v, punch, duration,
                 (start, end, p) => Values.Add(start, Offsets.Punch(punch, p, vibrato, elasticity)), Values.Add);
         }
 

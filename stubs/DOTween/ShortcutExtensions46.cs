@@ -33,10 +33,10 @@ namespace DG.Tweening
                 endValue, duration, Values.Lerp, Values.Add);
         }
 
-        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
         {
             return new ValueTweener<Vector2>(target, () => target.anchoredPosition,
-                v => target.anchoredPosition = Values.Snap(v, snapping),
+                v => target.anchoredPosition = v,
                 endValue, duration, Values.Lerp, Values.Add);
         }
 
@@ -54,10 +54,10 @@ namespace DG.Tweening
                 endValue, duration, Values.Lerp, Values.Add);
         }
 
-        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
         {
             return new ValueTweener<Vector2>(target, () => target.sizeDelta,
-                v => target.sizeDelta = Values.Snap(v, snapping),
+                v => target.sizeDelta = v,
                 endValue, duration, Values.Lerp, Values.Add);
         }
 

@@ -15,7 +15,6 @@ namespace DG.Tweening
         internal bool isRelative;
         internal TweenCallback onComplete;
         internal bool active = true;         // false once killed
-        internal bool playing = true;
         internal bool sequenced;             // owned by a Sequence, which drives it
         internal bool started;
         internal bool completed;

@@ -13,15 +13,15 @@ namespace DG.Tweening
             t.KillTween();
         }
 
+        // tweens play from their creation on (nothing pauses them), so this only hands the tween back
         public static T Play<T>(this T t) where T : Tween
         {
-            if (t != null && t.active) t.playing = true;
             return t;
         }
 
         public static bool IsPlaying(this Tween t)
         {
-            return t != null && t.active && t.playing && !t.completed;
+            return t != null && t.active && !t.completed;
         }
 
         // Waits in a coroutine until the tween has completed or has been killed.

@@ -38,7 +38,6 @@ namespace DG.Tweening
                     t.KillTween();
                     continue;
                 }
-                if (!t.playing) continue;
                 t.Goto(t.time + deltaTime, true);
                 if (t.completed) t.KillTween();
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using CoreSystem;
+using Player;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -89,7 +90,7 @@ namespace Game.Tests
                 At(go.transform, "Back/Panel/" + buttons[i], typeof(Image), typeof(Button)).GetComponent<Button>()
                     .onClick.AddPersistentListener(dialog, "onButtonEvent", answers[i]);
             }
-            dialog.AttributeCheckComponents(false);
+            Placeholders.Fill(dialog);
             return go;
         }
 
@@ -160,7 +161,7 @@ namespace Game.Tests
             go.SetActive(false);
             var view = go.AddComponent<InfoCut1View>();
             Text text = At(go.transform, "cut1/Text", typeof(Text), typeof(valueControl)).GetComponent<Text>();
-            view.AttributeCheckComponents(false);
+            Placeholders.Fill(view);
             go.SetActive(true);
             bool done = false;
 
@@ -277,7 +278,7 @@ namespace Game.Tests
             var block = go.AddComponent<InvestmentResourceBlockHandler>();
             foreach (string p in new[] { "Product0", "Product1", "Inv0", "Button" }) At(go.transform, p, typeof(Text), typeof(valueControl));
             GameObject comp = At(go.transform, "comp");
-            block.AttributeCheckComponents(false);
+            Placeholders.Fill(block);
             go.SetActive(true);
 
             var d = new DataSet.ResourceData();

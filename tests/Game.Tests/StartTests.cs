@@ -12,29 +12,9 @@ namespace Game.Tests
     // The start's jobs, driven as a player drives them: the player boots, input lines go through the
     // frame loop (clicks on the title, the main menu, the save list and the dialog box), and the story
     // graph advances through the scene loader.
-    public class StartTests : IDisposable
+    public class StartTests : PlayerSession
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "starttests-" + Guid.NewGuid().ToString("N"));
-
-        public StartTests()
-        {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            Host.Boot();
-        }
-
-        public void Dispose()
-        {
-            EngineHost.Reset();
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-        }
-
         // ---- helpers ----
-
-        static void Do(params string[] lines)
-        {
-            foreach (string l in lines) Host.Input(l);
-        }
 
         static RootManagerSaveSet Flow { get { return GameDatas.Instance.rootManagerSave; } }
 

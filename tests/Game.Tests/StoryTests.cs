@@ -13,33 +13,15 @@ namespace Game.Tests
     // lines go through the frame loop, and the graph moves between the scenes. Scenario m01: cut 0
     // sets flag 120; the choice goes to "go" (ヒルデ's affinity +1) or to "wait" (flag 122, then "go",
     // and cut 4 is skipped); it shows picture cg_m01_a and plays track bgm01.
-    public class StoryTests : IDisposable
+    public class StoryTests : PlayerSession
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "storytests-" + Guid.NewGuid().ToString("N"));
-
-        public StoryTests()
-        {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            AvgDataControl.sceneRecollectionMode = false;
-            AvgDataControl.skipMode = false;
-            GameDatas.debugLevel = 0;
-            Host.Boot();
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             GameDatas.debugLevel = 0;
-            EngineHost.Reset();
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            base.Dispose();
         }
 
         // ---- helpers ----
-
-        static void Do(params string[] lines)
-        {
-            foreach (string l in lines) Host.Input(l);
-        }
 
         // the text shown at path, or null
         static string Shown(string path)

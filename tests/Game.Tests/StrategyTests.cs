@@ -14,38 +14,15 @@ namespace Game.Tests
     // The strategy screens' jobs, driven as a player drives them: boot, new game, the main menu's
     // button (or the graph node) that opens the screen, then clicks on its rows and buttons; each
     // test asserts the state the clicked handler leaves.
-    public class StrategyTests : IDisposable
+    public class StrategyTests : PlayerSession
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "strategytests-" + Guid.NewGuid().ToString("N"));
-
         public StrategyTests()
         {
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            // the barracks' list filters and the map's attack state are statics, which a boot in
-            // the same process keeps: start them as a new process does
-            BarrackControl.UnitlistSwitchDatas = new UnitlistHandler.SwitchDatas();
-            BarrackControl.UnitlistSwitchDatasB = new UnitlistHandler.SwitchDatas();
-            MapSelectorControl.battleMode = false;
-            MapControl.GoAttack = false;
-            MapControl.menumode = 0;
-            Host.Boot();
             Do("click NewGame");
             At("MainScene");
         }
 
-        public void Dispose()
-        {
-            EngineHost.Reset();
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
-        }
-
         // ---- helpers ----
-
-        static void Do(params string[] lines)
-        {
-            foreach (string l in lines) Host.Input(l);
-        }
 
         static userDataSet User { get { return GameDatas.Instance.userData; } }
 

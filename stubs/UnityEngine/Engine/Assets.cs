@@ -10,10 +10,6 @@ namespace UnityEngine
     {
         readonly byte[] m_bytes;
 
-        public TextAsset() : this("") { }
-
-        public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text ?? ""); }
-
         internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 
         public byte[] bytes { get { return (byte[])m_bytes.Clone(); } }
@@ -30,23 +26,18 @@ namespace UnityEngine
         public override string ToString() { return text; }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+    public class ScriptableObject : Object { }
 
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-    }
+    public enum TextureFormat { RGB24 = 3 }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, Default = 7 }
+    public enum RenderTextureFormat { ARGB32 = 0 }
 
     public class Texture : Object
     {
         internal int m_width, m_height;
 
-        public virtual int width { get { return m_width; } set { m_width = value; } }
-        public virtual int height { get { return m_height; } set { m_height = value; } }
+        public int width { get { return m_width; } }
+        public int height { get { return m_height; } }
     }
 
     public class Texture2D : Texture
@@ -54,17 +45,14 @@ namespace UnityEngine
         Color[] m_pixels;
         byte[] m_encoded;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        public Texture2D(int width, int height)
         {
             m_width = width;
             m_height = height;
-            format = textureFormat;
             m_pixels = new Color[width * height];
         }
 
-        public TextureFormat format { get; private set; }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
         // takes a PNG (or JPEG) image: its size is read from the header, its bytes kept as they are
         public bool LoadImage(byte[] data)
@@ -125,33 +113,23 @@ namespace UnityEngine
         {
             m_width = width;
             m_height = height;
-            this.depth = depth;
-            this.format = format;
         }
-
-        public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default) { }
-
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
     }
 
     public class MovieTexture : Texture
     {
-        // no video decoder: the movie is a texture that is playing or not, its length unknown (-1)
-        public AudioClip audioClip { get; internal set; }
-        public bool isPlaying { get; private set; }
+        // no video decoder: the movie shows nothing, has no sound and its length is unknown (-1)
+        public AudioClip audioClip { get { return null; } }
         public float duration { get { return -1f; } }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
 
         Sprite() { }
 
@@ -161,10 +139,8 @@ namespace UnityEngine
         {
             return new Sprite
             {
-                texture = texture,
                 rect = rect,
                 pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-                pixelsPerUnit = pixelsPerUnit,
                 name = texture == null ? "" : texture.name,
             };
         }
@@ -175,18 +151,9 @@ namespace UnityEngine
         Material() { }
     }
 
-    public class Font : Object
-    {
-        public Font() { }
-        public Font(string name) { this.name = name; }
-    }
+    public class Font : Object { }
 
-    public enum TextAnchor
-    {
-        UpperLeft = 0, UpperCenter = 1, UpperRight = 2,
-        MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5,
-        LowerLeft = 6, LowerCenter = 7, LowerRight = 8,
-    }
+    public enum TextAnchor { UpperLeft = 0, UpperRight = 2 }
 
     public sealed class AudioClip : Object
     {
@@ -270,26 +237,11 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
+    // no rendering: playing particles shows nothing
     public sealed class ParticleSystem : Component
     {
-        bool m_playing;
-
-        public bool isPlaying { get { return m_playing; } }
-
-        public void Play() { Play(true); }
-        public void Play(bool withChildren)
-        {
-            m_playing = true;
-            if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_playing = true;
-        }
-
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren)
-        {
-            m_playing = false;
-            if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_playing = false;
-        }
-
+        public void Play() { }
+        public void Stop() { }
     }
 
     public sealed class Camera : Behaviour

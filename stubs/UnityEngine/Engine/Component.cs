@@ -24,7 +24,7 @@ namespace UnityEngine
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
@@ -70,17 +70,15 @@ namespace UnityEngine
             return Coroutines.Start(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = Messages.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            MethodInfo m = Messages.FindMethod(GetType(), methodName, 0);
             if (m == null)
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            var routine = m.Invoke(this, value == null ? null : new[] { value }) as IEnumerator;
+            var routine = m.Invoke(this, null) as IEnumerator;
             if (routine == null) return null;
             if (m_gameObject == null || !m_gameObject.activeInHierarchy)
             {
@@ -89,8 +87,6 @@ namespace UnityEngine
             }
             return Coroutines.Start(this, routine, methodName);
         }
-
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.m_routine == routine); }
 
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
 

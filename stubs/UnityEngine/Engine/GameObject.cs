@@ -116,8 +116,6 @@ namespace UnityEngine
             return m_components.Where(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return (T)(object)ComponentsInChildren(typeof(T), includeInactive).FirstOrDefault();

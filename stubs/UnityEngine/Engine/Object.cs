@@ -94,7 +94,6 @@ namespace UnityEngine
             foreach (GameObject go in EngineHost.AllGameObjects)
             {
                 if (!go.activeInHierarchy) continue;
-                if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
                 foreach (Component c in go.m_components)
                 {
                     if (c.m_destroyed || !type.IsInstanceOfType(c)) continue;
@@ -133,7 +132,7 @@ namespace UnityEngine
                 // an asset (Sprite, Material, ...): a field-wise copy
                 Object copy = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(original.GetType());
                 copy.m_instanceId = ++s_nextId;
-                ObjectCloner.CopyFields(original, copy, new Dictionary<Object, Object>(), true);
+                ObjectCloner.CopyFields(original, copy, new Dictionary<Object, Object>(), 0);
                 copy.name = original.name + "(Clone)";
                 return copy;
             }

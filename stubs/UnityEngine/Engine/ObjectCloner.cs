@@ -27,7 +27,7 @@ namespace UnityEngine
             foreach (var p in pairs)
             {
                 if (p.Key is Transform) ((Transform)p.Value).CopyLocalFrom((Transform)p.Key);
-                else CopyFields(p.Key, p.Value, map, false);
+                else CopyFields(p.Key, p.Value, map, 0);
             }
             return root;
         }
@@ -55,13 +55,9 @@ namespace UnityEngine
             return go;
         }
 
-        // copies the fields of src into dst (same type); engine = copy every field
-        internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map, bool engine)
-        {
-            CopyFields(src, dst, map, engine, 0);
-        }
-
-        static void CopyFields(object src, object dst, Dictionary<Object, Object> map, bool engineOwner, int depth)
+        // copies the fields of src into dst (same type): every field the engine declares, the serialized
+        // fields of the game's types
+        internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
         {
             for (Type t = src.GetType(); t != null && t != typeof(object); t = t.BaseType)
             {
@@ -126,17 +122,11 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(Convert(item, map, engine, depth + 1));
                 return copy;
             }
-            if (engine && value is IDictionary)
-            {
-                IDictionary dict = (IDictionary)value, copy = (IDictionary)NewInstance(t);
-                foreach (DictionaryEntry e in dict) copy[e.Key] = Convert(e.Value, map, engine, depth + 1);
-                return copy;
-            }
             bool deep = t.IsValueType || t.Assembly == EngineAssembly || (!engine && t.IsSerializable);
             if (!deep) return value;
             if (t.IsValueType && t.Namespace == "UnityEngine" && t.Assembly == EngineAssembly && IsPlainStruct(t)) return value;
             object clone = t.IsValueType ? Activator.CreateInstance(t) : NewInstance(t);
-            CopyFields(value, clone, map, engine, depth + 1);
+            CopyFields(value, clone, map, depth + 1);
             return clone;
         }
 

@@ -26,11 +26,9 @@ namespace UnityEngine.SceneManagement
             EngineHost.QueueSceneLoad(sceneName, mode, false);
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            return EngineHost.QueueSceneLoad(sceneName, mode, true);
+            return EngineHost.QueueSceneLoad(sceneName, LoadSceneMode.Single, true);
         }
     }
 }

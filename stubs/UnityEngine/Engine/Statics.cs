@@ -87,18 +87,9 @@ namespace UnityEngine
         public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message, Object context) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine(message); }
-        public static void LogError(object message, Object context) { Console.Error.WriteLine(message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
-    }
-
-    public class UnityException : Exception
-    {
-        public UnityException() { }
-        public UnityException(string message) : base(message) { }
     }
 
     // the input device: during a frame, EngineHost.CurrentInput is the line typed for it
@@ -161,8 +152,6 @@ namespace UnityEngine
         public int width { get; set; }
         public int height { get; set; }
         public int refreshRate { get; set; }
-
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
 
     public static class Screen
@@ -206,17 +195,14 @@ namespace UnityEngine
 {
     public enum TouchScreenKeyboardType { Default = 0 }
 
-    // the on-screen keyboard: the stand-in player has no touch screen, so an opened keyboard holds its
-    // text and is never shown
+    // the on-screen keyboard: the stand-in player has no touch screen, so an opened keyboard is never shown
     public sealed class TouchScreenKeyboard
     {
-        TouchScreenKeyboard(string text) { this.text = text; }
-
-        public string text { get; set; }
+        TouchScreenKeyboard() { }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType)
         {
-            return new TouchScreenKeyboard(text);
+            return new TouchScreenKeyboard();
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: Transform (the hierarchy and the position / rotation / scale of an
-// object, all stored values) and RectTransform (the UI rectangle: anchors, pivot, size).
+// object, all stored values) and RectTransform (the UI rectangle: pivot and size, anchored at the
+// middle of its parent).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,7 +39,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index)
         {
-            if (index < 0 || index >= m_children.Count) throw new UnityException("Transform child out of bounds");
             return m_children[index];
         }
 
@@ -201,8 +201,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
-        Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_pivot = new Vector2(0.5f, 0.5f);
         Vector2 m_sizeDelta = new Vector2(100f, 100f);
         // the stored place: the pivot relative to the anchor reference point, and z
@@ -210,8 +208,6 @@ namespace UnityEngine
 
         internal RectTransform() { }
 
-        public Vector2 anchorMin { get { return m_anchorMin; } set { m_anchorMin = value; } }
-        public Vector2 anchorMax { get { return m_anchorMax; } set { m_anchorMax = value; } }
         public Vector2 pivot { get { return m_pivot; } set { m_pivot = value; } }
         public Vector2 sizeDelta { get { return m_sizeDelta; } set { m_sizeDelta = value; } }
 
@@ -221,14 +217,12 @@ namespace UnityEngine
             set { m_anchoredPosition = new Vector3(value.x, value.y, m_anchoredPosition.z); }
         }
 
-        // the anchor reference point in the parent's local space: between the anchors by the pivot
+        // the anchor reference point in the parent's local space: the middle of the parent's rectangle
         Vector2 AnchorReference()
         {
             RectTransform p = parent as RectTransform;
             if (p == null) return Vector2.zero;
-            Rect pr = p.rect;
-            Vector2 a = m_anchorMin + Vector2.Scale(m_anchorMax - m_anchorMin, m_pivot);
-            return pr.min + Vector2.Scale(a, pr.size);
+            return new Vector2((0.5f - p.m_pivot.x) * p.m_sizeDelta.x, (0.5f - p.m_pivot.y) * p.m_sizeDelta.y);
         }
 
         internal override Vector3 LocalPosition
@@ -245,16 +239,10 @@ namespace UnityEngine
             }
         }
 
-        // the rectangle in its own space: the parent's size between the anchors plus sizeDelta
-        public Rect rect
+        // the rectangle in its own space: sizeDelta around the pivot
+        internal Rect rect
         {
-            get
-            {
-                RectTransform p = parent as RectTransform;
-                Vector2 parentSize = p == null ? Vector2.zero : p.rect.size;
-                Vector2 size = Vector2.Scale(parentSize, m_anchorMax - m_anchorMin) + m_sizeDelta;
-                return new Rect(-m_pivot.x * size.x, -m_pivot.y * size.y, size.x, size.y);
-            }
+            get { return new Rect(-m_pivot.x * m_sizeDelta.x, -m_pivot.y * m_sizeDelta.y, m_sizeDelta.x, m_sizeDelta.y); }
         }
 
         // bottom left, top left, top right, bottom right
@@ -272,8 +260,6 @@ namespace UnityEngine
             base.CopyLocalFrom(src);
             RectTransform r = src as RectTransform;
             if (r == null) return;
-            m_anchorMin = r.m_anchorMin;
-            m_anchorMax = r.m_anchorMax;
             m_pivot = r.m_pivot;
             m_sizeDelta = r.m_sizeDelta;
             m_anchoredPosition = r.m_anchoredPosition;

@@ -115,8 +115,8 @@ namespace UnityEngine.EventSystems
 
         // A press and release over the active object of that name, as the mouse would make them:
         // enter (and exit from the object it was over), the press selects or clears the selection,
-        // down goes up the hierarchy to its first handler, then up, then the click if the same
-        // object handles it.
+        // down goes up the hierarchy to its first handler, then the click if the same object
+        // handles it.
         void Click(string name)
         {
             GameObject go = GameObject.Find(name);
@@ -139,7 +139,6 @@ namespace UnityEngine.EventSystems
             if (pressed == null)
                 pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
 
-            ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
             GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
             if (pressed != null && pressed == clickHandler)
                 ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);

@@ -59,12 +59,6 @@ namespace UnityEngine.UI
             set { m_Font = value; }
         }
 
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
-        }
-
         public TextAnchor alignment
         {
             get { return m_Alignment; }

@@ -1,33 +1,7 @@
-// Stands in for Unity's UI (UnityEngine.UI.Scrollbar): a selectable holding a position from 0 to 1.
-using System;
-using UnityEngine.Events;
-
+// Stands in for Unity's UI (UnityEngine.UI.Scrollbar): a selectable (the game only names the type).
 namespace UnityEngine.UI
 {
     public class Scrollbar : Selectable
     {
-        [Serializable]
-        public class ScrollEvent : UnityEvent<float> { }
-
-        [SerializeField] float m_Value;
-        [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
-
-        public ScrollEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp01(value);
-                if (m_Value == v) return;
-                m_Value = v;
-                m_OnValueChanged.Invoke(v);
-            }
-        }
     }
 }

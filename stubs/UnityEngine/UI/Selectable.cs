@@ -22,8 +22,7 @@ namespace UnityEngine.UI
     }
 
     public class Selectable : UIBehaviour,
-        IMoveHandler, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler,
-        ISelectHandler, IDeselectHandler
+        IMoveHandler, IPointerDownHandler, ISelectHandler
     {
         [SerializeField] Navigation m_Navigation;
         [SerializeField] bool m_Interactable = true;
@@ -48,16 +47,9 @@ namespace UnityEngine.UI
             }
         }
 
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set { m_TargetGraphic = value; }
-        }
-
         public Image image
         {
             get { return m_TargetGraphic as Image; }
-            set { m_TargetGraphic = value; }
         }
 
         // without a target graphic the Graphic on the same object is taken
@@ -81,19 +73,14 @@ namespace UnityEngine.UI
             return true;
         }
 
-        public virtual Selectable FindSelectableOnUp() { return m_Navigation.selectOnUp; }
-        public virtual Selectable FindSelectableOnDown() { return m_Navigation.selectOnDown; }
-        public virtual Selectable FindSelectableOnLeft() { return m_Navigation.selectOnLeft; }
-        public virtual Selectable FindSelectableOnRight() { return m_Navigation.selectOnRight; }
-
         static Selectable Next(Selectable s, MoveDirection dir)
         {
             switch (dir)
             {
-                case MoveDirection.Up: return s.FindSelectableOnUp();
-                case MoveDirection.Down: return s.FindSelectableOnDown();
-                case MoveDirection.Left: return s.FindSelectableOnLeft();
-                case MoveDirection.Right: return s.FindSelectableOnRight();
+                case MoveDirection.Up: return s.m_Navigation.selectOnUp;
+                case MoveDirection.Down: return s.m_Navigation.selectOnDown;
+                case MoveDirection.Left: return s.m_Navigation.selectOnLeft;
+                case MoveDirection.Right: return s.m_Navigation.selectOnRight;
             }
             return null;
         }
@@ -121,12 +108,8 @@ namespace UnityEngine.UI
                 EventSystem.current.SetSelectedGameObject(gameObject, eventData);
         }
 
-        // In Unity the rest only change the drawn state (normal / highlighted / pressed / selected).
-        public virtual void OnPointerUp(PointerEventData eventData) { }
-        public virtual void OnPointerEnter(PointerEventData eventData) { }
-        public virtual void OnPointerExit(PointerEventData eventData) { }
+        // In Unity this only changes the drawn state (selected).
         public virtual void OnSelect(BaseEventData eventData) { }
-        public virtual void OnDeselect(BaseEventData eventData) { }
 
         public virtual void Select()
         {

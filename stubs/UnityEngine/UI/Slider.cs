@@ -13,13 +13,8 @@ namespace UnityEngine.UI
 
         [SerializeField] float m_MinValue = 0f;
         [SerializeField] float m_MaxValue = 1f;
-        [SerializeField] bool m_WholeNumbers;
         [SerializeField] float m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
-
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value); } }
 
         public SliderEvent onValueChanged
         {
@@ -29,19 +24,13 @@ namespace UnityEngine.UI
 
         public virtual float value
         {
-            get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; }
+            get { return m_Value; }
             set { Set(value); }
-        }
-
-        float ClampValue(float input)
-        {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            return m_WholeNumbers ? Mathf.Round(v) : v;
         }
 
         void Set(float input)
         {
-            float newValue = ClampValue(input);
+            float newValue = Mathf.Clamp(input, m_MinValue, m_MaxValue);
             if (m_Value == newValue) return;
             m_Value = newValue;
             m_OnValueChanged.Invoke(newValue);
@@ -49,7 +38,7 @@ namespace UnityEngine.UI
 
         float stepSize
         {
-            get { return m_WholeNumbers ? 1f : (m_MaxValue - m_MinValue) * 0.1f; }
+            get { return (m_MaxValue - m_MinValue) * 0.1f; }
         }
 
         // a horizontal slider, left to right
@@ -60,9 +49,9 @@ namespace UnityEngine.UI
                 base.OnMove(eventData);
                 return;
             }
-            if (eventData.moveDir == MoveDirection.Left && FindSelectableOnLeft() == null)
+            if (eventData.moveDir == MoveDirection.Left && navigation.selectOnLeft == null)
                 Set(value - stepSize);
-            else if (eventData.moveDir == MoveDirection.Right && FindSelectableOnRight() == null)
+            else if (eventData.moveDir == MoveDirection.Right && navigation.selectOnRight == null)
                 Set(value + stepSize);
             else
                 base.OnMove(eventData);

@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -121,8 +120,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { AddCall(call); }
 
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
-
         public void Invoke()
         {
             foreach (Delegate d in PrepareInvoke(new object[0]))
@@ -144,17 +141,13 @@ namespace UnityEngine.Events
         }
     }
 
+    // the game adds no listeners to it by code: only the persistent ones are called
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-
         public void Invoke(T0 arg0, T1 arg1)
         {
-            foreach (Delegate d in PrepareInvoke(new object[] { arg0, arg1 }))
-                ((UnityAction<T0, T1>)d)(arg0, arg1);
+            PrepareInvoke(new object[] { arg0, arg1 });
         }
     }
 }

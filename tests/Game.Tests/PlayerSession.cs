@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using Player;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    // A player run of its own: saves go to a new temporary folder, the player boots to the title,
+    // and input lines go through the frame loop.
+    public abstract class PlayerSession : IDisposable
+    {
+        protected readonly string dir = Path.Combine(Path.GetTempPath(), "gametests-" + Guid.NewGuid().ToString("N"));
+
+        protected PlayerSession()
+        {
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            Host.Boot();
+        }
+
+        public virtual void Dispose()
+        {
+            EngineHost.Reset();
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        }
+
+        protected static void Do(params string[] lines)
+        {
+            foreach (string l in lines) Host.Input(l);
+        }
+    }
+}

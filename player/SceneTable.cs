@@ -152,9 +152,11 @@ namespace Player
             s.Modal();
         }
 
-        // The main menu (MenuHandler's fifteen items) over the map picture; the save list is added.
+        // The main menu (MenuHandler's fifteen items) over the map picture, with the game info its
+        // Info item opens; the save list is added.
         static void MainScene(SceneBuilder s)
         {
+            StrategyScenes.InfoSub(s);
             MainControl main = s.Root<MainControl>("Main", c => SceneBuilder.Set(c, "m_ViewBase",
                 s.Script<MainView>(c.gameObject, v => SceneBuilder.Set(v, "m_menuPanel", SceneBuilder.Child<MenuHandler>(v, "MenuPanelPrefab")))));
             MenuHandler menu = main.GetComponentInChildren<MenuHandler>(true);

@@ -110,6 +110,7 @@ namespace Player
             SceneTable.Button(c, "Select", c, "OnSetSelect", -1, "部隊選択");
             SceneTable.Button(c, "EasyWin", c, "OnEasyWinDone", -1, "簡易勝利");
             SceneTable.Button(c, "Next", c, "OnNextDone", -1, "ターン終了");
+            SceneTable.Button(c, "Info", c, "OnViewInfo", -1, "情報");
             s.Modal();
         }
 
@@ -254,26 +255,40 @@ namespace Player
         }
 
         /// <summary>
-        /// "FormationScene": the menu and status bars and the division tactics modal ("Operation").
-        /// The formation screen's own script, which lists the divisions and opens the tactics for
-        /// one (OperationControl.SetDraw, activeModal), is not among the scripts.
+        /// "FormationScene": the divisions ("Stage/Divisionlist/List/Group0..9": a click picks one),
+        /// the picked division's six units (a click shows the unit in the unit info) and
+        /// "Stage/DivisionInfo/OperationButton", which opens the division tactics ("Operation") for it.
         /// </summary>
         public static void FormationScene(SceneBuilder s)
         {
             MenuBar(s);
             StatusBar(s);
-            Operation(s);
+            UnitInfoHandler unitInfo = InfoUnit(s);
+            OperationControl op = Operation(s);
+            FormationControl c = Screen<FormationControl, FormationView>(s, "Formation", f => SceneBuilder.Set(f, "_OperationControl", op),
+                "Stage/Divisionlist", "Stage/DivisionInfo");
+            DivisionInfoHandler info = Divisions(c, SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler"));
+            foreach (GameObject g in SceneBuilder.Get<GameObject[]>(info, "_Unit"))
+                OnClick(g).AddPersistentListener(info, "OnUnitInfoView");
+            SceneTable.Button(c, "Stage/DivisionInfo/OperationButton", c, "OnOperation", -1, "戦術");
+            Share(c, unitInfo.gameObject);
             s.Modal();
         }
 
         /// <summary>
-        /// "TreatmentScene": the menu and status bars; the treatment screen's own script is not among
-        /// the scripts (only its rate, TreatmentControl.HealthPer, is read elsewhere).
+        /// "TreatmentScene": the divisions with their treatment costs ("Stage/Divisionlist": a click
+        /// picks one), the picked division's six units (a click treats that unit) and
+        /// "Stage/HealAll", which treats every division not on standby.
         /// </summary>
         public static void TreatmentScene(SceneBuilder s)
         {
             MenuBar(s);
             StatusBar(s);
+            TreatmentControl c = Screen<TreatmentControl, TreatmentView>(s, "Treatment", null, "Stage/Divisionlist", "Stage/DivisionInfo");
+            DivisionInfoHandler info = Divisions(c, SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler"));
+            foreach (GameObject g in SceneBuilder.Get<GameObject[]>(info, "_Unit"))
+                OnClick(g).AddPersistentListener(c, "OnHealUnit");
+            SceneTable.Button(c, "Stage/HealAll", c, "OnHealAll", -1, "全員治療");
             s.Modal();
         }
 
@@ -312,6 +327,13 @@ namespace Player
             }
             MenuBar(s, "SelectorMenuPanelPrefab").transform.SetParent(c.transform, false);
             return c;
+        }
+
+        // "InfoSub" (the game info that the menu's Info opens): the mission's moves, law, chaos, ruin
+        // and the unit rows of the flags (its stage shows while open); Cancel closes it.
+        public static void InfoSub(SceneBuilder s)
+        {
+            Screen<InfoSubControl, InfoSubView>(s, "InfoSub").transform.Find("Stage").gameObject.SetActive(false);
         }
 
         // "MedallionBuy" (the medallion forge): 40 kinds (tile i forges kind i + 1), the batch size
@@ -412,10 +434,11 @@ namespace Player
         // ---- shared parts ----
 
         // The menu bar of the strategy screens (MenuHandler's fifteen items), found by name
-        // ("MenuPanelPrefab": the screens' Task key and help; "SelectorMenuPanelPrefab" in the map
-        // selector).
+        // ("MenuPanelPrefab": the screens' Task key and help, with the game info its Info item
+        // opens; "SelectorMenuPanelPrefab" in the map selector).
         static MenuHandler MenuBar(SceneBuilder s, string name = "MenuPanelPrefab")
         {
+            if (name == "MenuPanelPrefab") InfoSub(s);
             MenuHandler menu = s.Root<MenuHandler>(name);
             SceneTable.MenuItems(menu);
             return menu;
@@ -517,6 +540,29 @@ namespace Player
             foreach (GameObject icon in SceneBuilder.Get<GameObject[]>(h, "_Icons"))
                 if (icon.GetComponent<Image>() == null) icon.AddComponent<Image>();
             return h;
+        }
+
+        // The division list (ten groups, group i picks division i) and the picked division's six
+        // unit slots (slot i is unit i), under a screen.
+        static DivisionInfoHandler Divisions(Component screen, DivisionlistHandler divs)
+        {
+            GameObject[] groups = SceneBuilder.Get<GameObject[]>(divs, "_Group");
+            for (int i = 0; i < groups.Length; i++)
+            {
+                UnitGroup(groups[i]).GetComponent<coreToggleExpander>().buttonIndex = i;
+                OnSelect(groups[i]).AddPersistentListener(divs, "OnSelect");
+            }
+            DivisionInfoHandler info = SceneBuilder.Child<DivisionInfoHandler>(screen, "Stage/DivisionInfo");
+            Replace(info, "_divisionlistHandler", divs);
+            GameObject[] slots = SceneBuilder.Get<GameObject[]>(info, "_Unit");
+            for (int i = 0; i < slots.Length; i++)
+            {
+                Row<Toggle, coreButtonExpander>(slots[i]);
+                SceneBuilder.Add<UnitBlockHandler>(slots[i]);
+                slots[i].GetComponent<coreButtonExpander>().buttonIndex = i;
+                OnSelect(slots[i]).AddPersistentListener(info, "OnSelect");
+            }
+            return info;
         }
 
         // count unit tiles (SingleUnitBlockHandler) under a unit list's ListPanel; a selected tile

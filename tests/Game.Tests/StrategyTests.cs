@@ -106,27 +106,59 @@ namespace Game.Tests
             Assert.Equal(reward.Select((r, i) => 100 * i + r), Enumerable.Range(0, 4).Select(Res));
         }
 
-        // ---- formation ----
+        // ---- formation, treatment, info ----
 
-        // The formation screen's script (the division list that opens a division's tactics) is not
-        // among the scripts, so the tactics modal is opened the way it would: SetDraw with the
-        // division, then activeModal. Unit 0 has learned 火炎砲撃 (T001); checking it sets it on the
-        // division.
+        // Division 1's first unit has learned 火炎砲撃 (T001, level 1); the tactics button opens
+        // Operation for the picked division, checking the tactic and closing sets it on the division,
+        // and it is checked again when Operation reopens.
         [Fact]
         public void TacticCheckedInTheOperationModalIsSetOnTheDivision()
         {
             DivisionData div = User.Divisions.player[0];
-            div.unit[0].tactics.Add(new TacticsData { id = "T001" });
             Do("click Formation");
             At("FormationScene");
-            OperationControl op = UnityEngine.Object.FindObjectOfType<OperationControl>();
-            op.SetDraw(div);
-            CoreModalControl.Instance.activeModal(op.gameObject);
-            Do("wait", "click unitList/icon0", "click skillList/Toggle0", "click Operation/Panel/Panel/CloseButton");
+            Do("click Group0", "click OperationButton", "click skillList/Toggle0", "click Operation/Panel/Panel/CloseButton");
 
             Assert.Equal("T001", div.tactics.id);
             Assert.Equal(0, div.tactics.user);
             Assert.Equal(0, div.unit[0].tacticsIndex);
+            Assert.Equal("Lv.0 火炎砲撃", Shown("Formation/Stage/DivisionInfo/Image/Caption04c/Text"));
+            Do("click OperationButton");
+            Assert.True(GameObject.Find("skillList/Toggle0").GetComponent<Toggle>().isOn);
+        }
+
+        // Two wounded units of division 1 cost lost HP times their cost in gold (resource 3): with
+        // none the treatment is refused; then one unit is treated, then all divisions.
+        [Fact]
+        public void TreatmentHealsAndPaysInGoldOrIsRefused()
+        {
+            UnitData[] u = User.Divisions.player[0].unit;
+            u[0].hp.now -= 30;
+            u[1].hp.now -= 20;
+            Do("click Treatment");
+            At("TreatmentScene");
+            Assert.Equal((30 * u[0].cost + 20 * u[1].cost).ToString(), Shown("Treatment/Stage/Divisionlist/TCost/Text"));
+            Do("click HealAll");
+            Assert.Contains(Host.Texts(), t => t.EndsWith("コストが足りません。"));
+            Assert.Equal(u[0].hp.max - 30, u[0].hp.now);
+
+            User.forceData.resource[3].now = 1000;
+            Do("click okButton", "click DivisionInfo/List/Unit0");
+            Assert.Equal(u[0].hp.max, u[0].hp.now);
+            Assert.Equal(1000 - 30 * u[0].cost, Res(3));
+            Do("click HealAll");
+            Assert.Equal(u[1].hp.max, u[1].hp.now);
+            Assert.Equal(1000 - 30 * u[0].cost - 20 * u[1].cost, Res(3));
+        }
+
+        // The menu's Info opens the game info with the mission's moves; Cancel closes it.
+        [Fact]
+        public void InfoOpensTheGameInfoAndCancelClosesIt()
+        {
+            Do("click Info");
+            Assert.Equal(User.gameData.moved + "/" + HDDataSetDef.MAXMOVED, Shown("InfoSub/Stage/GameInfo/moved/Text"));
+            Do("Cancel");
+            Assert.DoesNotContain(Host.Texts(), t => t.StartsWith("InfoSub/"));
         }
 
         // ---- barracks, medallions ----

@@ -1,7 +1,8 @@
 // The strategy layer's scenes and modals, as their scene files would hold them (rows of SceneTable):
 // mission select and mission clear, the strategy map and the event-battle map with the map selector,
 // equipment, barracks with the medallion screens, research with investment and the medallion forge,
-// the division tactics modal, and the menu and status bars they share. Root scripts and names are
+// formation with the division tactics modal, treatment, and the menu bar (with the game info it
+// opens) and status bar they share. Root scripts and names are
 // taken from the code (what the scripts find and open by name, the paths of their SetComponent
 // fields); everything else a script refers to is a blank placeholder (Placeholders.Fill).
 using System;

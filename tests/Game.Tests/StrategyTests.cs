@@ -117,7 +117,9 @@ namespace Game.Tests
             DivisionData div = User.Divisions.player[0];
             Do("click Formation");
             At("FormationScene");
-            Do("click Group0", "click OperationButton", "click skillList/Toggle0", "click Operation/Panel/Panel/CloseButton");
+            Do("click Group0");
+            Assert.Equal(div.unit[0].unique, Shown("Formation/Stage/DivisionInfo/List/Unit0/Panel/Name/Text"));
+            Do("click OperationButton", "click skillList/Toggle0", "click Operation/Panel/Panel/CloseButton");
 
             Assert.Equal("T001", div.tactics.id);
             Assert.Equal(0, div.tactics.user);

@@ -193,7 +193,8 @@ namespace Player
 
         /// <summary>
         /// Adds a component as a blank object of that kind would carry it: a selectable shows an
-        /// Image, a button has its "Text" label, a game script gets its own fields filled.
+        /// Image, a button has its "Text" label, an input field shows its text in its "Text", a game
+        /// script gets its own fields filled.
         /// </summary>
         public static Component Add(GameObject go, Type t, int depth = 0)
         {
@@ -207,6 +208,7 @@ namespace Player
             {
                 Child(go.transform, "Text").gameObject.AddComponent<Text>();
             }
+            if (c is InputField) ((InputField)c).textComponent = Child(go.transform, "Text").gameObject.AddComponent<Text>();
             if (typeof(ControlBase).IsAssignableFrom(t) && go.GetComponent<GraphicRaycaster>() == null)
             {
                 go.AddComponent<GraphicRaycaster>();

@@ -65,7 +65,7 @@ namespace Player
         {
             { "DefaultDialogPrefab", Dialog },
             { "DefaultHelpPrefab", StoryScenes.HelpPrefab },
-            { "DebugCanvasScenePrefab", () => new GameObject("DebugCanvasScenePrefab") },
+            { "DebugCanvasScenePrefab", DebugCanvas },
         };
 
         /// <summary>
@@ -158,6 +158,7 @@ namespace Player
             MainControl main = s.Root<MainControl>("Main", c => SceneBuilder.Set(c, "m_ViewBase",
                 s.Script<MainView>(c.gameObject, v => SceneBuilder.Set(v, "m_menuPanel", SceneBuilder.Child<MenuHandler>(v, "MenuPanelPrefab")))));
             MenuHandler menu = main.GetComponentInChildren<MenuHandler>(true);
+            StrategyScenes.LogButton(main.GetComponentInChildren<StatusHandler>(true));
             main.firstSelected = MenuItems(menu)[0].gameObject;
             Button(main, "MissionDone", main, "onMissionDone", -1, "MissionDone");
             Button(main, "MapDone", main, "onMapDone", -1, "MapDone");
@@ -217,6 +218,22 @@ namespace Player
             SceneBuilder.Label(SceneBuilder.Get<Button>(c, "m_HomeButtom"), "タイトル");
             SceneBuilder.Get<Button>(c, "m_HomeButtom").onClick.AddPersistentListener(c, "OnTitleGobback");
             return c;
+        }
+
+        // The debug canvas a development build adds to every scene (CoreModalControl): DebugButton's
+        // graph links (next, win, lose, jump) and its jump by id to the debug node (70, AvgCheck).
+        static GameObject DebugCanvas()
+        {
+            var canvas = new GameObject("DebugCanvasScenePrefab");
+            foreach (string m in new[] { "OnNext", "OnNextWin", "OnNextLose", "OnJump", "OnJumpID" })
+            {
+                Button b = SceneBuilder.Child<Button>(canvas.transform, "Debug" + m.Substring(2));
+                DebugButton d = b.gameObject.AddComponent<DebugButton>();
+                d.id = "70";
+                b.onClick.AddPersistentListener(d, m);
+                SceneBuilder.Label(b, m.Substring(2));
+            }
+            return canvas;
         }
 
         // The dialog box: yes / no / ok answer through onButtonEvent.

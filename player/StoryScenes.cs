@@ -57,13 +57,15 @@ namespace Player
             SceneBuilder.Child<Button>(debug.transform, "CreateCgFlags").onClick.AddPersistentListener(cgFlags, "CreatePrefabs");
             Toggle bgmRow = FlagRow<DebugBgmFlag>(debug.transform, "bgm01");
             SceneBuilder.Set(bgmRow.GetComponent<DebugBgmFlag>(), "_toggle", bgmRow);
-            // user flag rows
+            // user flag rows: each shows its flag in its field and sets the value typed there
             DebugFlagInputSetControl sysFlags = s.Script<DebugFlagInputSetControl>(Placeholders.Child(debug.transform, "UserFlags").gameObject, c =>
             {
                 GameObject row = Placeholders.Child(c.transform, "FlagRow").gameObject;
-                row.AddComponent<DebugSystemFlag>();
+                DebugSystemFlag flag = row.AddComponent<DebugSystemFlag>();
                 SceneBuilder.Child<Text>(row.transform, "Index");
-                SceneBuilder.Child<InputField>(row.transform, "Value");
+                InputField value = SceneBuilder.Child<InputField>(row.transform, "Value");
+                SceneBuilder.Set(flag, "_value", value);
+                value.onEndEdit.AddPersistentListener(flag, "OnSet");
                 SceneBuilder.Set(c, "_prefab", row);
                 SceneBuilder.Set(c, "_count", 10);
             });

@@ -424,7 +424,14 @@ namespace Player
         // The status bar: turn, phase, resources, base counts and the memo line.
         static StatusHandler StatusBar(SceneBuilder s)
         {
-            return s.Root<StatusHandler>("StatusBar");
+            return LogButton(s.Root<StatusHandler>("StatusBar"));
+        }
+
+        // The status bar's log button: it opens the activity log ("ViewLog").
+        public static StatusHandler LogButton(StatusHandler bar)
+        {
+            SceneTable.Button(bar, "uiInfo/LogButton", bar, "OnViewLog", -1, "ログ");
+            return bar;
         }
 
         // The unit info panel the screens find as "./InfoUnitPrefab".

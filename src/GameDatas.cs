@@ -57,10 +57,9 @@ public partial class GameDatas {
 	void Initialize() {
 		startPlayTimes = DateTime.Now;
 		gamePlayTimes = 0;
-		systemData = loadSystemDatas();
+		loadSystemDatas();
 		rootManagerSave = new RootManagerSaveSet();
 		avgDataUser = new avgDataControlUser();
-		optoinData = new OptionDataSets();
 		NewUserData();
 	}
 

@@ -9,6 +9,7 @@ using AvgSystem;
 /// Save and load of the user's game. Each slot is a file under persistentDataPath holding two
 /// BinaryFormatter images, the slot's summary and then the game's state, and beside it the
 /// thumbnail's bytes. Slot 0 is the quick save, 1..100 the pages' slots, 101..110 the autosaves.
+/// The system file holds what every slot shares: the system data, then the options.
 /// </summary>
 public partial class GameDatas {
 	const int SAVESLOTS = 111;
@@ -130,20 +131,31 @@ public partial class GameDatas {
 	}
 
 	/// <summary>
-	/// Writes the system data (settings and flags shared by every slot).
+	/// Writes the system data (settings and flags shared by every slot), then the options.
 	/// </summary>
 	public void saveSystemDatas() {
-		new avgDataSaveLoad().SaveToBinaryFile(systemData, SystemFile);
+		using (FileStream fs = File.Create(SystemFile)) {
+			BinaryFormatter bf = new BinaryFormatter();
+			bf.Serialize(fs, systemData);
+			bf.Serialize(fs, optoinData);
+		}
 	}
 
 	/// <summary>
-	/// The system data saveSystemDatas wrote, or a new one when there is none.
+	/// Reads back the system data and the options saveSystemDatas wrote, or new ones when there is
+	/// none.
 	/// </summary>
-	public systemDataSet loadSystemDatas() {
+	public void loadSystemDatas() {
+		systemData = new systemDataSet();
+		optoinData = new OptionDataSets();
 		if (!File.Exists(SystemFile)) {
-			return new systemDataSet();
+			return;
 		}
-		return (systemDataSet)new avgDataSaveLoad().LoadFromBinaryFile(SystemFile);
+		using (FileStream fs = File.OpenRead(SystemFile)) {
+			BinaryFormatter bf = new BinaryFormatter();
+			systemData = (systemDataSet)bf.Deserialize(fs);
+			optoinData = (OptionDataSets)bf.Deserialize(fs);
+		}
 	}
 
 	/// <summary>

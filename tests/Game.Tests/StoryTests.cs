@@ -17,7 +17,7 @@ namespace Game.Tests
     {
         public override void Dispose()
         {
-            GameDatas.debugLevel = 0;
+            Environment.SetEnvironmentVariable("UNITY_DEVELOPMENT_BUILD", null);
             base.Dispose();
         }
 
@@ -40,11 +40,13 @@ namespace Game.Tests
             Assert.Equal(node, GameDatas.Instance.rootManagerSave.currentNode.id);
         }
 
-        // New game with the debug level on goes from node 4 to the scenario check screen (node 70).
+        // The player started as a development build: the debug canvas's jump goes from the title to
+        // the scenario check screen (node 70).
         static void OpenScenarioCheck()
         {
-            GameDatas.debugLevel = 1;
-            Do("click NewGame");
+            Environment.SetEnvironmentVariable("UNITY_DEVELOPMENT_BUILD", "1");
+            Host.Boot();
+            Do("click DebugJumpID");
             AssertAt("AvgCheck", 70);
         }
 
@@ -113,7 +115,7 @@ namespace Game.Tests
 
         // New game's chapter start queues notices; when a screen lets them out (as the map does on
         // opening) each banner shows in turn and goes into the log that the status bar's log button
-        // opens.
+        // opens, newest first; Cancel closes it.
         [Fact]
         public void NoticesShowAndGoIntoTheActivityLog()
         {
@@ -128,11 +130,12 @@ namespace Game.Tests
             EngineHost.RunSeconds(4f * queued.Length);
             Assert.Empty(GameDatas.Instance.userData.DialogQueue);
 
-            UnityEngine.Object.FindObjectOfType<StatusHandler>().OnViewLog(null);
-            Do("wait");
+            Do("click LogButton");
             string log = Shown("ViewLog/Panel/Text");
             Assert.NotNull(log);
             Assert.Equal(queued.Reverse().Select(s => "1>" + s), log.Split(new[] { " / " }, StringSplitOptions.None));
+            Do("Cancel");
+            Assert.Null(Shown("ViewLog/Panel/Text"));
         }
 
         // ---- extras ----
@@ -208,28 +211,23 @@ namespace Game.Tests
 
         // ---- options and help (main menu) ----
 
-        // The adventure option and the battle option clicked on the option panels are kept in
-        // optoinData, and shown again when the panel reopens.
+        // The adventure option and the battle option clicked on the option panels are saved with the
+        // system data when the player quits, and shown again in a new run.
         [Fact]
-        public void OptionChangesAreKept()
+        public void OptionChangesAreKeptInANewRun()
         {
-            OptionDataSets options = GameDatas.Instance.optoinData;
             Do("click NewGame", "click Option");
-            Assert.False(options.avgOption.skipModeType);
             Assert.Equal("オフ", Shown("OptionScene/Panel/TextSkip/text"));
-
-            Do("click TextSkip");
-            Assert.True(options.avgOption.skipModeType);
-            Do("click BattleButton", "click Confirmation_0");
-            Assert.True(options.battleOption.clickWait);
-
+            Do("click TextSkip", "click BattleButton", "click Confirmation_0");
             Do("click OptionBattle/Panel/ButtonPanels/ReturnButton", "click OptionScene/Panel/ButtonPanels/ReturnButton");
-            Assert.Null(Shown("OptionScene/Panel/TextSkip/text"));
-            Do("click Option");
+            Do("Quit", "click yesButton");
+            Assert.True(EngineHost.QuitRequested);
+
+            Host.Boot();
+            Do("click NewGame", "click Option");
             Assert.Equal("オン", Shown("OptionScene/Panel/TextSkip/text"));
-            Assert.Same(options, GameDatas.Instance.optoinData);
-            Assert.True(options.avgOption.skipModeType);
-            Assert.True(options.battleOption.clickWait);
+            Assert.True(GameDatas.Instance.optoinData.avgOption.skipModeType);
+            Assert.True(GameDatas.Instance.optoinData.battleOption.clickWait);
         }
 
         // The menu's help shows page 1 of the screen's two; next and previous turn the pages and stop
@@ -252,7 +250,8 @@ namespace Game.Tests
 
         // ---- debug tools ----
 
-        // The check screen's flag rows set and clear the seen-picture and heard-track flags.
+        // The check screen's flag rows set and clear the seen-picture and heard-track flags; the
+        // picture set there is unlocked in the gallery after the return to the title.
         [Fact]
         public void DebugFlagTogglesSetTheFlags()
         {
@@ -263,9 +262,34 @@ namespace Game.Tests
             Do("click cg_m01_a", "click bgm01");
             Assert.True(Seen.CheckImageLog("cg_m01_a"));
             Assert.True(Seen.CheckBgmLog("bgm01"));
+            Do("click bgm01");
+            Assert.False(Seen.CheckBgmLog("bgm01"));
 
-            Do("click cg_m01_a");
-            Assert.False(Seen.CheckImageLog("cg_m01_a"));
+            Do("click ReturnTitle", "click Extra");
+            AssertAt("ExtraScene", 61);
+            Assert.Equal("1/1", Shown("ExtraCg/Panel/Select/CgPrefab (0)/Count/Text"));
+        }
+
+        // A user flag row shows its flag's value (flag 1, set by m01's first choice); a value typed
+        // into its field is set on the flag.
+        [Fact]
+        public void UserFlagRowShowsAndSetsItsFlag()
+        {
+            PlayM01();
+            Do("click CreateUserFlags");
+            Assert.Equal("1", Shown("Debug/UserFlags/#1/Value/Text"));
+            Do("click #1/Value", "type 7");
+            Assert.Equal(7, Flags[1]);
+            Assert.Equal("7", Shown("Debug/UserFlags/#1/Value/Text"));
+        }
+
+        // The game-data fields show the resources; one typed over is set by the set button.
+        [Fact]
+        public void ResourceTypedIntoTheGameDataFieldIsSet()
+        {
+            OpenScenarioCheck();
+            Do("click OnGetResource", "click Resource1", "type 777", "click OnSetResource");
+            Assert.Equal(777, GameDatas.Instance.userData.forceData.resource[1].now);
         }
     }
 }

@@ -84,7 +84,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return false; } }
+        // a development build when the setting UNITY_DEVELOPMENT_BUILD is 1 (off by default)
+        public static bool isDebugBuild { get { return Environment.GetEnvironmentVariable("UNITY_DEVELOPMENT_BUILD") == "1"; } }
 
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine(message); }

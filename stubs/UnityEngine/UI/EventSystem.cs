@@ -93,6 +93,12 @@ namespace UnityEngine.EventSystems
                 Click(line.Substring("click ".Length).Trim());
                 return;
             }
+            if (line.StartsWith("type ", System.StringComparison.Ordinal))
+            {
+                UI.InputField field = m_CurrentSelected != null ? m_CurrentSelected.GetComponent<UI.InputField>() : null;
+                if (field != null && field.IsInteractable()) field.Type(line.Substring("type ".Length));
+                return;
+            }
             if (!m_sendNavigationEvents) return;
             switch (line)
             {

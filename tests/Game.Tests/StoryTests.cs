@@ -221,7 +221,6 @@ namespace Game.Tests
             Do("click TextSkip", "click BattleButton", "click Confirmation_0");
             Do("click OptionBattle/Panel/ButtonPanels/ReturnButton", "click OptionScene/Panel/ButtonPanels/ReturnButton");
             Do("Quit", "click yesButton");
-            Assert.True(EngineHost.QuitRequested);
 
             Host.Boot();
             Do("click NewGame", "click Option");

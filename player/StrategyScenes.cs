@@ -333,8 +333,8 @@ namespace Player
         }
 
         // "MedallionSet" (a unit's titles): 40 kinds (tile i picks kind i + 1 into the next free
-        // title slot), "Stage/SetButton" gives the titles, the name field with "SetName", the
-        // rank-up button, close.
+        // title slot), "Stage/SetButton" gives the titles, the name field (the end of an edit sets the
+        // name) with "SetName", the rank-up button, close.
         static MedallionControl MedallionSet(SceneBuilder s, MedallionBuyControl buy)
         {
             MedallionControl c = Screen<MedallionControl, MedallionView>(s, "MedallionSet", m => SceneBuilder.Set(m, "_MedallionBuyControl", buy));
@@ -345,6 +345,7 @@ namespace Player
                 SceneTable.Click(SceneBuilder.Add<Button>(medals[i].gameObject), c, "OnSetMedalA", i);
             SceneTable.Button(c, "Stage/SetButton", c, "OnSetTiles", -1, "称号を付ける");
             SceneTable.Button(c, "Stage/MedallionList/namechenge/SetName", c, "OnSetUnique", -1, "名前");
+            SceneBuilder.Get<InputField>(c, "_InputFieldName").onEndEdit.AddPersistentListener(c, "OnSetUnique");
             GameObject rank = SceneBuilder.Get<valueControl>(c, "_RankupButton").gameObject;
             SceneTable.Click(SceneBuilder.Add<Button>(rank), c, "OnRankUp");
             SceneTable.Button(c, "Stage/CloseButton", c, "OnCloseClick", -1, "閉じる");

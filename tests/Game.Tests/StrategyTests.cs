@@ -171,13 +171,13 @@ namespace Game.Tests
             Assert.Equal(0, User.forceData.medals[1]);
         }
 
-        // A name typed into the title screen's name field and set is the unit's new name, shown on
-        // its info panel.
+        // A name typed into the title screen's name field is the unit's new name, shown on its info
+        // panel.
         [Fact]
         public void UnitRenamedOnTheMedallionScreen()
         {
             Do("click Barrack", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
-                "click namechenge/InputField", "type ノイン", "click SetName");
+                "click namechenge/InputField", "type ノイン");
             Assert.Equal("ノイン", Shown("MedallionSet/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption1"));
             Assert.Contains(User.UnitData.player, u => u.unique == "ノイン");
         }

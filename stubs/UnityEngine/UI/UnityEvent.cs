@@ -83,11 +83,11 @@ namespace UnityEngine.Events
         {
             if (call.target == null || string.IsNullOrEmpty(call.methodName)) return;
             object[] args = call.arguments != null && call.arguments.Length > 0 ? call.arguments : eventArgs;
-            MethodInfo method = FindMethod(call.target.GetType(), call.methodName, args.Length);
+            MethodInfo method = FindMethod(call.target.GetType(), call.methodName, args);
             if (method == null && args.Length > 0)
             {
                 args = new object[0];
-                method = FindMethod(call.target.GetType(), call.methodName, 0);
+                method = FindMethod(call.target.GetType(), call.methodName, args);
             }
             if (method == null)
                 throw new MissingMethodException(call.target.GetType().FullName, call.methodName);
@@ -101,14 +101,20 @@ namespace UnityEngine.Events
             }
         }
 
-        static MethodInfo FindMethod(Type type, string name, int argCount)
+        // the method of that name whose parameters take the arguments (an overload is told apart by
+        // its argument types, as the serialized call records them)
+        static MethodInfo FindMethod(Type type, string name, object[] args)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(flags))
                 {
-                    if (m.Name == name && m.GetParameters().Length == argCount) return m;
+                    ParameterInfo[] p = m.GetParameters();
+                    if (m.Name != name || p.Length != args.Length) continue;
+                    int i = 0;
+                    while (i < p.Length && (args[i] == null || p[i].ParameterType.IsInstanceOfType(args[i]))) i++;
+                    if (i == p.Length) return m;
                 }
             }
             return null;

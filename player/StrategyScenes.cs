@@ -356,8 +356,8 @@ namespace Player
         }
 
         // "MedallionSet" (a unit's titles): 40 kinds (tile i picks kind i + 1 into the next free
-        // title slot), "Stage/SetButton" gives the titles, the name field with "SetName", the
-        // rank-up button, close.
+        // title slot), "Stage/SetButton" gives the titles, the name field (the end of an edit sets the
+        // name) with "SetName", the rank-up button, close.
         static MedallionControl MedallionSet(SceneBuilder s, MedallionBuyControl buy)
         {
             MedallionControl c = Screen<MedallionControl, MedallionView>(s, "MedallionSet", m => SceneBuilder.Set(m, "_MedallionBuyControl", buy));
@@ -368,6 +368,7 @@ namespace Player
                 SceneTable.Click(SceneBuilder.Add<Button>(medals[i].gameObject), c, "OnSetMedalA", i);
             SceneTable.Button(c, "Stage/SetButton", c, "OnSetTiles", -1, "称号を付ける");
             SceneTable.Button(c, "Stage/MedallionList/namechenge/SetName", c, "OnSetUnique", -1, "名前");
+            SceneBuilder.Get<InputField>(c, "_InputFieldName").onEndEdit.AddPersistentListener(c, "OnSetUnique");
             GameObject rank = SceneBuilder.Get<valueControl>(c, "_RankupButton").gameObject;
             SceneTable.Click(SceneBuilder.Add<Button>(rank), c, "OnRankUp");
             SceneTable.Button(c, "Stage/CloseButton", c, "OnCloseClick", -1, "閉じる");
@@ -448,7 +449,14 @@ namespace Player
         // The status bar: turn, phase, resources, base counts and the memo line.
         static StatusHandler StatusBar(SceneBuilder s)
         {
-            return s.Root<StatusHandler>("StatusBar");
+            return LogButton(s.Root<StatusHandler>("StatusBar"));
+        }
+
+        // The status bar's log button: it opens the activity log ("ViewLog").
+        public static StatusHandler LogButton(StatusHandler bar)
+        {
+            SceneTable.Button(bar, "uiInfo/LogButton", bar, "OnViewLog", -1, "ログ");
+            return bar;
         }
 
         // The unit info panel the screens find as "./InfoUnitPrefab".

@@ -80,9 +80,10 @@ namespace Player
         }
 
         /// <summary>
-        /// "MapScene" (the graph's strategy map): the map selector ("MapSelector") over the map's
-        /// camera, with the menu and status bars. The map screen's own script, which picks a base
-        /// and opens the selector, is not among the scripts, so no panel is open at the start.
+        /// "MapScene" (the graph's strategy map): the map ("Map": one button per base of m01's map,
+        /// "Base0..2", whose index is the base id; a click shows the base in "BaseInfo" and opens
+        /// the map selector on it), the selector over the map's camera, the menu and status bars;
+        /// the save list, options and notices are added.
         /// </summary>
         public static void MapScene(SceneBuilder s)
         {
@@ -91,7 +92,12 @@ namespace Player
             InfoUnit(s);
             MapCamera(s);
             MapSelector(s);
-            s.Modal();
+            MapControl c = s.Root<MapControl>("Map");
+            string[] bases = { "王都", "東の砦", "南の村" };
+            for (int i = 0; i < bases.Length; i++)
+                SceneTable.Button(c, "Base" + i, c, "OnSetSelect", i, bases[i]);
+            c.firstSelected = c.transform.Find("Base0").gameObject;
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>

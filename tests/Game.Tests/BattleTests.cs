@@ -131,7 +131,7 @@ namespace Game.Tests
             {
                 Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
                 Host.Boot();
-                Host.Input("click NewGame");
+                PlayerSession.NewGame();
                 userDataSet user = GameDatas.Instance.userData;
                 user.fieldMap.SetMapBase("m01", user.gameData.difficulty, false, user.Divisions.enemy);
                 user.Divisions.CreateEnemyUnits(user.Divisions.enemy, user.UnitData.enemy);
@@ -361,7 +361,7 @@ namespace Game.Tests
         public void SelecterBuildsBothDivisionsFromTheDataSet()
         {
             Host.Boot();
-            Host.Input("click NewGame");
+            PlayerSession.NewGame();
             userDataSet user = GameDatas.Instance.userData;
             List<DivisionDataSet> table = BinaryLoad.ReadDataSet<DivisionDataSet>("DivisionDataSet_" + user.gameData.difficulty);
             DivisionDataSet p = table[0], e = table[10];

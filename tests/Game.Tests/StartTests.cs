@@ -63,7 +63,7 @@ namespace Game.Tests
 
         // The title's buttons leave node 2 by the out-link their label names.
         [Theory]
-        [InlineData("NewGame", 3, 60, "MainScene", 8)]
+        [InlineData("NewGame", 3, 60, "avgViews", 80)]
         [InlineData("Extra", 60, 3, "ExtraScene", 61)]
         public void TitleLabelPicksTheOutLink(string button, int taken, int notTaken, string scene, int node)
         {
@@ -81,7 +81,7 @@ namespace Game.Tests
         [InlineData("q999", 12, 27)]
         public void MissionLabelPicksTheBranch(string mission, int taken, int notTaken)
         {
-            Do("click NewGame");
+            NewGame();
             GameDatas.Instance.userData.gameData.SetMissionDataSet(new MissionDataSet { ident = mission, name = mission });
             RootManager.GoToRootNode(11, null);
             Do("wait");
@@ -89,12 +89,31 @@ namespace Game.Tests
             Assert.False(Visited("rootnode_k", notTaken));
         }
 
+        // The opening's choice 易しい sets difficulty 1, so the strategy map's menu offers End: it
+        // ends the turn (node 18), checks for encounters (node 19) and starts the next turn.
+        [Fact]
+        public void EasyDifficultyChosenInTheOpeningLetsTheTurnEnd()
+        {
+            NewGame("click Select1");
+            GameData game = GameDatas.Instance.userData.gameData;
+            Assert.Equal(1, game.difficulty);
+            Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
+            int turn = game.turn + game.missions;
+            Assert.True(Shows("End"), Host.Screen());
+
+            Do("click MenuPanelPrefab/End");
+            AssertAt("MapScene", 15);
+            Assert.True(Visited("rootnode_k", 18) && Visited("rootnode_k", 19));
+            Assert.Equal(turn + 1, game.turn + game.missions);
+            Assert.Contains("StatusBar/uiInfo/turn/Text: " + (turn + 1), Host.Texts());
+        }
+
         // New game runs node 7's sub-call through rootnode_sub to its return node and comes back to
         // node 8 of the calling file with the call stack empty.
         [Fact]
         public void SubCallReturnsToTheCaller()
         {
-            Do("click NewGame");
+            NewGame();
             Assert.True(Visited("rootnode_sub", 0) && Visited("rootnode_sub", 5));
             AssertAt("MainScene", 8);
             Assert.Empty(Flow.stackList);
@@ -108,7 +127,7 @@ namespace Game.Tests
         [Fact]
         public void SaveThenLoadRestoresNodeAndState()
         {
-            Do("click NewGame");
+            NewGame();
             Resource = 777;
             Do("click Save", "click saveload_1", "click noButton");
             Assert.False(File.Exists(Slot(1)), "no must not save");
@@ -135,7 +154,7 @@ namespace Game.Tests
         [Fact]
         public void QuickSaveThenQuickLoad()
         {
-            Do("click NewGame");
+            NewGame();
             Resource = 555;
             Do("click QuickSave");
             Assert.True(Shows("クイックセーブしますか?"), Host.Screen());
@@ -158,7 +177,8 @@ namespace Game.Tests
         [Fact]
         public void DeleteEmptiesTheSelectedSlot()
         {
-            Do("click NewGame", "click Save", "click saveload_1", "click yesButton");
+            NewGame();
+            Do("click Save", "click saveload_1", "click yesButton");
             Assert.True(File.Exists(Slot(1)));
             Assert.NotEqual("セーブデータがありません", SlotTitle(1));
 
@@ -174,7 +194,8 @@ namespace Game.Tests
         [Fact]
         public void NextPageSavesToItsOwnSlot()
         {
-            Do("click NewGame", "click Save", "click ->>");
+            NewGame();
+            Do("click Save", "click ->>");
             Assert.True(Shows("No. 11"), Host.Screen());
             Do("click saveload_1", "click yesButton");
             Assert.True(File.Exists(Slot(11)), Host.Screen());
@@ -185,7 +206,7 @@ namespace Game.Tests
         [Fact]
         public void ChapterEndAutosaves()
         {
-            Do("click NewGame");
+            NewGame();
             int chapter = GameDatas.Instance.userData.Flags[84] + 1;
             RootManager.GoToRootNode(24, null);
             Do("wait");
@@ -203,7 +224,8 @@ namespace Game.Tests
         [Fact]
         public void QuitAsksForConfirmation()
         {
-            Do("click NewGame", "Quit");
+            NewGame();
+            Do("Quit");
             Assert.True(Shows("ゲームを終了しますか？"), Host.Screen());
             Do("click noButton");
             Assert.False(EngineHost.QuitRequested);

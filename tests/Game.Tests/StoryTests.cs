@@ -44,7 +44,7 @@ namespace Game.Tests
         static void OpenScenarioCheck()
         {
             GameDatas.debugLevel = 1;
-            Do("click NewGame");
+            NewGame();
             AssertAt("AvgCheck", 70);
         }
 
@@ -111,19 +111,23 @@ namespace Game.Tests
 
         // ---- notices and the activity log ----
 
-        // New game's chapter start queues notices; when a screen lets them out (as the map does on
-        // opening) each banner shows in turn and goes into the log that the status bar's log button
-        // opens.
+        // New game's chapter start queues notices; on the strategy map the selector lets them out
+        // when it opens again (its first open belongs to its help): each banner shows in turn and
+        // goes into the log that the status bar's log button opens.
         [Fact]
         public void NoticesShowAndGoIntoTheActivityLog()
         {
-            Do("click NewGame");
+            NewGame();
             AssertAt("MainScene", 8);
             string[] queued = GameDatas.Instance.userData.DialogQueue.Select(q => q.log).ToArray();
             Assert.NotEmpty(queued);
 
-            InformationCutinControl.isDialog = true;
-            EngineHost.RunSeconds(1f);
+            Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
+            AssertAt("MapScene", 15);
+            Do("click Base2", "Cancel");
+            Assert.Equal(queued.Length, GameDatas.Instance.userData.DialogQueue.Count);
+            EngineHost.SendInput("click Base2");
+            EngineHost.RunSeconds(2f);
             Assert.Equal(queued[0], Shown("InformationCutin/Stage/cut3/Text/Text"));
             EngineHost.RunSeconds(4f * queued.Length);
             Assert.Empty(GameDatas.Instance.userData.DialogQueue);
@@ -214,7 +218,8 @@ namespace Game.Tests
         public void OptionChangesAreKept()
         {
             OptionDataSets options = GameDatas.Instance.optoinData;
-            Do("click NewGame", "click Option");
+            NewGame();
+            Do("click Option");
             Assert.False(options.avgOption.skipModeType);
             Assert.Equal("オフ", Shown("OptionScene/Panel/TextSkip/text"));
 
@@ -238,7 +243,8 @@ namespace Game.Tests
         public void HelpPagesTurn()
         {
             const string Page = "HelpScene/Stage/panel/Text/Text";
-            Do("click NewGame", "click Help");
+            NewGame();
+            Do("click Help");
             Assert.Equal("1/2", Shown(Page));
             Do("click NextButton");
             Assert.Equal("2/2", Shown(Page));

@@ -18,7 +18,7 @@ namespace Game.Tests
     {
         public StrategyTests()
         {
-            Do("click NewGame");
+            NewGame();
             At("MainScene");
         }
 
@@ -67,28 +67,57 @@ namespace Game.Tests
             Assert.Equal(12, GameDatas.Instance.rootManagerSave.currentNode.id);
         }
 
-        // Nothing on the strategy map opens the map selector from a base (the map screen's script
-        // is not among the scripts), so the attack is confirmed on the event-battle map: the
-        // graph's event battle start (node 50; SetEventBattleField@1 picks base 1) loads
-        // EventBattleScene, whose view opens the selector over base 1. Division 1 is picked, and
-        // the first command button is the selector's onDone (battle).
+        // On the strategy map base 1 (the enemy's fort) opens the selector with battle (開戦);
+        // division 1 is picked and the battle starts with the settings the selector writes.
         [Fact]
-        public void AttackConfirmedOnTheMapSelectorWritesTheBattleSettings()
+        public void AttackOnAnEnemyBaseWritesTheBattleSettingsAndStartsTheBattle()
         {
-            StartMission();
-            RootManager.GoToRootNode(50, null);
-            Do("wait");
-            At("EventBattleScene");
+            StartMission(true);
+            Do("click Base1");
+            Assert.Equal("開戦", Shown("MapSelector/Panel/Command/Button0/Text"));
             Do("click Panel/Player/List/Group1", "click Panel/Command/Button0");
+            At("BattleScene");
 
             GameData.BattleSettingData bs = Assert.Single(User.gameData.battleSettingData);
             Assert.Equal(new[] { 1, 0 }, bs.battling.Take(2));
             Assert.Equal("東の砦", bs.baseName);
             Assert.Equal(1, bs.mapBase);
             Assert.Equal(20, bs.wall[1]);
-            Assert.True(User.gameData.eventBattle);
+            Assert.False(User.gameData.eventBattle);
             Assert.True(MapControl.GoAttack);
             Assert.Equal(2, MapControl.menumode);
+            Assert.Equal(17, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
+        // Base 2 (a village no one holds, no enemy) offers occupation (占領): the first division
+        // takes it without a fight (node 16), back on the map; its notice shows, into the activity
+        // log, when the selector lets the queued notices out (after the chapter start's).
+        [Fact]
+        public void OccupyingAnEmptyBaseTakesItAndShowsTheNotice()
+        {
+            StartMission(true);
+            Do("click Base2");
+            Assert.Equal("占領", Shown("MapSelector/Panel/Command/Button0/Text"));
+            Do("click Panel/Command/Button0");
+            At("MapScene");
+            Assert.Equal(1, User.fieldMap.GetMapBase(2).dominion);
+
+            Do("click Base2", "wait 30");
+            Assert.EndsWith(">南の村を無血占領しました。", User.activeLogControl.ActiveLog.First());
+        }
+
+        // The mission list's second row, e001, starts the event battle (node 50): its map opens the
+        // selector over the enemy's fort, where 開戦 starts the battle (node 54).
+        [Fact]
+        public void EventBattleMissionStartsFromTheMissionList()
+        {
+            Do("click MissionDone", "click mission1", "click ExecButton");
+            At("EventBattleScene");
+            Assert.Equal("e001", User.gameData.mission);
+            Assert.Equal("降伏", Shown("MapSelector/Panel/Command/Button2/Text"));
+            Do("click Panel/Command/Button0");
+            At("BattleScene");
+            Assert.True(User.gameData.eventBattle);
             Assert.Equal(54, GameDatas.Instance.rootManagerSave.currentNode.id);
         }
 

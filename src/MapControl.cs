@@ -60,10 +60,14 @@ public class MapControl : ControlBase {
 	}
 
 	/// <summary>
-	/// A base's button (its index is the base id): picks it and opens the selector on it.
+	/// A base's button (its index is the base id): picks it and opens the selector on it. The
+	/// selector's battle and occupation go on along the graph's map node, so the map opened from the
+	/// main menu between missions only shows the base.
 	/// </summary>
 	public void OnSetSelect(coreButtonEventData e) {
 		OnTarget(e.buttonIndex);
-		CoreModalControl.Instance.activeModal("MapSelector");
+		if (GameDatas.Instance.rootManagerSave.loadSceneName == "MapScene") {
+			CoreModalControl.Instance.activeModal("MapSelector");
+		}
 	}
 }

@@ -29,9 +29,9 @@ namespace Game.Tests
             foreach (string l in lines) Host.Input(l);
         }
 
-        // The title's new game through the opening (its difficulty choice, by default the first,
-        // 普通, then two lines) to the main menu.
-        public static void NewGame(string choice = "Submit")
+        // The title's new game through the opening (its difficulty choice, by default the second,
+        // HARD, the game's own default, then two lines) to the main menu.
+        public static void NewGame(string choice = "click Select1")
         {
             foreach (string l in new[] { "click NewGame", choice, "Submit", "Submit" }) Host.Input(l);
         }

@@ -89,12 +89,12 @@ namespace Game.Tests
             Assert.False(Visited("rootnode_k", notTaken));
         }
 
-        // The opening's choice 易しい sets difficulty 1, so the strategy map's menu offers End: it
-        // ends the turn (node 18), checks for encounters (node 19) and starts the next turn.
+        // The opening's first choice, NORMAL, sets difficulty 1, so the strategy map's menu offers
+        // End: it ends the turn (node 18), checks for encounters (node 19) and starts the next turn.
         [Fact]
-        public void EasyDifficultyChosenInTheOpeningLetsTheTurnEnd()
+        public void NormalDifficultyChosenInTheOpeningLetsTheTurnEnd()
         {
-            NewGame("click Select1");
+            NewGame("Submit");
             GameData game = GameDatas.Instance.userData.gameData;
             Assert.Equal(1, game.difficulty);
             Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using DataSet;
 using Player;
-using RootManagers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

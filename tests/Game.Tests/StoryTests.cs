@@ -113,19 +113,23 @@ namespace Game.Tests
 
         // ---- notices and the activity log ----
 
-        // New game's chapter start queues notices; when a screen lets them out (as the map does on
-        // opening) each banner shows in turn and goes into the log that the status bar's log button
-        // opens, newest first; Cancel closes it.
+        // New game's chapter start queues notices; on the strategy map the selector lets them out
+        // when it opens again (its first open belongs to its help): each banner shows in turn and
+        // goes into the log that the status bar's log button opens, newest first; Cancel closes it.
         [Fact]
         public void NoticesShowAndGoIntoTheActivityLog()
         {
-            Do("click NewGame");
+            NewGame();
             AssertAt("MainScene", 8);
             string[] queued = GameDatas.Instance.userData.DialogQueue.Select(q => q.log).ToArray();
             Assert.NotEmpty(queued);
 
-            InformationCutinControl.isDialog = true;
-            EngineHost.RunSeconds(1f);
+            Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
+            AssertAt("MapScene", 15);
+            Do("click Base2", "Cancel");
+            Assert.Equal(queued.Length, GameDatas.Instance.userData.DialogQueue.Count);
+            EngineHost.SendInput("click Base2");
+            EngineHost.RunSeconds(2f);
             Assert.Equal(queued[0], Shown("InformationCutin/Stage/cut3/Text/Text"));
             EngineHost.RunSeconds(4f * queued.Length);
             Assert.Empty(GameDatas.Instance.userData.DialogQueue);
@@ -216,14 +220,16 @@ namespace Game.Tests
         [Fact]
         public void OptionChangesAreKeptInANewRun()
         {
-            Do("click NewGame", "click Option");
+            NewGame();
+            Do("click Option");
             Assert.Equal("オフ", Shown("OptionScene/Panel/TextSkip/text"));
             Do("click TextSkip", "click BattleButton", "click Confirmation_0");
             Do("click OptionBattle/Panel/ButtonPanels/ReturnButton", "click OptionScene/Panel/ButtonPanels/ReturnButton");
             Do("Quit", "click yesButton");
 
             Host.Boot();
-            Do("click NewGame", "click Option");
+            NewGame();
+            Do("click Option");
             Assert.Equal("オン", Shown("OptionScene/Panel/TextSkip/text"));
             Assert.True(GameDatas.Instance.optoinData.avgOption.skipModeType);
             Assert.True(GameDatas.Instance.optoinData.battleOption.clickWait);
@@ -235,7 +241,8 @@ namespace Game.Tests
         public void HelpPagesTurn()
         {
             const string Page = "HelpScene/Stage/panel/Text/Text";
-            Do("click NewGame", "click Help");
+            NewGame();
+            Do("click Help");
             Assert.Equal("1/2", Shown(Page));
             Do("click NextButton");
             Assert.Equal("2/2", Shown(Page));

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class ControlBaseT<T> : ControlBase where T : ViewBase
+public abstract class ControlBaseT<T> : ControlBase
 {
     /// <summary>
     /// The view reference is serialized and exposed read-only through ViewBase.

@@ -71,7 +71,7 @@ public class DialogControl : ControlBase
 	private Button m_okButton;
 
 
-	public UnityEventDialog callback = new UnityEventDialog();
+	public UnityEventDialog callback;
     public DialogQueueData execQueue;
     /// <summary>
     /// Static, so any script can test it; set on every enqueue and cleared in OnClose only once the

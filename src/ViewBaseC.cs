@@ -50,7 +50,6 @@ public abstract class ViewBase : ComponentsBase
 	protected string _Token;
 	public string Token { get { return _Token; } }
 	protected char SplitToken = ' ';
-	private Coroutine m_cueLoop;
 
 
 	private bool m_isStandBy = true;
@@ -81,25 +80,9 @@ public abstract class ViewBase : ComponentsBase
 	{
 		// Cues advance only while ExecCue has been called and isStandBy is true; clearing
 		// isStandBy pauses the queue without losing it.
-		if (m_isCueExec && m_isStandBy && m_cueLoop == null) {
+		if (m_isCueExec && m_isStandBy && !startExecCueUpdateLoop) {
 			ExecCueUpdate();
 		}
-	}
-
-	/// <summary>
-	/// A view that declares its own Update hides this one, so ExecCue runs the queue on this
-	/// coroutine, one ExecCueUpdate per frame until the run ends; Update only stands in when the
-	/// view was inactive at ExecCue.
-	/// </summary>
-	IEnumerator CueLoop ()
-	{
-		while (m_isCueExec) {
-			yield return null;
-			if (m_isCueExec && m_isStandBy) {
-				ExecCueUpdate();
-			}
-		}
-		m_cueLoop = null;
 	}
 
 	void FixedUpdate ()
@@ -146,10 +129,13 @@ public abstract class ViewBase : ComponentsBase
 		Debug.Log("ViewBase.ExecCue= "+cb);
 		callback = cb;
 		m_isCueExec = true;
-		if (m_cueLoop != null) {
-			StopCoroutine(m_cueLoop);
+		// A view that declares its own Update hides the one above, so the queue runs on
+		// ExecCueUpdateLoop; Update stands in only for a view that was inactive here.
+		StopCoroutine("ExecCueUpdateLoop");
+		startExecCueUpdateLoop = false;
+		if (gameObject.activeInHierarchy) {
+			StartCoroutine("ExecCueUpdateLoop");
 		}
-		m_cueLoop = gameObject.activeInHierarchy ? StartCoroutine(CueLoop()) : null;
 	}
 	public void ExecCue()
 	{
@@ -286,7 +272,7 @@ public abstract class ViewBase : ComponentsBase
 				m_callCounter = 0;
 				m_waitCounter = 0F;
 				while (cueList.Count > 0) {
-					if (ExecTagPrimitive(cueList)) yield return null;
+					if (ExecTagPrimitive(cueList)) break;
 				}
 			}
 

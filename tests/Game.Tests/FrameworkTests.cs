@@ -154,6 +154,7 @@ namespace Game.Tests
 
         // Cues run in order; a view's own cue holds the queue until the view ends it (EndSynchronized),
         // and the callback comes when the queue is empty. The banner opens for 0.3 + 1 s, closes in 0.2 s.
+        // The view has started (its Start sets the cue's separator) before the control queues cues.
         [Fact]
         public void CuesRunInOrderEachHoldingTheQueueUntilItsViewEndsIt()
         {
@@ -163,6 +164,7 @@ namespace Game.Tests
             Text text = At(go.transform, "cut1/Text", typeof(Text), typeof(valueControl)).GetComponent<Text>();
             Placeholders.Fill(view);
             go.SetActive(true);
+            EngineHost.Frame();
             bool done = false;
 
             view.AddCue(new[] { "open,first,1,", "wait", "open,second,1," });

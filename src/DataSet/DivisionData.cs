@@ -130,7 +130,6 @@ namespace DataSet
 				int i = list != null ? list.IndexOf(this) : -1;
 				return i > -1 ? (_listIndex = i) : _listIndex;
 			}
-			set { _listIndex = value; }
 		}
 		public string unique
 		{
@@ -227,7 +226,6 @@ namespace DataSet
 		public DivisionDataSet enemyDivision
 		{
 			get { return _enemyDivision; }
-			set { _enemyDivision = value; }
 		}
 		// 戦闘中の一時データ (保存されない)
 		public DivisionDataBattle battle

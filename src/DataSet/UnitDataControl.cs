@@ -26,12 +26,10 @@ namespace DataSet
 		public List<UnitData> player
 		{
 			get { return _player = _player == null ? new List<UnitData>() : _player; }
-			set { _player = value; }
 		}
 		public List<UnitData> enemy
 		{
 			get { return _enemy = _enemy == null ? new List<UnitData>() : _enemy; }
-			set { _enemy = value; }
 		}
 
 		/// <summary>

@@ -128,7 +128,7 @@ namespace UnityEngine
 
     public sealed class Sprite : Object
     {
-        public Rect rect { get; private set; }
+        internal Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
 
         Sprite() { }

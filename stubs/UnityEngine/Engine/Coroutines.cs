@@ -20,9 +20,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal float m_progress;
-        bool m_isDone;
-
-        public bool isDone { get { return m_isDone; } }
+        internal bool m_isDone;
 
         public float progress { get { return m_progress; } }
 
@@ -111,7 +109,7 @@ namespace UnityEngine
                     return;
                 }
                 object y = co.m_routine.Current;
-                int frame = Time.frameCount;
+                int frame = Time.s_frameCount;
                 if (y is WaitForSeconds)
                 {
                     co.m_wait = Coroutine.Wait.Seconds;
@@ -137,7 +135,7 @@ namespace UnityEngine
                 AsyncOperation op = y as AsyncOperation;
                 if (op != null)
                 {
-                    if (op.isDone) continue;
+                    if (op.m_isDone) continue;
                     co.m_wait = Coroutine.Wait.Async;
                     co.m_async = op;
                     co.m_resumeFrame = frame + 1;
@@ -161,7 +159,7 @@ namespace UnityEngine
         // after Update: coroutines whose frame, seconds or operation have come
         internal static void RunReady()
         {
-            int frame = Time.frameCount;
+            int frame = Time.s_frameCount;
             foreach (Coroutine co in s_running.ToArray())
             {
                 if (co.m_done || frame < co.m_resumeFrame) continue;
@@ -170,7 +168,7 @@ namespace UnityEngine
                 {
                     case Coroutine.Wait.NextFrame: ready = true; break;
                     case Coroutine.Wait.Seconds: ready = Time.s_time >= co.m_resumeTime - 1e-6; break;
-                    case Coroutine.Wait.Async: ready = co.m_async.isDone; break;
+                    case Coroutine.Wait.Async: ready = co.m_async.m_isDone; break;
                     default: ready = false; break;
                 }
                 if (ready) Step(co);
@@ -179,7 +177,7 @@ namespace UnityEngine
 
         internal static void RunEndOfFrame()
         {
-            int frame = Time.frameCount;
+            int frame = Time.s_frameCount;
             foreach (Coroutine co in s_running.ToArray())
                 if (!co.m_done && co.m_wait == Coroutine.Wait.EndOfFrame && co.m_resumeFrame <= frame) Step(co);
         }

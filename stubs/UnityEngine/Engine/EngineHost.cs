@@ -32,7 +32,7 @@ namespace UnityEngine
             public AsyncOperation op;
         }
 
-        public static string CurrentInput { get; private set; }
+        internal static string CurrentInput { get; private set; }
 
         public static string ActiveSceneName { get; private set; }
 

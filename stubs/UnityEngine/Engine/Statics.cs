@@ -10,11 +10,10 @@ namespace UnityEngine
     {
         internal static double s_time;
         static float s_deltaTime;
-        static int s_frameCount;
+        internal static int s_frameCount;
 
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_deltaTime; } }
-        public static int frameCount { get { return s_frameCount; } }
         public static float realtimeSinceStartup { get { return (float)s_time; } }
 
         internal static void Advance(float frameTime)

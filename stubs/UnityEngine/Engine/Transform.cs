@@ -125,12 +125,6 @@ namespace UnityEngine
             set { LocalPosition = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return m_localRotation; }
-            set { m_localRotation = value.Normalized(); }
-        }
-
         public Vector3 localScale
         {
             get { return m_localScale; }
@@ -151,10 +145,10 @@ namespace UnityEngine
             set { LocalPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
         }
 
-        public Quaternion rotation
+        internal Quaternion rotation
         {
             get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
-            set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+            set { m_localRotation = (m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value).Normalized(); }
         }
 
         public Vector3 eulerAngles
@@ -182,7 +176,7 @@ namespace UnityEngine
         }
 
         // turns about its own axes by these angles (degrees)
-        public void Rotate(float x, float y, float z) { localRotation = m_localRotation * Quaternion.Euler(new Vector3(x, y, z)); }
+        public void Rotate(float x, float y, float z) { m_localRotation = (m_localRotation * Quaternion.Euler(new Vector3(x, y, z))).Normalized(); }
 
         // turns the z axis towards the point, the y axis up as far as it can
         public void LookAt(Vector3 worldPosition)

@@ -35,13 +35,4 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast { get; set; }
         public bool dragging { get; set; }
     }
-
-    public enum MoveDirection { Left, Up, Right, Down, None }
-
-    public class AxisEventData : BaseEventData
-    {
-        public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-
-        public MoveDirection moveDir { get; set; }
-    }
 }

@@ -28,17 +28,12 @@ namespace UnityEngine.EventSystems
         }
 
         GameObject m_CurrentSelected;
-        bool m_SelectionGuard;
+        internal bool m_SelectionGuard;
         GameObject m_PointerOver;   // where the last click left the pointer
 
         public GameObject currentSelectedGameObject
         {
             get { return m_CurrentSelected; }
-        }
-
-        public bool alreadySelecting
-        {
-            get { return m_SelectionGuard; }
         }
 
         public void SetSelectedGameObject(GameObject selected)
@@ -60,9 +55,9 @@ namespace UnityEngine.EventSystems
                 m_SelectionGuard = false;
                 return;
             }
-            ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.deselectHandler);
+            ExecuteEvents.Execute<IDeselectHandler>(m_CurrentSelected, pointer, (h, e) => h.OnDeselect(e));
             m_CurrentSelected = selected;
-            ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.selectHandler);
+            ExecuteEvents.Execute<ISelectHandler>(m_CurrentSelected, pointer, (h, e) => h.OnSelect(e));
             m_SelectionGuard = false;
         }
 
@@ -99,24 +94,23 @@ namespace UnityEngine.EventSystems
                 case "Submit":
                     ExecuteEvents.Execute(m_CurrentSelected, new BaseEventData(this), ExecuteEvents.submitHandler);
                     break;
-                case "Up": Move(MoveDirection.Up); break;
-                case "Down": Move(MoveDirection.Down); break;
-                case "Left": Move(MoveDirection.Left); break;
-                case "Right": Move(MoveDirection.Right); break;
+                case "Up": Move(line); break;
+                case "Down": Move(line); break;
+                case "Left": Move(line); break;
+                case "Right": Move(line); break;
             }
         }
 
-        void Move(MoveDirection dir)
+        void Move(string dir)
         {
-            var data = new AxisEventData(this);
-            data.moveDir = dir;
-            ExecuteEvents.Execute(m_CurrentSelected, data, ExecuteEvents.moveHandler);
+            UI.Selectable s = m_CurrentSelected == null ? null : m_CurrentSelected.GetComponent<UI.Selectable>();
+            if (s != null && s.IsActive()) s.OnMove(dir);
         }
 
         // A press and release over the active object of that name, as the mouse would make them:
-        // enter (and exit from the object it was over), the press selects or clears the selection,
-        // down goes up the hierarchy to its first handler, then the click if the same object
-        // handles it.
+        // enter (and exit from the object it was over), the press selects or clears the selection:
+        // it goes to the first Selectable up the hierarchy, then the click if that object (or none)
+        // is the first to handle it.
         void Click(string name)
         {
             GameObject go = GameObject.Find(name);
@@ -135,13 +129,13 @@ namespace UnityEngine.EventSystems
             if (selectHandler != m_CurrentSelected)
                 SetSelectedGameObject(null, data);
 
-            GameObject pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
-            if (pressed == null)
-                pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
+            UI.Selectable pressed = go.GetComponentInParent<UI.Selectable>();
+            if (pressed != null && pressed.IsInteractable())
+                SetSelectedGameObject(pressed.gameObject, data);
 
             GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
-            if (pressed != null && pressed == clickHandler)
-                ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);
+            if (clickHandler != null && (pressed == null || pressed.gameObject == clickHandler))
+                ExecuteEvents.Execute(clickHandler, data, ExecuteEvents.pointerClickHandler);
         }
 
         // A CanvasGroup that does not block raycasts lets the pointer through, and the nearest
@@ -178,7 +172,7 @@ namespace UnityEngine.EventSystems
             if (old != null)
             {
                 for (Transform t = old.transform; t != null && t != common; t = t.parent)
-                    ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerExitHandler);
+                    ExecuteEvents.Execute<IPointerExitHandler>(t.gameObject, data, (h, e) => h.OnPointerExit(data));
             }
             m_PointerOver = target;
             if (target != null)

@@ -21,8 +21,7 @@ namespace UnityEngine.UI
         public Selectable selectOnRight { get { return m_SelectOnRight; } set { m_SelectOnRight = value; } }
     }
 
-    public class Selectable : UIBehaviour,
-        IMoveHandler, IPointerDownHandler, ISelectHandler
+    public class Selectable : UIBehaviour, ISelectHandler
     {
         [SerializeField] Navigation m_Navigation;
         [SerializeField] bool m_Interactable = true;
@@ -73,39 +72,31 @@ namespace UnityEngine.UI
             return true;
         }
 
-        static Selectable Next(Selectable s, MoveDirection dir)
+        static Selectable Next(Selectable s, string dir)
         {
             switch (dir)
             {
-                case MoveDirection.Up: return s.m_Navigation.selectOnUp;
-                case MoveDirection.Down: return s.m_Navigation.selectOnDown;
-                case MoveDirection.Left: return s.m_Navigation.selectOnLeft;
-                case MoveDirection.Right: return s.m_Navigation.selectOnRight;
+                case "Up": return s.m_Navigation.selectOnUp;
+                case "Down": return s.m_Navigation.selectOnDown;
+                case "Left": return s.m_Navigation.selectOnLeft;
+                case "Right": return s.m_Navigation.selectOnRight;
             }
             return null;
         }
 
-        // Moves the selection to the neighbour in that direction. A neighbour that is inactive or
-        // not interactable is passed over to its own neighbour in the same direction; with none
-        // left the selection stays.
-        public virtual void OnMove(AxisEventData eventData)
+        // Moves the selection to the neighbour in that direction (an input line: Up, Down, Left,
+        // Right). A neighbour that is inactive or not interactable is passed over to its own
+        // neighbour in the same direction; with none left the selection stays.
+        internal virtual void OnMove(string dir)
         {
             var seen = new HashSet<Selectable> { this };
-            Selectable sel = Next(this, eventData.moveDir);
+            Selectable sel = Next(this, dir);
             while (sel != null && !(sel.IsActive() && sel.IsInteractable()))
             {
                 if (!seen.Add(sel)) return;
-                sel = Next(sel, eventData.moveDir);
+                sel = Next(sel, dir);
             }
-            if (sel != null && seen.Add(sel)) eventData.selectedObject = sel.gameObject;
-        }
-
-        // a left press selects it while it is interactable
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            if (IsInteractable() && EventSystem.current != null)
-                EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+            if (sel != null && seen.Add(sel)) EventSystem.current.SetSelectedGameObject(sel.gameObject);
         }
 
         // In Unity this only changes the drawn state (selected).
@@ -113,7 +104,7 @@ namespace UnityEngine.UI
 
         public virtual void Select()
         {
-            if (EventSystem.current == null || EventSystem.current.alreadySelecting) return;
+            if (EventSystem.current == null || EventSystem.current.m_SelectionGuard) return;
             EventSystem.current.SetSelectedGameObject(gameObject);
         }
     }

@@ -42,19 +42,19 @@ namespace UnityEngine.UI
         }
 
         // a horizontal slider, left to right
-        public override void OnMove(AxisEventData eventData)
+        internal override void OnMove(string dir)
         {
             if (!IsActive() || !IsInteractable())
             {
-                base.OnMove(eventData);
+                base.OnMove(dir);
                 return;
             }
-            if (eventData.moveDir == MoveDirection.Left && navigation.selectOnLeft == null)
+            if (dir == "Left" && navigation.selectOnLeft == null)
                 Set(value - stepSize);
-            else if (eventData.moveDir == MoveDirection.Right && navigation.selectOnRight == null)
+            else if (dir == "Right" && navigation.selectOnRight == null)
                 Set(value + stepSize);
             else
-                base.OnMove(eventData);
+                base.OnMove(dir);
         }
     }
 }

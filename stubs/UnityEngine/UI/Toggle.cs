@@ -56,7 +56,7 @@ namespace UnityEngine.UI
             m_IsOn = value;
             if (m_Group != null && m_Group.IsActive() && IsActive())
             {
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.m_AllowSwitchOff))
                 {
                     m_IsOn = true;
                     m_Group.NotifyToggleOn(this);
@@ -85,15 +85,9 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField] bool m_AllowSwitchOff;
+        [SerializeField] internal bool m_AllowSwitchOff;
         // the active toggles that named this group, as they register themselves
         [NonSerialized] List<Toggle> m_Toggles = new List<Toggle>();
-
-        public bool allowSwitchOff
-        {
-            get { return m_AllowSwitchOff; }
-            set { m_AllowSwitchOff = value; }
-        }
 
         protected override void Start()
         {
@@ -126,7 +120,7 @@ namespace UnityEngine.UI
         }
 
         // every other toggle of the group goes off
-        public void NotifyToggleOn(Toggle toggle)
+        internal void NotifyToggleOn(Toggle toggle)
         {
             RegisterToggle(toggle);
             foreach (Toggle t in Members().ToArray())
@@ -136,7 +130,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public bool AnyTogglesOn()
+        internal bool AnyTogglesOn()
         {
             return Members().Find(t => t.isOn) != null;
         }

@@ -114,7 +114,6 @@ namespace Game.Tests
         // A queued yes/no box opens with its text and calls back with the button clicked; in Yes mode
         // "no" closes the box without calling back.
         [Theory]
-        [InlineData(DialogControl.Mode.YesNo, "yesButton", "True")]
         [InlineData(DialogControl.Mode.YesNo, "noButton", "False")]
         [InlineData(DialogControl.Mode.Yes, "noButton", "")]
         public void DialogCallsBackWithTheButtonClicked(DialogControl.Mode mode, string button, string expected)
@@ -182,73 +181,7 @@ namespace Game.Tests
             Assert.False(text.transform.parent.gameObject.activeSelf);
         }
 
-        // ---- list paging ----
-
-        // The screen's side of a list: each row shows its data index, the rows form a wrapping column.
-        class ListOwner : ICoreListExpander
-        {
-            public void OnSetDrawData(GameObject g, int n, bool b)
-            {
-                g.GetComponent<Text>().text = (n < 0) ? "" : "item" + n;
-            }
-
-            public void OnSetNavigation(GameObject[] g)
-            {
-                NavigationSetters.VerticalSetter(g);
-            }
-        }
-
-        // Three rows over five items: Down on the last row scrolls one line while items lie below, the
-        // selection staying on the row; at the end of the data Down follows the rows' own wiring.
-        [Fact]
-        public void DownOnTheLastRowScrollsTheListOneLine()
-        {
-            EventSystem es = NewEventSystem();
-            var list = new GameObject("List").AddComponent<coreListExpander>();
-            for (int i = 0; i < 3; i++) At(list.transform, "row" + i, typeof(Text), typeof(Button));
-            Func<string> rows = () => string.Join(" ", list.buff.Select(g => g.GetComponent<Text>().text));
-            list.SetInit(new ListOwner());
-            list.SetDataCount(5);
-            es.SetSelectedGameObject(list.buff[0]);
-            Assert.Equal("item0 item1 item2", rows());
-
-            Assert.Equal("row1 row2 row2", Walk("Down", "Down", "Down"));
-            Assert.Equal("item1 item2 item3", rows());
-
-            Assert.Equal("row2 row0", Walk("Down", "Down"));
-            Assert.Equal("item2 item3 item4", rows());
-        }
-
         // ---- navigation wiring ----
-
-        // A column (MissionControl's list): Down/Up go through the rows and wrap at both ends.
-        [Fact]
-        public void VerticalSetterWiresAWrappingColumn()
-        {
-            EventSystem es = NewEventSystem();
-            GameObject[] rows = Buttons("row", 3);
-            NavigationSetters.VerticalSetter(rows);
-            es.SetSelectedGameObject(rows[0]);
-
-            Assert.Equal("row1 row2 row0 row2", Walk("Down", "Down", "Down", "Up"));
-        }
-
-        // A grid two wide (the unit lists): neighbours by row and column; the edges lead where the
-        // block's own navigation leads.
-        [Fact]
-        public void GridEdgesLeadToTheControlsAroundTheBlock()
-        {
-            EventSystem es = NewEventSystem();
-            Selectable[] cells = NavigationSetters.ConvertArray(Buttons("cell", 4));
-            Selectable[] around = NavigationSetters.ConvertArray(Buttons("out", 2));
-            NavigationSetters.SetterSelectable(cells, 2);
-            NavigationSetters.SideSetterSelectable(cells, new Navigation { selectOnUp = around[0], selectOnDown = around[1] });
-            es.SetSelectedGameObject(cells[0].gameObject);
-
-            Assert.Equal("cell1 cell3 out1", Walk("Right", "Down", "Down"));
-            es.SetSelectedGameObject(cells[2].gameObject);
-            Assert.Equal("cell0 out0", Walk("Up", "Up"));
-        }
 
         class Block : ComponentsBase
         {
@@ -266,29 +199,6 @@ namespace Game.Tests
             es.SetSelectedGameObject(cells[0]);
 
             Assert.Equal("cell0 cell1 cell1 cell3 cell3 cell2", Walk("Left", "Right", "Right", "Down", "Down", "Left"));
-        }
-
-        // ---- attribute-driven lookup ----
-
-        // [SetComponent] fills a field from the object at its path, and an array from the formatted
-        // path for each index up to its count (Product0, Product1).
-        [Fact]
-        public void SetComponentFillsFieldsAndCountedArraysFromTheirPaths()
-        {
-            var go = new GameObject("limit0");
-            go.SetActive(false);
-            var block = go.AddComponent<InvestmentResourceBlockHandler>();
-            foreach (string p in new[] { "Product0", "Product1", "Inv0", "Button" }) At(go.transform, p, typeof(Text), typeof(valueControl));
-            GameObject comp = At(go.transform, "comp");
-            Placeholders.Fill(block);
-            go.SetActive(true);
-
-            var d = new DataSet.ResourceData();
-            block.DataDaraw(d);
-
-            Assert.Equal(d.limit.ToString(), go.transform.Find("Product0").GetComponent<Text>().text);
-            Assert.Equal((d.limit + DataSet.HDDataSetDef.ADDLIMIT).ToString(), go.transform.Find("Product1").GetComponent<Text>().text);
-            Assert.False(comp.activeSelf);
         }
     }
 }

@@ -10,8 +10,8 @@ namespace Game.Tests
     {
         // A fresh new-game state, built the way the program does it for a scene opened on its own
         // (TestMapLOader: a new userDataSet through OnExternalLoad, OnInitialization, OnRestor),
-        // so every test starts from the same state whatever ran before.
-        static userDataSet NewGame()
+        // so every test starts from the same state whatever ran before. UnitTests starts from it too.
+        internal static userDataSet NewGame()
         {
             var go = new GameObject("TestMapLOader");
             go.AddComponent<TestMapLOader>().SetData();

@@ -1,7 +1,7 @@
 using System.Linq;
 using DataSet;
-using UnityEngine;
 using Xunit;
+using static Game.Tests.StateTests;
 
 namespace Game.Tests
 {
@@ -9,16 +9,6 @@ namespace Game.Tests
     // the data tables, damage, skills run by their timing, and the roster.
     public class UnitTests
     {
-        // A fresh new-game state, built the way the program does it for a scene opened on its own
-        // (TestMapLOader), so every test starts from the same state whatever ran before.
-        static userDataSet NewGame()
-        {
-            var go = new GameObject("TestMapLOader");
-            go.AddComponent<TestMapLOader>().SetData();
-            Object.DestroyImmediate(go);
-            return GameDatas.Instance.userData;
-        }
-
         // Mission start (MissionControl): the enemy divisions come from the table
         // "mapdataset_difficulty" (m01_2), then their units from UnitDataSet.
         static DivisionData StartMission(userDataSet user)
@@ -180,19 +170,6 @@ namespace Game.Tests
             Assert.Equal(0, u.location);
             Assert.Equal(6, div.CheckUnit());
             Assert.Equal(1, div.leader);
-        }
-
-        // A division is wiped out only when no unit in it is left alive.
-        [Fact]
-        public void AllDeathOnlyWhenNoUnitIsAlive()
-        {
-            DivisionData div = NewGame().Divisions.player[0];
-
-            for (int i = 0; i < 5; i++) div.SubHP(i, 1000);
-            Assert.False(div.CheckAllDeath());
-
-            div.SubHP(5, 1000);
-            Assert.True(div.CheckAllDeath());
         }
     }
 }

@@ -198,10 +198,15 @@ namespace Player
                 Click(b, c, "OnSaveLoad", i);
                 Click(SceneBuilder.Child<Button>(slots[i].GetComponent<SaveloadButtonHandler>(), "DeleteButton"), c, "OnDeletSaveLoad", i);
             }
-            // the page tabs show the page (OnPageMove turns one on); the arrows step pages
+            // the page tabs: a click opens the tab's page (the view turns its tab on); the arrows
+            // step pages
             ToggleGroup tab = SceneBuilder.Get<ToggleGroup>(c.GetComponent<SaveLoadView>(), "m_pageButton");
             for (int p = 0; p <= 10; p++)
-                SceneBuilder.Child<Toggle>(tab, "Page" + p).group = tab;
+            {
+                Toggle t = SceneBuilder.Child<Toggle>(tab, "Page" + p);
+                t.group = tab;
+                SceneBuilder.Get<coreButtonEvent>(SceneBuilder.Add<coreToggleExpander>(t.gameObject), "m_OnClick").AddPersistentListener(c, "OnPageMove", p);
+            }
             SceneBuilder.Child<Button>(tab, "<<-").onClick.AddPersistentListener(c, "OnPageMoveCount", -1);
             SceneBuilder.Child<Button>(tab, "->>").onClick.AddPersistentListener(c, "OnPageMoveCount", 1);
             SceneBuilder.Child<Text>(c, "Panel/ButtonPanel/TitleTextImage/TitleText");

@@ -46,13 +46,14 @@ namespace Player
             back.onClick.AddPersistentListener(check, "OnDebugMain");
 
             GameObject debug = s.Root("Debug");
-            // seen-image rows: one for the gallery's picture, more from the scenario files
+            // seen-image rows: one for the gallery's picture, more from the scenario files (made
+            // from it into CgFlags, which CreatePrefabs empties first, so it stands beside it)
             DebugFlagSetControl cgFlags = s.Script<DebugFlagSetControl>(Placeholders.Child(debug.transform, "CgFlags").gameObject, c =>
             {
                 SceneBuilder.Set(c, "_directory", "StreamingAssets/scenario");
                 SceneBuilder.Set(c, "_files", "*.bytes");
             });
-            Toggle cgRow = FlagRow<DebugCgFlag>(cgFlags.transform, "cg_m01_a");
+            Toggle cgRow = FlagRow<DebugCgFlag>(debug.transform, "cg_m01_a");
             SceneBuilder.Set(cgFlags, "_prefab", cgRow.gameObject);
             SceneBuilder.Child<Button>(debug.transform, "CreateCgFlags").onClick.AddPersistentListener(cgFlags, "CreatePrefabs");
             Toggle bgmRow = FlagRow<DebugBgmFlag>(debug.transform, "bgm01");
@@ -216,6 +217,8 @@ namespace Player
                 "Panel/TextSkipSelect", "Panel/TextSkipScene", "Panel/SceneSkip", "Panel/SceneHSkip", "Panel/SceneHSkipEx",
                 "Panel/BackVoice", "Panel/viceCut", "Panel/moveAction" };
             OptionPanel(adv, advRows);
+            // text speed and window opacity take 0..1; the auto-mode wait is in seconds
+            SliderRange(adv, "Panel/TextAuto", 0f, 5f);
             Button battle = SceneBuilder.Child<Button>(adv, "Panel/ButtonPanels/BattleButton");
             SceneBuilder.Label(battle, "バトル設定");
             battle.onClick.AddListener(() => CoreModalControl.Instance.activeModal("OptionBattle"));
@@ -231,7 +234,17 @@ namespace Player
             string[] batRows = { "Panel/Confirmation/Confirmation_0", "Panel/BattleSpeed", "Panel/BattleMoved", "Panel/BattleCry",
                 "Panel/Cutin", "Panel/Particle", "Panel/Script" };
             OptionPanel(bat, batRows);
+            // the display wait and the move time are in seconds (the move time takes 0..1)
+            SliderRange(bat, "Panel/BattleSpeed", 0f, 2f);
             SceneBuilder.Child<Button>(bat, "Panel/ButtonPanels/ResetButton").onClick.AddPersistentListener(bat, "ResetOptionValue");
+        }
+
+        // the range of a row's slider, as the scene sets it
+        static void SliderRange(ControlBase panel, string row, float min, float max)
+        {
+            Slider slider = panel.transform.Find(row).GetComponentInChildren<Slider>(true);
+            SceneBuilder.Set(slider, "m_MinValue", min);
+            SceneBuilder.Set(slider, "m_MaxValue", max);
         }
 
         // a panel's rows: side selectors show off / on, sliders get their Slider; the rows are

@@ -23,7 +23,7 @@ namespace Player
         /// </summary>
         public static void MissionScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, "help/mission01");
             StatusBar(s);
             MissionControl c = Screen<MissionControl, MissionView>(s, "Mission", null, "list", "info");
             coreListExpander list = SceneBuilder.Get<coreListExpander>(c, "_coreListExpander");
@@ -39,7 +39,7 @@ namespace Player
             Button b = SceneBuilder.Add<Button>(exec);
             SceneTable.Click(b, c, "OnMissionDone");
             SceneBuilder.Label(b, "出撃");
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -50,6 +50,8 @@ namespace Player
         {
             Screen<MissionClearControl, MissionClearView>(s, "MissionClear", m =>
             {
+                // the panel of results that slides in on open and out on close
+                SceneBuilder.Set(m.ViewBase, "_mainPanel", Placeholders.Child(m.transform, "Result").gameObject);
                 SceneBuilder.Set(m, "_name", Result(m, "Name"));
                 m.transform.Find("Result/Name").gameObject.AddComponent<Text>();
                 SceneBuilder.Set(m, "_difficulty", Result(m, "Difficulty", "value1", "value2"));
@@ -86,12 +88,12 @@ namespace Player
         /// </summary>
         public static void MapScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, "help/map01");
             StatusBar(s);
             InfoUnit(s);
             MapCamera(s);
             MapSelector(s);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -101,7 +103,7 @@ namespace Player
         /// </summary>
         public static void EventBattleScene(SceneBuilder s)
         {
-            MenuHandler menu = MenuBar(s);
+            MenuHandler menu = MenuBar(s, "help/eventbattle01");
             StatusBar(s);
             InfoUnit(s);
             MapCamera(s);
@@ -110,7 +112,7 @@ namespace Player
             SceneTable.Button(c, "Select", c, "OnSetSelect", -1, "部隊選択");
             SceneTable.Button(c, "EasyWin", c, "OnEasyWinDone", -1, "簡易勝利");
             SceneTable.Button(c, "Next", c, "OnNextDone", -1, "ターン終了");
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -122,17 +124,18 @@ namespace Player
         /// </summary>
         public static void EquipmentScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, "help/equipment01");
             StatusBar(s);
             UnitInfoHandler unitInfo = InfoUnit(s);
             EquipmentControl c = Screen<EquipmentControl, EquipmentView>(s, "Equipment", null,
                 "Stage/Divisionlist", "Stage/DivisionInfo", "Stage/Unitlist", "Stage/EquipmentList", "Stage/EquipmentList/info");
-            // divisions: ten groups; the selected division's six unit slots
+            // divisions: ten groups (row i is division i); the selected division's six unit slots
             DivisionlistHandler divs = SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler");
-            foreach (GameObject g in SceneBuilder.Get<GameObject[]>(divs, "_Group"))
+            GameObject[] groups = SceneBuilder.Get<GameObject[]>(divs, "_Group");
+            for (int i = 0; i < groups.Length; i++)
             {
-                UnitGroup(g);
-                OnSelect(g).AddPersistentListener(divs, "OnSelect");
+                UnitGroup(groups[i]).GetComponent<coreToggleExpander>().buttonIndex = i;
+                OnSelect(groups[i]).AddPersistentListener(divs, "OnSelect");
             }
             DivisionInfoHandler info = SceneBuilder.Get<DivisionInfoHandler>(c, "_DivisionInfoHandler");
             Replace(info, "_divisionlistHandler", divs);
@@ -143,12 +146,22 @@ namespace Player
                 SceneBuilder.Add<UnitBlockHandler>(slots[i]);
                 slots[i].GetComponent<coreButtonExpander>().buttonIndex = i;
                 OnSelect(slots[i]).AddPersistentListener(info, "OnSelect");
+                // the slot's two equipment icons take that item off the slot's unit
+                for (int k = 0; k < 2; k++)
+                    SceneTable.Button(slots[i].transform, "Panel/equ" + k, c, "OnSetEquip" + k + "Reject", i);
             }
             SceneTable.Button(c, "Stage/DivisionInfo/Equip0", c, "OnSetEquip0", -1, "装備1");
             SceneTable.Button(c, "Stage/DivisionInfo/Equip1", c, "OnSetEquip1", -1, "装備2");
             // units: fourteen tiles
             UnitlistHandler units = SceneBuilder.Get<UnitlistHandler>(c, "_UnitlistHandler");
             UnitTiles(units, 14);
+            // a tile's equipment icon k takes item k off the tile's unit (its reject event)
+            foreach (SingleUnitBlockHandler t in units.transform.Find("ListPanel/Content").GetComponentsInChildren<SingleUnitBlockHandler>(true))
+            {
+                for (int k = 0; k < 2; k++)
+                    SceneTable.Button(t, "Panel/equ" + k, t, "OnRejectEquip", k);
+                SceneBuilder.Get<coreButtonEvent>(t, "_equpRejectEvent").AddPersistentListener(c, "OnSetEquipA2Reject");
+            }
             SceneTable.Button(c, "Stage/Unitlist/EquipA", c, "OnSetEquipA", -1, "装備");
             // items: eight rows
             EquiplistHandler items = SceneBuilder.Get<EquiplistHandler>(c, "_EquiplistHandler");
@@ -184,7 +197,7 @@ namespace Player
             for (int i = 0; i < 2; i++)
                 SceneTable.Button(c, "Stage/Page" + i, c, "OnPage", i, i == 0 ? "師団" : "ユニット");
             Share(c, unitInfo.gameObject);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -195,7 +208,7 @@ namespace Player
         /// </summary>
         public static void BarrackScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, "help/barrack01");
             StatusBar(s);
             UnitInfoHandler unitInfo = InfoUnit(s);
             MedallionBuyControl buy = MedallionBuy(s);
@@ -218,7 +231,7 @@ namespace Player
             SceneBuilder.Get<coreButtonEvent>(back, "_OnClick").AddPersistentListener(c, "OnSetBarrackClick");
             SceneTable.Button(c, "Stage/MedallionBuyButton", c, "OnMedallionBuyShow", -1, "メダリオン生成");
             Share(c, unitInfo.gameObject);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -228,7 +241,7 @@ namespace Player
         /// </summary>
         public static void ResearchScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, "help/research01");
             StatusBar(s);
             MedallionBuyControl buy = MedallionBuy(s);
             Investment(s);
@@ -250,7 +263,7 @@ namespace Player
             Changed(SceneBuilder.Get<SideSelectorButton>(c, "_sideSelectorButton")).AddPersistentListener(c, "SeetToBarrack");
             SceneTable.Button(c, "Stage/InvestmentButton", c, "OnInvestmentShow", -1, "投資");
             SceneTable.Button(c, "Stage/MedallionBuyButton", c, "OnMedallionShow", -1, "メダリオン生成");
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -260,10 +273,10 @@ namespace Player
         /// </summary>
         public static void FormationScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, "help/formation01");
             StatusBar(s);
             Operation(s);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -272,9 +285,9 @@ namespace Player
         /// </summary>
         public static void TreatmentScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, "help/treatment01");
             StatusBar(s);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         // ---- modals ----
@@ -310,7 +323,7 @@ namespace Player
                 SceneBuilder.Add<valueControl>(buttons[i]);
                 SceneTable.Click(b, c, i == 2 ? "onCancelDone" : "onDone", i == 0 ? 0 : -1);
             }
-            MenuBar(s, "SelectorMenuPanelPrefab").transform.SetParent(c.transform, false);
+            MenuBar(s, "help/map01", "SelectorMenuPanelPrefab").transform.SetParent(c.transform, false);
             return c;
         }
 
@@ -411,13 +424,15 @@ namespace Player
 
         // ---- shared parts ----
 
-        // The menu bar of the strategy screens (MenuHandler's fifteen items), found by name
-        // ("MenuPanelPrefab": the screens' Task key and help; "SelectorMenuPanelPrefab" in the map
-        // selector).
-        static MenuHandler MenuBar(SceneBuilder s, string name = "MenuPanelPrefab")
+        // The menu bar of the strategy screens (MenuHandler's fifteen items) with the screen's help
+        // pages, found by name ("MenuPanelPrefab": the screens' Task key and help;
+        // "SelectorMenuPanelPrefab" in the map selector). Its save, load, option and info items
+        // open the modals the scene adds (SaveLoadScene, OptionScene, InformationScene).
+        static MenuHandler MenuBar(SceneBuilder s, string help, string name = "MenuPanelPrefab")
         {
             MenuHandler menu = s.Root<MenuHandler>(name);
             SceneTable.MenuItems(menu);
+            SceneBuilder.Set(menu, "_helpImage", help);
             return menu;
         }
 

@@ -181,20 +181,42 @@ namespace Game.Tests
             Assert.False(File.Exists(Slot(1)));
         }
 
-        // The chapter's end autosaves to slot 100 + chapter, shown on the last page of the list.
+        // The chapter's end autosaves to slot 100 + chapter, shown on the last page of the list. It
+        // comes after a won mission's clear screen: m01, read to its map, won by the win skip.
         [Fact]
         public void ChapterEndAutosaves()
         {
             Do("click NewGame");
             int chapter = GameDatas.Instance.userData.Flags[84] + 1;
-            RootManager.GoToRootNode(24, null);
-            Do("wait");
+            Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit",
+                "click MenuPanelPrefab/WinSkip", "click yesButton");
+            AssertAt("MissionClearScene", 22);
+            Assert.False(File.Exists(Slot(100 + chapter)));
+            Do("click");
             AssertAt("MainScene", 8);
             Assert.True(File.Exists(Slot(100 + chapter)), "autosave " + (100 + chapter));
 
             Do("click Load", "click <<-");
             Assert.True(Shows("No. " + (100 + chapter)), Host.Screen());
             Assert.EndsWith("-AutoSave-", SlotTitle(chapter));
+        }
+
+        // The mission screen's menu bar saves and loads as the main menu's does; its page tab 3
+        // moves slot 1 of the list to data slot 31.
+        [Fact]
+        public void MissionScreensMenuBarSavesAndLoadsOnAPage()
+        {
+            Do("click NewGame", "click MissionDone");
+            Resource = 777;
+            Do("click Save", "click Page3");
+            Assert.True(Shows("No. 31"), Host.Screen());
+            Do("click saveload_1", "click yesButton");
+            Assert.True(File.Exists(Slot(31)), Host.Screen());
+
+            Resource = 1;
+            Do("Cancel", "click Load", "click saveload_1", "click yesButton");
+            AssertAt("MissionScene", 10);
+            Assert.Equal(777, Resource);
         }
 
         // ---- dialogs and quit ----

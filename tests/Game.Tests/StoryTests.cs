@@ -250,13 +250,29 @@ namespace Game.Tests
             Assert.Null(Shown(Page));
         }
 
+        // The equipment screen's menu bar opens the options, whose auto-mode wait steps by half a
+        // second from 2 s, and the screen's help.
+        [Fact]
+        public void EquipmentScreensMenuBarOpensOptionsAndHelp()
+        {
+            Do("click NewGame", "click Equipment", "click Option", "Down", "Right");
+            Assert.Equal(2.5f, GameDatas.Instance.optoinData.avgOption.autoModeTime);
+            Assert.Equal("2.5秒", Shown("OptionScene/Panel/TextAuto/waitText"));
+
+            Do("Cancel", "click Help");
+            Assert.Equal("1/1", Shown("HelpScene/Stage/panel/Text/Text"));
+        }
+
         // ---- debug tools ----
 
-        // The check screen's flag rows set and clear the seen-picture and heard-track flags.
+        // The check screen's flag rows set and clear the seen-picture and heard-track flags; more
+        // picture rows are made, one a scenario file.
         [Fact]
         public void DebugFlagTogglesSetTheFlags()
         {
             OpenScenarioCheck();
+            Do("click CreateCgFlags");
+            Assert.Equal("m01", Shown("Debug/CgFlags/m01/Label"));
             Assert.False(Seen.CheckImageLog("cg_m01_a"));
             Assert.False(Seen.CheckBgmLog("bgm01"));
 

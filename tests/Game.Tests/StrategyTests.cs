@@ -93,17 +93,26 @@ namespace Game.Tests
         }
 
         // The clear screen adds each resource's reward (the mission's plus the held bases'
-        // material times the turn rate) and shows it; the map's win skip reaches it (node 22).
+        // material times the turn rate) and shows it; the map's win skip reaches it (node 22). A
+        // click closes it and the graph goes on (nodes 23-25) to the intermission of the next phase.
         [Fact]
-        public void MissionClearAddsTheRewardsToTheResources()
+        public void MissionClearAddsTheRewardsAndGoesOnToTheNextPhase()
         {
             StartMission(true);
             for (int i = 0; i < 4; i++) User.forceData.resource[i].now = 100 * i;
+            string turn = Shown("StatusBar/uiInfo/turn/Text");
             Do("click MenuPanelPrefab/WinSkip", "click yesButton");
             At("MissionClearScene");
             int[] reward = Enumerable.Range(0, 4).Select(i => int.Parse(Shown("MissionClear/Result/Reward" + i + "/value"))).ToArray();
             Assert.True(reward[0] > 0, Host.Screen());
             Assert.Equal(reward.Select((r, i) => 100 * i + r), Enumerable.Range(0, 4).Select(Res));
+
+            Do("click");
+            At("MainScene");
+            Assert.Equal(8, GameDatas.Instance.rootManagerSave.currentNode.id);
+            Assert.Equal("2", Shown("Main/statusHandler/uiInfo/phase/Text"));
+            Assert.NotEqual(turn, Shown("Main/statusHandler/uiInfo/turn/Text"));
+            Assert.Equal(Res(0).ToString(), Shown("Main/statusHandler/uiInfo/resource0/Text"));
         }
 
         // ---- formation ----
@@ -200,6 +209,34 @@ namespace Game.Tests
             Do("click type3", "click filter/Toggle11", "click Item0");
             Assert.Equal(0, incense.max);
             Assert.Equal(110, u.hp.now);
+        }
+
+        // A division row shows that division: Group1 opens division 1 in the info panel.
+        [Fact]
+        public void DivisionRowOpensItsDivision()
+        {
+            Do("click Equipment", "click Group1");
+            Assert.Equal(User.Divisions.player[1].unique, Shown("Equipment/Stage/DivisionInfo/Image/TitleImage/Text"));
+        }
+
+        // An equipped sword comes off by its icon: the unit slot's on the division page, the unit
+        // tile's on the unit page; the item goes back into stock.
+        [Fact]
+        public void EquippedSwordIsTakenOffByItsIcon()
+        {
+            ItemDataSet sword = User.itemDatas[0];
+            sword.max = 1;
+            UnitData u = User.Divisions.player[0].unit[0];
+            u.SetEquip(0, sword.index);
+            Do("click Equipment", "click DivisionInfo/List/Unit0/Panel/equ0");
+            Assert.Equal(string.Empty, u.equip[0].name);
+            Assert.Equal(0, sword.equips);
+
+            Do("click Page1", "click Unitlist/ListPanel/Content/Unit0", "click type0", "click Item0", "click EquipA");
+            UnitData t = User.UnitData.player.First(a => a.equip[0].name == sword.name);
+            Do("click Unitlist/ListPanel/Content/Unit0/Panel/equ0");
+            Assert.Equal(string.Empty, t.equip[0].name);
+            Assert.Equal(0, sword.equips);
         }
 
         // ---- research, investment ----

@@ -211,7 +211,8 @@ namespace Player
             SceneBuilder.Child<Button>(tab, "->>").onClick.AddPersistentListener(c, "OnPageMoveCount", 1);
             SceneBuilder.Child<Text>(c, "Panel/ButtonPanel/TitleTextImage/TitleText");
             Button(c, "Panel/ButtonPanel/ButtonExec", c, "OnSaveLoadSkip", -1);
-            // delete acts on the selected slot, as its own delete button does
+            // delete acts on the selected slot, as its own delete button does (OnDeletSaveLoad takes
+            // the clicked slot's index, and no handler deletes the selected one): a run-time call
             Button del = SceneBuilder.Child<Button>(c, "Panel/ButtonPanel/ButtonDel");
             del.onClick.AddListener(() =>
             {

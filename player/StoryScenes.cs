@@ -174,8 +174,8 @@ namespace Player
             s.Modal();
         }
 
-        // ExtraMainPrefab: the page toggles (the page shown is on); toggle 4 returns to the title,
-        // toggle 3 is a section this build does not have
+        // ExtraMainPrefab: the page toggles (the page shown is on); a click on one loads its page,
+        // toggle 4 returns to the title, toggle 3 is a section this build does not have
         static void ExtraMain(SceneBuilder s, int page)
         {
             string[] labels = { "ギャラリー", "サウンド", "シーン", "", "タイトルへ" };
@@ -191,15 +191,11 @@ namespace Player
                     continue;
                 }
                 SceneBuilder.Label(t, labels[i]);
+                coreButtonEvent click = SceneBuilder.Get<coreButtonEvent>(Placeholders.Add(toggles[i], typeof(coreToggleExpander)), "m_OnClick");
                 if (i < ExtraPages.Length)
-                {
-                    string scene = ExtraPages[i];
-                    t.onValueChanged.AddListener(b => { if (b) main.SetPages(scene); });
-                }
+                    click.AddPersistentListener(main, "SetPages", ExtraPages[i]);
                 else
-                {
-                    t.onValueChanged.AddListener(b => main.OnReturnTitle(null));
-                }
+                    click.AddPersistentListener(main, "OnReturnTitle");
             }
         }
 
@@ -221,6 +217,8 @@ namespace Player
             SliderRange(adv, "Panel/TextAuto", 0f, 5f);
             Button battle = SceneBuilder.Child<Button>(adv, "Panel/ButtonPanels/BattleButton");
             SceneBuilder.Label(battle, "バトル設定");
+            // the option scripts have no method that opens the battle panel, and the modal control
+            // is in the scene this one is added to, out of a scene file's reach: a run-time call
             battle.onClick.AddListener(() => CoreModalControl.Instance.activeModal("OptionBattle"));
             SceneBuilder.Child<Button>(adv, "Panel/ButtonPanels/ResetButton").onClick.AddPersistentListener(adv, "ResetOptionValue");
             SceneBuilder.Label(SceneBuilder.Child<Button>(adv, "Panel/ButtonPanels/ResetButton"), "初期値");
@@ -281,6 +279,8 @@ namespace Player
             panel.firstSelected = list[0].gameObject;
             Button ret = SceneBuilder.Child<Button>(panel, "Panel/ButtonPanels/ReturnButton");
             SceneBuilder.Label(ret, "戻る");
+            // no method of the panel closes it (its right click clicks this button), and the modal
+            // control is in another scene: a run-time call
             ret.onClick.AddListener(() => CoreModalControl.Instance.restorModal(panel.gameObject));
         }
 

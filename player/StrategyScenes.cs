@@ -23,7 +23,7 @@ namespace Player
         /// </summary>
         public static void MissionScene(SceneBuilder s)
         {
-            MenuBar(s, "help/mission01");
+            MenuBar(s, help: "help/mission01");
             StatusBar(s);
             MissionControl c = Screen<MissionControl, MissionView>(s, "Mission", null, "list", "info");
             coreListExpander list = SceneBuilder.Get<coreListExpander>(c, "_coreListExpander");
@@ -88,7 +88,7 @@ namespace Player
         /// </summary>
         public static void MapScene(SceneBuilder s)
         {
-            MenuBar(s, "help/map01");
+            MenuBar(s, help: "help/map01");
             StatusBar(s);
             InfoUnit(s);
             MapCamera(s);
@@ -103,7 +103,7 @@ namespace Player
         /// </summary>
         public static void EventBattleScene(SceneBuilder s)
         {
-            MenuHandler menu = MenuBar(s, "help/eventbattle01");
+            MenuHandler menu = MenuBar(s, help: "help/eventbattle01");
             StatusBar(s);
             InfoUnit(s);
             MapCamera(s);
@@ -124,7 +124,7 @@ namespace Player
         /// </summary>
         public static void EquipmentScene(SceneBuilder s)
         {
-            MenuBar(s, "help/equipment01");
+            MenuBar(s, help: "help/equipment01");
             StatusBar(s);
             UnitInfoHandler unitInfo = InfoUnit(s);
             EquipmentControl c = Screen<EquipmentControl, EquipmentView>(s, "Equipment", null,
@@ -208,7 +208,7 @@ namespace Player
         /// </summary>
         public static void BarrackScene(SceneBuilder s)
         {
-            MenuBar(s, "help/barrack01");
+            MenuBar(s, help: "help/barrack01");
             StatusBar(s);
             UnitInfoHandler unitInfo = InfoUnit(s);
             MedallionBuyControl buy = MedallionBuy(s);
@@ -241,7 +241,7 @@ namespace Player
         /// </summary>
         public static void ResearchScene(SceneBuilder s)
         {
-            MenuBar(s, "help/research01");
+            MenuBar(s, help: "help/research01");
             StatusBar(s);
             MedallionBuyControl buy = MedallionBuy(s);
             Investment(s);
@@ -273,7 +273,7 @@ namespace Player
         /// </summary>
         public static void FormationScene(SceneBuilder s)
         {
-            MenuBar(s, "help/formation01");
+            MenuBar(s, help: "help/formation01");
             StatusBar(s);
             Operation(s);
             s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
@@ -285,7 +285,7 @@ namespace Player
         /// </summary>
         public static void TreatmentScene(SceneBuilder s)
         {
-            MenuBar(s, "help/treatment01");
+            MenuBar(s, help: "help/treatment01");
             StatusBar(s);
             s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
@@ -323,7 +323,7 @@ namespace Player
                 SceneBuilder.Add<valueControl>(buttons[i]);
                 SceneTable.Click(b, c, i == 2 ? "onCancelDone" : "onDone", i == 0 ? 0 : -1);
             }
-            MenuBar(s, "help/map01", "SelectorMenuPanelPrefab").transform.SetParent(c.transform, false);
+            MenuBar(s, "SelectorMenuPanelPrefab", "help/map01").transform.SetParent(c.transform, false);
             return c;
         }
 
@@ -428,11 +428,11 @@ namespace Player
         // pages, found by name ("MenuPanelPrefab": the screens' Task key and help;
         // "SelectorMenuPanelPrefab" in the map selector). Its save, load, option and info items
         // open the modals the scene adds (SaveLoadScene, OptionScene, InformationScene).
-        static MenuHandler MenuBar(SceneBuilder s, string help, string name = "MenuPanelPrefab")
+        static MenuHandler MenuBar(SceneBuilder s, string name = "MenuPanelPrefab", string help = null)
         {
             MenuHandler menu = s.Root<MenuHandler>(name);
             SceneTable.MenuItems(menu);
-            SceneBuilder.Set(menu, "_helpImage", help);
+            if (help != null) SceneBuilder.Set(menu, "_helpImage", help);
             return menu;
         }
 

@@ -46,13 +46,14 @@ namespace Player
             back.onClick.AddPersistentListener(check, "OnDebugMain");
 
             GameObject debug = s.Root("Debug");
-            // seen-image rows: one for the gallery's picture, more from the scenario files
+            // seen-image rows: one for the gallery's picture, more from the scenario files (made
+            // from it into CgFlags, which CreatePrefabs empties first, so it stands beside it)
             DebugFlagSetControl cgFlags = s.Script<DebugFlagSetControl>(Placeholders.Child(debug.transform, "CgFlags").gameObject, c =>
             {
                 SceneBuilder.Set(c, "_directory", "StreamingAssets/scenario");
                 SceneBuilder.Set(c, "_files", "*.bytes");
             });
-            Toggle cgRow = FlagRow<DebugCgFlag>(cgFlags.transform, "cg_m01_a");
+            Toggle cgRow = FlagRow<DebugCgFlag>(debug.transform, "cg_m01_a");
             SceneBuilder.Set(cgFlags, "_prefab", cgRow.gameObject);
             SceneBuilder.Child<Button>(debug.transform, "CreateCgFlags").onClick.AddPersistentListener(cgFlags, "CreatePrefabs");
             Toggle bgmRow = FlagRow<DebugBgmFlag>(debug.transform, "bgm01");
@@ -175,8 +176,8 @@ namespace Player
             s.Modal();
         }
 
-        // ExtraMainPrefab: the page toggles (the page shown is on); toggle 4 returns to the title,
-        // toggle 3 is a section this build does not have
+        // ExtraMainPrefab: the page toggles (the page shown is on); a click on one loads its page,
+        // toggle 4 returns to the title, toggle 3 is a section this build does not have
         static void ExtraMain(SceneBuilder s, int page)
         {
             string[] labels = { "ギャラリー", "サウンド", "シーン", "", "タイトルへ" };
@@ -192,15 +193,11 @@ namespace Player
                     continue;
                 }
                 SceneBuilder.Label(t, labels[i]);
+                coreButtonEvent click = SceneBuilder.Get<coreButtonEvent>(Placeholders.Add(toggles[i], typeof(coreToggleExpander)), "m_OnClick");
                 if (i < ExtraPages.Length)
-                {
-                    string scene = ExtraPages[i];
-                    t.onValueChanged.AddListener(b => { if (b) main.SetPages(scene); });
-                }
+                    click.AddPersistentListener(main, "SetPages", ExtraPages[i]);
                 else
-                {
-                    t.onValueChanged.AddListener(b => main.OnReturnTitle(null));
-                }
+                    click.AddPersistentListener(main, "OnReturnTitle");
             }
         }
 
@@ -218,8 +215,12 @@ namespace Player
                 "Panel/TextSkipSelect", "Panel/TextSkipScene", "Panel/SceneSkip", "Panel/SceneHSkip", "Panel/SceneHSkipEx",
                 "Panel/BackVoice", "Panel/viceCut", "Panel/moveAction" };
             OptionPanel(adv, advRows);
+            // text speed and window opacity take 0..1; the auto-mode wait is in seconds
+            SliderRange(adv, "Panel/TextAuto", 0f, 5f);
             Button battle = SceneBuilder.Child<Button>(adv, "Panel/ButtonPanels/BattleButton");
             SceneBuilder.Label(battle, "バトル設定");
+            // the option scripts have no method that opens the battle panel, and the modal control
+            // is in the scene this one is added to, out of a scene file's reach: a run-time call
             battle.onClick.AddListener(() => CoreModalControl.Instance.activeModal("OptionBattle"));
             SceneBuilder.Child<Button>(adv, "Panel/ButtonPanels/ResetButton").onClick.AddPersistentListener(adv, "ResetOptionValue");
             SceneBuilder.Label(SceneBuilder.Child<Button>(adv, "Panel/ButtonPanels/ResetButton"), "初期値");
@@ -233,7 +234,17 @@ namespace Player
             string[] batRows = { "Panel/Confirmation/Confirmation_0", "Panel/BattleSpeed", "Panel/BattleMoved", "Panel/BattleCry",
                 "Panel/Cutin", "Panel/Particle", "Panel/Script" };
             OptionPanel(bat, batRows);
+            // the display wait and the move time are in seconds (the move time takes 0..1)
+            SliderRange(bat, "Panel/BattleSpeed", 0f, 2f);
             SceneBuilder.Child<Button>(bat, "Panel/ButtonPanels/ResetButton").onClick.AddPersistentListener(bat, "ResetOptionValue");
+        }
+
+        // the range of a row's slider, as the scene sets it
+        static void SliderRange(ControlBase panel, string row, float min, float max)
+        {
+            Slider slider = panel.transform.Find(row).GetComponentInChildren<Slider>(true);
+            SceneBuilder.Set(slider, "m_MinValue", min);
+            SceneBuilder.Set(slider, "m_MaxValue", max);
         }
 
         // a panel's rows: side selectors show off / on, sliders get their Slider; the rows are
@@ -270,6 +281,8 @@ namespace Player
             panel.firstSelected = list[0].gameObject;
             Button ret = SceneBuilder.Child<Button>(panel, "Panel/ButtonPanels/ReturnButton");
             SceneBuilder.Label(ret, "戻る");
+            // no method of the panel closes it (its right click clicks this button), and the modal
+            // control is in another scene: a run-time call
             ret.onClick.AddListener(() => CoreModalControl.Instance.restorModal(panel.gameObject));
         }
 

@@ -24,7 +24,7 @@ namespace Player
         /// </summary>
         public static void MissionScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, help: "help/mission01");
             StatusBar(s);
             MissionControl c = Screen<MissionControl, MissionView>(s, "Mission", null, "list", "info");
             coreListExpander list = SceneBuilder.Get<coreListExpander>(c, "_coreListExpander");
@@ -40,7 +40,7 @@ namespace Player
             Button b = SceneBuilder.Add<Button>(exec);
             SceneTable.Click(b, c, "OnMissionDone");
             SceneBuilder.Label(b, "出撃");
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -51,6 +51,8 @@ namespace Player
         {
             Screen<MissionClearControl, MissionClearView>(s, "MissionClear", m =>
             {
+                // the panel of results that slides in on open and out on close
+                SceneBuilder.Set(m.ViewBase, "_mainPanel", Placeholders.Child(m.transform, "Result").gameObject);
                 SceneBuilder.Set(m, "_name", Result(m, "Name"));
                 m.transform.Find("Result/Name").gameObject.AddComponent<Text>();
                 SceneBuilder.Set(m, "_difficulty", Result(m, "Difficulty", "value1", "value2"));
@@ -88,7 +90,7 @@ namespace Player
         /// </summary>
         public static void MapScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, help: "help/map01");
             StatusBar(s);
             InfoUnit(s);
             MapCamera(s);
@@ -108,7 +110,7 @@ namespace Player
         /// </summary>
         public static void EventBattleScene(SceneBuilder s)
         {
-            MenuHandler menu = MenuBar(s);
+            MenuHandler menu = MenuBar(s, help: "help/eventbattle01");
             StatusBar(s);
             InfoUnit(s);
             MapCamera(s);
@@ -118,7 +120,7 @@ namespace Player
             SceneTable.Button(c, "EasyWin", c, "OnEasyWinDone", -1, "簡易勝利");
             SceneTable.Button(c, "Next", c, "OnNextDone", -1, "ターン終了");
             SceneTable.Button(c, "Info", c, "OnViewInfo", -1, "情報");
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -130,17 +132,18 @@ namespace Player
         /// </summary>
         public static void EquipmentScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, help: "help/equipment01");
             StatusBar(s);
             UnitInfoHandler unitInfo = InfoUnit(s);
             EquipmentControl c = Screen<EquipmentControl, EquipmentView>(s, "Equipment", null,
                 "Stage/Divisionlist", "Stage/DivisionInfo", "Stage/Unitlist", "Stage/EquipmentList", "Stage/EquipmentList/info");
-            // divisions: ten groups; the selected division's six unit slots
+            // divisions: ten groups (row i is division i); the selected division's six unit slots
             DivisionlistHandler divs = SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler");
-            foreach (GameObject g in SceneBuilder.Get<GameObject[]>(divs, "_Group"))
+            GameObject[] groups = SceneBuilder.Get<GameObject[]>(divs, "_Group");
+            for (int i = 0; i < groups.Length; i++)
             {
-                UnitGroup(g);
-                OnSelect(g).AddPersistentListener(divs, "OnSelect");
+                UnitGroup(groups[i]).GetComponent<coreToggleExpander>().buttonIndex = i;
+                OnSelect(groups[i]).AddPersistentListener(divs, "OnSelect");
             }
             DivisionInfoHandler info = SceneBuilder.Get<DivisionInfoHandler>(c, "_DivisionInfoHandler");
             Replace(info, "_divisionlistHandler", divs);
@@ -151,12 +154,22 @@ namespace Player
                 SceneBuilder.Add<UnitBlockHandler>(slots[i]);
                 slots[i].GetComponent<coreButtonExpander>().buttonIndex = i;
                 OnSelect(slots[i]).AddPersistentListener(info, "OnSelect");
+                // the slot's two equipment icons take that item off the slot's unit
+                for (int k = 0; k < 2; k++)
+                    SceneTable.Button(slots[i].transform, "Panel/equ" + k, c, "OnSetEquip" + k + "Reject", i);
             }
             SceneTable.Button(c, "Stage/DivisionInfo/Equip0", c, "OnSetEquip0", -1, "装備1");
             SceneTable.Button(c, "Stage/DivisionInfo/Equip1", c, "OnSetEquip1", -1, "装備2");
             // units: fourteen tiles
             UnitlistHandler units = SceneBuilder.Get<UnitlistHandler>(c, "_UnitlistHandler");
             UnitTiles(units, 14);
+            // a tile's equipment icon k takes item k off the tile's unit (its reject event)
+            foreach (SingleUnitBlockHandler t in units.transform.Find("ListPanel/Content").GetComponentsInChildren<SingleUnitBlockHandler>(true))
+            {
+                for (int k = 0; k < 2; k++)
+                    SceneTable.Button(t, "Panel/equ" + k, t, "OnRejectEquip", k);
+                SceneBuilder.Get<coreButtonEvent>(t, "_equpRejectEvent").AddPersistentListener(c, "OnSetEquipA2Reject");
+            }
             SceneTable.Button(c, "Stage/Unitlist/EquipA", c, "OnSetEquipA", -1, "装備");
             // items: eight rows
             EquiplistHandler items = SceneBuilder.Get<EquiplistHandler>(c, "_EquiplistHandler");
@@ -192,7 +205,7 @@ namespace Player
             for (int i = 0; i < 2; i++)
                 SceneTable.Button(c, "Stage/Page" + i, c, "OnPage", i, i == 0 ? "師団" : "ユニット");
             Share(c, unitInfo.gameObject);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -203,7 +216,7 @@ namespace Player
         /// </summary>
         public static void BarrackScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, help: "help/barrack01");
             StatusBar(s);
             UnitInfoHandler unitInfo = InfoUnit(s);
             MedallionBuyControl buy = MedallionBuy(s);
@@ -226,7 +239,7 @@ namespace Player
             SceneBuilder.Get<coreButtonEvent>(back, "_OnClick").AddPersistentListener(c, "OnSetBarrackClick");
             SceneTable.Button(c, "Stage/MedallionBuyButton", c, "OnMedallionBuyShow", -1, "メダリオン生成");
             Share(c, unitInfo.gameObject);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -236,7 +249,7 @@ namespace Player
         /// </summary>
         public static void ResearchScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, help: "help/research01");
             StatusBar(s);
             MedallionBuyControl buy = MedallionBuy(s);
             Investment(s);
@@ -258,7 +271,7 @@ namespace Player
             Changed(SceneBuilder.Get<SideSelectorButton>(c, "_sideSelectorButton")).AddPersistentListener(c, "SeetToBarrack");
             SceneTable.Button(c, "Stage/InvestmentButton", c, "OnInvestmentShow", -1, "投資");
             SceneTable.Button(c, "Stage/MedallionBuyButton", c, "OnMedallionShow", -1, "メダリオン生成");
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -268,7 +281,7 @@ namespace Player
         /// </summary>
         public static void FormationScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, help: "help/formation01");
             StatusBar(s);
             UnitInfoHandler unitInfo = InfoUnit(s);
             OperationControl op = Operation(s);
@@ -279,7 +292,7 @@ namespace Player
                 OnClick(g).AddPersistentListener(info, "OnUnitInfoView");
             SceneTable.Button(c, "Stage/DivisionInfo/OperationButton", c, "OnOperation", -1, "戦術");
             Share(c, unitInfo.gameObject);
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         /// <summary>
@@ -289,14 +302,14 @@ namespace Player
         /// </summary>
         public static void TreatmentScene(SceneBuilder s)
         {
-            MenuBar(s);
+            MenuBar(s, help: "help/treatment01");
             StatusBar(s);
             TreatmentControl c = Screen<TreatmentControl, TreatmentView>(s, "Treatment", null, "Stage/Divisionlist", "Stage/DivisionInfo");
             DivisionInfoHandler info = Divisions(c, SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler"));
             foreach (GameObject g in SceneBuilder.Get<GameObject[]>(info, "_Unit"))
                 OnClick(g).AddPersistentListener(c, "OnHealUnit");
             SceneTable.Button(c, "Stage/HealAll", c, "OnHealAll", -1, "全員治療");
-            s.Modal();
+            s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 
         // ---- modals ----
@@ -332,7 +345,7 @@ namespace Player
                 SceneBuilder.Add<valueControl>(buttons[i]);
                 SceneTable.Click(b, c, i == 2 ? "onCancelDone" : "onDone", i == 0 ? 0 : -1);
             }
-            MenuBar(s, "SelectorMenuPanelPrefab").transform.SetParent(c.transform, false);
+            MenuBar(s, "SelectorMenuPanelPrefab", "help/map01").transform.SetParent(c.transform, false);
             return c;
         }
 
@@ -441,14 +454,17 @@ namespace Player
 
         // ---- shared parts ----
 
-        // The menu bar of the strategy screens (MenuHandler's fifteen items), found by name
-        // ("MenuPanelPrefab": the screens' Task key and help, with the game info its Info item
-        // opens; "SelectorMenuPanelPrefab" in the map selector).
-        static MenuHandler MenuBar(SceneBuilder s, string name = "MenuPanelPrefab")
+        // The menu bar of the strategy screens (MenuHandler's fifteen items) with the screen's help
+        // pages, found by name ("MenuPanelPrefab": the screens' Task key and help;
+        // "SelectorMenuPanelPrefab" in the map selector). Its save, load, option and info items
+        // open the modals the scene adds (SaveLoadScene, OptionScene, InformationScene); its Info item
+        // opens the game info (InfoSub) held beside it.
+        static MenuHandler MenuBar(SceneBuilder s, string name = "MenuPanelPrefab", string help = null)
         {
             if (name == "MenuPanelPrefab") InfoSub(s);
             MenuHandler menu = s.Root<MenuHandler>(name);
             SceneTable.MenuItems(menu);
+            if (help != null) SceneBuilder.Set(menu, "_helpImage", help);
             return menu;
         }
 

@@ -145,7 +145,7 @@ namespace Game.Tests
 
         // ---- formation, treatment, info ----
 
-        // Division 1's first unit has learned 火炎砲撃 (T001, level 1); the tactics button opens
+        // Division 1's third unit has learned 火炎砲撃 (T001, level 1); the tactics button opens
         // Operation for the picked division, checking the tactic and closing sets it on the division,
         // and it is checked again when Operation reopens.
         [Fact]
@@ -156,11 +156,11 @@ namespace Game.Tests
             At("FormationScene");
             Do("click Group0");
             Assert.Equal(div.unit[0].unique, Shown("Formation/Stage/DivisionInfo/List/Unit0/Panel/Name/Text"));
-            Do("click OperationButton", "click skillList/Toggle0", "click Operation/Panel/Panel/CloseButton");
+            Do("click OperationButton", "click unitList/icon2", "click skillList/Toggle0", "click Operation/Panel/Panel/CloseButton");
 
             Assert.Equal("T001", div.tactics.id);
-            Assert.Equal(0, div.tactics.user);
-            Assert.Equal(0, div.unit[0].tacticsIndex);
+            Assert.Equal(2, div.tactics.user);
+            Assert.Equal(0, div.unit[2].tacticsIndex);
             Assert.Equal("Lv.0 火炎砲撃", Shown("Formation/Stage/DivisionInfo/Image/Caption04c/Text"));
             Do("click OperationButton");
             Assert.True(GameObject.Find("skillList/Toggle0").GetComponent<Toggle>().isOn);

@@ -169,14 +169,17 @@ namespace Player
         }
 
         // MenuHandler's fifteen items: each button calls OnManuScene with its index; the first is
-        // where the menu starts.
+        // where the menu starts. The items the screens click by name (the map on a right click, the
+        // save, load, option and help items) bear the names the code finds them by.
         public static Selectable[] MenuItems(MenuHandler menu)
         {
             string[] items = { "Map", "Treatment", "Formation", "Equipment", "Barrack", "Research", "Info", "WinSkip",
                 "End", "Save", "Load", "QuickSave", "QuickLoad", "Option", "Help" };
+            string[] names = { "Toggle_map", "Treatment", "Formation", "Equipment", "Barrack", "Research", "Info", "WinSkip",
+                "End", "uiInfo_bt_save", "uiInfo_bt_load", "uiInfo_bt_saveQ", "uiInfo_bt_loadQ", "uiInfo_bt_opt", "uiInfo_bt_que" };
             var menus = new Selectable[items.Length];
             for (int i = 0; i < items.Length; i++)
-                menus[i] = Button(menu, items[i], menu, "OnManuScene", i, items[i]);
+                menus[i] = Button(menu, names[i], menu, "OnManuScene", i, items[i]);
             SceneBuilder.Set(menu, "_menus", menus);
             SceneBuilder.Set(menu, "_startTarget", menus[0].gameObject);
             return menus;

@@ -97,7 +97,7 @@ namespace Game.Tests
             NewGame("Submit");
             GameData game = GameDatas.Instance.userData.gameData;
             Assert.Equal(1, game.difficulty);
-            Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
+            Do("click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
             int turn = game.turn + game.missions;
             Assert.True(Shows("End"), Host.Screen());
 
@@ -129,7 +129,7 @@ namespace Game.Tests
         {
             NewGame();
             Resource = 777;
-            Do("click Save", "click saveload_1", "click noButton");
+            Do("click uiInfo_bt_save", "click saveload_1", "click noButton");
             Assert.False(File.Exists(Slot(1)), "no must not save");
             Do("click saveload_1", "click yesButton");
             Assert.True(File.Exists(Slot(1)), Host.Screen());
@@ -156,17 +156,17 @@ namespace Game.Tests
         {
             NewGame();
             Resource = 555;
-            Do("click QuickSave");
+            Do("click uiInfo_bt_saveQ");
             Assert.True(Shows("クイックセーブしますか?"), Host.Screen());
             Do("click yesButton");
             Assert.True(File.Exists(Slot(0)), Host.Screen());
 
             Resource = 1;
-            Do("click QuickLoad");
+            Do("click uiInfo_bt_loadQ");
             Assert.True(Shows("クイックロードしますか?"), Host.Screen());
             Do("click noButton");
             Assert.Equal(1, Resource);
-            Do("click QuickLoad", "click yesButton");
+            Do("click uiInfo_bt_loadQ", "click yesButton");
             AssertAt("MainScene", 8);
             Assert.Equal(555, Resource);
             Assert.True(Shows("555"), Host.Screen());
@@ -178,7 +178,7 @@ namespace Game.Tests
         public void DeleteEmptiesTheSelectedSlot()
         {
             NewGame();
-            Do("click Save", "click saveload_1", "click yesButton");
+            Do("click uiInfo_bt_save", "click saveload_1", "click yesButton");
             Assert.True(File.Exists(Slot(1)));
             Assert.NotEqual("セーブデータがありません", SlotTitle(1));
 
@@ -195,7 +195,7 @@ namespace Game.Tests
         public void NextPageSavesToItsOwnSlot()
         {
             NewGame();
-            Do("click Save", "click ->>");
+            Do("click uiInfo_bt_save", "click ->>");
             Assert.True(Shows("No. 11"), Host.Screen());
             Do("click saveload_1", "click yesButton");
             Assert.True(File.Exists(Slot(11)), Host.Screen());
@@ -209,7 +209,7 @@ namespace Game.Tests
         {
             NewGame();
             int chapter = GameDatas.Instance.userData.Flags[84] + 1;
-            Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit",
+            Do("click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit",
                 "click MenuPanelPrefab/WinSkip", "click yesButton");
             AssertAt("MissionClearScene", 22);
             Assert.False(File.Exists(Slot(100 + chapter)));
@@ -217,7 +217,7 @@ namespace Game.Tests
             AssertAt("MainScene", 8);
             Assert.True(File.Exists(Slot(100 + chapter)), "autosave " + (100 + chapter));
 
-            Do("click Load", "click <<-");
+            Do("click uiInfo_bt_load", "click <<-");
             Assert.True(Shows("No. " + (100 + chapter)), Host.Screen());
             Assert.EndsWith("-AutoSave-", SlotTitle(chapter));
         }
@@ -228,15 +228,15 @@ namespace Game.Tests
         public void MissionScreensMenuBarSavesAndLoadsOnAPage()
         {
             NewGame();
-            Do("click MissionDone");
+            Do("click MissionDone", "Cancel");
             Resource = 777;
-            Do("click Save", "click Page3");
+            Do("click uiInfo_bt_save", "click Page3");
             Assert.True(Shows("No. 31"), Host.Screen());
             Do("click saveload_1", "click yesButton");
             Assert.True(File.Exists(Slot(31)), Host.Screen());
 
             Resource = 1;
-            Do("Cancel", "click Load", "click saveload_1", "click yesButton");
+            Do("Cancel", "click uiInfo_bt_load", "click saveload_1", "click yesButton");
             AssertAt("MissionScene", 10);
             Assert.Equal(777, Resource);
         }

@@ -114,7 +114,8 @@ namespace Game.Tests
         // ---- notices and the activity log ----
 
         // New game's chapter start queues notices; on the strategy map the selector lets them out
-        // when it opens again (its first open belongs to its help): each banner shows in turn and
+        // when it opens again (its first open belongs to its help, and closing the help opens it
+        // again): each banner shows in turn and
         // goes into the log that the status bar's log button opens, newest first; Cancel closes it.
         [Fact]
         public void NoticesShowAndGoIntoTheActivityLog()
@@ -124,11 +125,11 @@ namespace Game.Tests
             string[] queued = GameDatas.Instance.userData.DialogQueue.Select(q => q.log).ToArray();
             Assert.NotEmpty(queued);
 
-            Do("click MissionDone", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
+            Do("click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
             AssertAt("MapScene", 15);
-            Do("click Base2", "Cancel");
+            Do("click Base2");
             Assert.Equal(queued.Length, GameDatas.Instance.userData.DialogQueue.Count);
-            EngineHost.SendInput("click Base2");
+            EngineHost.SendInput("Cancel");
             EngineHost.RunSeconds(2f);
             Assert.Equal(queued[0], Shown("InformationCutin/Stage/cut3/Text/Text"));
             EngineHost.RunSeconds(4f * queued.Length);
@@ -221,7 +222,7 @@ namespace Game.Tests
         public void OptionChangesAreKeptInANewRun()
         {
             NewGame();
-            Do("click Option");
+            Do("click uiInfo_bt_opt");
             Assert.Equal("オフ", Shown("OptionScene/Panel/TextSkip/text"));
             Do("click TextSkip", "click BattleButton", "click Confirmation_0");
             Do("click OptionBattle/Panel/ButtonPanels/ReturnButton", "click OptionScene/Panel/ButtonPanels/ReturnButton");
@@ -229,7 +230,7 @@ namespace Game.Tests
 
             Host.Boot();
             NewGame();
-            Do("click Option");
+            Do("click uiInfo_bt_opt");
             Assert.Equal("オン", Shown("OptionScene/Panel/TextSkip/text"));
             Assert.True(GameDatas.Instance.optoinData.avgOption.skipModeType);
             Assert.True(GameDatas.Instance.optoinData.battleOption.clickWait);
@@ -242,7 +243,7 @@ namespace Game.Tests
         {
             const string Page = "HelpScene/Stage/panel/Text/Text";
             NewGame();
-            Do("click Help");
+            Do("click uiInfo_bt_que");
             Assert.Equal("1/2", Shown(Page));
             Do("click NextButton");
             Assert.Equal("2/2", Shown(Page));
@@ -260,11 +261,11 @@ namespace Game.Tests
         public void EquipmentScreensMenuBarOpensOptionsAndHelp()
         {
             NewGame();
-            Do("click Equipment", "click Option", "Down", "Right");
+            Do("click Equipment", "Cancel", "click uiInfo_bt_opt", "Down", "Right");
             Assert.Equal(2.5f, GameDatas.Instance.optoinData.avgOption.autoModeTime);
             Assert.Equal("2.5秒", Shown("OptionScene/Panel/TextAuto/waitText"));
 
-            Do("Cancel", "click Help");
+            Do("Cancel", "click uiInfo_bt_que");
             Assert.Equal("1/1", Shown("HelpScene/Stage/panel/Text/Text"));
         }
 

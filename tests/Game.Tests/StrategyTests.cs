@@ -44,7 +44,7 @@ namespace Game.Tests
         // toMap, the mission's story (node 12, five lines) is read to the strategy map (node 15).
         static void StartMission(bool toMap = false)
         {
-            Do("click MissionDone");
+            Do("click MissionDone", "Cancel");
             At("MissionScene");
             Do("click mission0", "click ExecButton");
             if (!toMap) return;
@@ -72,7 +72,7 @@ namespace Game.Tests
         public void AttackOnAnEnemyBaseWritesTheBattleSettingsAndStartsTheBattle()
         {
             StartMission(true);
-            Do("click Base1");
+            Do("click Base1", "Cancel", "wait 30");
             Assert.Equal("開戦", Shown("MapSelector/Panel/Command/Button0/Text"));
             Do("click Panel/Player/List/Group1", "click Panel/Command/Button0");
             At("BattleScene");
@@ -95,7 +95,7 @@ namespace Game.Tests
         public void OccupyingAnEmptyBaseTakesItAndShowsTheNotice()
         {
             StartMission(true);
-            Do("click Base2");
+            Do("click Base2", "Cancel", "wait 30");
             Assert.Equal("占領", Shown("MapSelector/Panel/Command/Button0/Text"));
             Do("click Panel/Command/Button0");
             At("MapScene");
@@ -110,11 +110,11 @@ namespace Game.Tests
         [Fact]
         public void EventBattleMissionStartsFromTheMissionList()
         {
-            Do("click MissionDone", "click mission1", "click ExecButton");
+            Do("click MissionDone", "Cancel", "click mission1", "click ExecButton");
             At("EventBattleScene");
             Assert.Equal("e001", User.gameData.mission);
             Assert.Equal("降伏", Shown("MapSelector/Panel/Command/Button2/Text"));
-            Do("click Panel/Command/Button0");
+            Do("Cancel", "wait 30", "click Panel/Command/Button0");
             At("BattleScene");
             Assert.True(User.gameData.eventBattle);
             Assert.Equal(54, GameDatas.Instance.rootManagerSave.currentNode.id);
@@ -214,7 +214,7 @@ namespace Game.Tests
             u.SetEquip(0, sword.index);
             Assert.Equal(1, sword.equips);
 
-            Do("click Barrack", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
+            Do("click Barrack", "Cancel", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
                 "click MedallionSet/Stage/CloseButton", "HomeMode");
             Assert.Equal(1, u.barrack);
             Assert.Equal(string.Empty, u.equip[0].name);
@@ -231,7 +231,7 @@ namespace Game.Tests
             User.forceData.medals[1] = 0;
             UnitData u = User.UnitData.player.First(a => a.id == "u003");
             u.rank = 1;
-            Do("click Barrack", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion0");
+            Do("click Barrack", "Cancel", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion0");
             Assert.Equal(1, User.forceData.medals[1]);
             Assert.Equal(2, User.forceData.medals[0]);
             Assert.Equal(900, Res(2));
@@ -247,7 +247,7 @@ namespace Game.Tests
         [Fact]
         public void UnitRenamedOnTheMedallionScreen()
         {
-            Do("click Barrack", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
+            Do("click Barrack", "Cancel", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
                 "click namechenge/InputField", "type ノイン");
             Assert.Equal("ノイン", Shown("MedallionSet/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption1"));
             Assert.Contains(User.UnitData.player, u => u.unique == "ノイン");
@@ -264,7 +264,7 @@ namespace Game.Tests
             User.forceData.resource[3].now = 1000;
             ItemDataSet sword = User.itemDatas[0], incense = User.itemDatas[3];
             UnitData u = User.Divisions.player[0].unit[0];
-            Do("click Equipment");
+            Do("click Equipment", "Cancel");
             At("EquipmentScene");
 
             Do("click type1", "click Item0");
@@ -288,7 +288,7 @@ namespace Game.Tests
         [Fact]
         public void DivisionRowOpensItsDivision()
         {
-            Do("click Equipment", "click Group1");
+            Do("click Equipment", "Cancel", "click Group1");
             Assert.Equal(User.Divisions.player[1].unique, Shown("Equipment/Stage/DivisionInfo/Image/TitleImage/Text"));
         }
 
@@ -301,7 +301,7 @@ namespace Game.Tests
             sword.max = 1;
             UnitData u = User.Divisions.player[0].unit[0];
             u.SetEquip(0, sword.index);
-            Do("click Equipment", "click DivisionInfo/List/Unit0/Panel/equ0");
+            Do("click Equipment", "Cancel", "click DivisionInfo/List/Unit0/Panel/equ0");
             Assert.Equal(string.Empty, u.equip[0].name);
             Assert.Equal(0, sword.equips);
 
@@ -322,7 +322,7 @@ namespace Game.Tests
         {
             UnitData recruit = User.UnitData.player[39];
             Assert.Equal(2, recruit.barrack);
-            Do("click Research");
+            Do("click Research", "Cancel");
             At("ResearchScene");
             Do("click Res0", "click okButton");
 
@@ -338,7 +338,7 @@ namespace Game.Tests
         [Fact]
         public void InvestmentRaisesABaseRankAndPaysForIt()
         {
-            Do("click Research", "click InvestmentButton");
+            Do("click Research", "Cancel", "click InvestmentButton");
             BaseInfo city = User.forceData.domestic.city[0];
             int rank = city.rank, pay = city.type[0], cost = city.next, funds = Res(pay);
             Do("click Investment/Stage/List/item0/Button");

@@ -209,7 +209,39 @@ namespace Player
             });
             SceneBuilder.Set(bv, "divisionInfo", info.gameObject);
 
-            s.Modal();
+            // the enemy division's tactics: six units by five tactics, the pointer (or the
+            // selection) on one explains it; its panel shows on open, Return closes it
+            TacticsControl tactics = s.Root<TacticsControl>("CanvasTactics", c =>
+            {
+                SceneBuilder.Set(c, "m_ViewBase", bv);
+                SceneBuilder.Set(c, "bc", ctl.bc);
+                SceneBuilder.Set(c, "m_battleControl", ctl);
+                GameObject panel = Obj(c, "Panel");
+                panel.SetActive(false);
+                SceneBuilder.Set(c, "panel", panel);
+                SceneBuilder.Child<Text>(panel.transform, "Comment/Text");
+                SceneBuilder.Set(c, "comment", Obj(c, "Panel/Comment"));
+                SceneBuilder.Set(c, "icon", With<Image>(c, "Panel/Icon"));
+                var buttons = new List<GameObject>();
+                for (int i = 0; i < 30; i++)
+                {
+                    Button b = SceneBuilder.Child<Button>(panel.transform, string.Format("Tactics{0}{1}", i / 5, i % 5));
+                    SceneBuilder.Child<Text>(b, "Text");
+                    coreButtonExpander e = SceneBuilder.Add<coreButtonExpander>(b.gameObject);
+                    foreach (string ev in new[] { "m_OnEnter", "m_OnSelect" })
+                        SceneBuilder.Get<coreButtonEvent>(e, ev).AddPersistentListener(c, "OnEnter", i / 5 * 10 + i % 5);
+                    SceneBuilder.Get<coreButtonEvent>(e, "m_OnExit").AddPersistentListener(c, "OnExit");
+                    buttons.Add(b.gameObject);
+                }
+                SceneBuilder.Set(c, "button", buttons);
+                c.firstSelected = buttons[0];
+            });
+
+            CoreModalControl modal = s.Modal();
+            ctl.GetComponentInChildren<DivisionText>(true).tacticsEnemys.GetComponent<Button>().onClick.AddPersistentListener(modal, "callOpen", "CanvasTactics");
+            Button close = SceneBuilder.Child<Button>(tactics, "Panel/Return");
+            SceneBuilder.Label(close, "戻る");
+            close.onClick.AddPersistentListener(modal, "callClose", "CanvasTactics");
         }
 
         static void View(SceneBuilder s, BattleView v, BattleCalc bc, Camera cam, Templates t)
@@ -229,7 +261,10 @@ namespace Player
                 d.tacticsPlayer = Command(d, "TacticsPlayer", ui, HDDataSetDef.ENUMRESULT0.戦術中止, "戦術中止").gameObject;
                 d.tacticsEnemys = SceneBuilder.Child<Button>(d, "TacticsEnemys").gameObject;
                 d.config = SceneBuilder.Child<Button>(d, "Config").gameObject;
-                d.plate = ManyObj(d, "Plate{0}", 2);
+                // each side's tactic plate is its tactics button, labelled with the tactic
+                d.plate = new List<GameObject> { d.tacticsPlayer, d.tacticsEnemys };
+                d.pdiviTacticsText = SceneBuilder.Child<Text>(d.tacticsPlayer.transform, "Text");
+                d.ediviTacticsText = SceneBuilder.Child<Text>(d.tacticsEnemys.transform, "Text");
             });
             ui.commandButtons = new List<Button> { fight, retreat, divInfo, dt.winSkip, dt.enemySkill, dt.tacticsPlayer.GetComponent<Button>() };
             SceneBuilder.Set(v, "menuButton", new List<Button> { fight, retreat, divInfo });
@@ -391,6 +426,7 @@ namespace Player
             BattleSelecter sel = s.Root<BattleSelecter>("BattleSelecter", b =>
             {
                 b.state = new List<int>(new int[10]);
+                b.force = new[] { 50, 50 };
                 b.unit = new List<string>(new string[] { "", "", "", "", "", "" });
                 b.Equip0 = new List<string>(b.unit);
                 b.Equip1 = new List<string>(b.unit);
@@ -400,6 +436,9 @@ namespace Player
                 b.selectEnemy = b.divisionSelecter.GetComponent<Dropdown>();
                 b.fieldSelecter = Make<FieldSelecter>(s, b, "Field", f => { f.BS = b; SceneBuilder.Add<Dropdown>(f.gameObject); });
             });
+            // each dropdown's caption shows its chosen option
+            foreach (Dropdown d in new[] { sel.selectEnemy, sel.fieldSelecter.GetComponent<Dropdown>() })
+                d.captionText = SceneBuilder.Child<Text>(d, "Label");
             sel.selectEnemy.onValueChanged.AddPersistentListener(sel.divisionSelecter, "OnValueChanged");
             sel.fieldSelecter.GetComponent<Dropdown>().onValueChanged.AddPersistentListener(sel.fieldSelecter, "OnValueChanged");
             sel.day.onValueChanged.AddPersistentListener(sel, "SetDay");

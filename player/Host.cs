@@ -26,7 +26,8 @@ namespace Player
 
         /// <summary>
         /// Starts the player afresh: every object gone, the scene loader registered, the EventSystem
-        /// made, the boot scene loaded, then BootSeconds of frames.
+        /// made, the boot scene (or the scene named by UNITY_START_SCENE, as the editor plays the
+        /// scene that is open) loaded, then BootSeconds of frames.
         /// </summary>
         public static void Boot()
         {
@@ -39,7 +40,7 @@ namespace Player
             es.AddComponent<EventSystem>();
             Object.DontDestroyOnLoad(es);
 
-            SceneManager.LoadScene(RootManager.titleSceneName);
+            SceneManager.LoadScene(System.Environment.GetEnvironmentVariable("UNITY_START_SCENE") ?? RootManager.titleSceneName);
             EngineHost.RunSeconds(BootSeconds);
         }
 
@@ -54,6 +55,7 @@ namespace Player
                 typeof(RootManager).GetField(f, Static).SetValue(null, null);
             typeof(RootManager).GetField("backupFile", Static).SetValue(null, "none");
             RootManager.isStart = false;
+            typeof(DebugRootManagerStart).GetField("IsStart", Static).SetValue(null, false);
             typeof(GameDatas).GetField("m_instance", Static).SetValue(null, null);
             GameDatas.isLoaded = false;
             DialogControl.Quiting = false;

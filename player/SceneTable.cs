@@ -162,6 +162,8 @@ namespace Player
             Button(main, "MissionDone", main, "onMissionDone", -1, "MissionDone");
             Button(main, "MapDone", main, "onMapDone", -1, "MapDone");
             SceneBuilder.Set(menu, "_helpImage", "help/main01;help/main02");
+            // opened directly (no root manager started): starts from the quick save
+            s.Script<TestMapLOader>(s.Root<DebugRootManagerStart>("DebugRootManagerStart").gameObject);
             s.Modal("SaveLoadScene", "OptionScene", "InformationScene");
         }
 

@@ -624,6 +624,8 @@ namespace BattleSystem
 
 		public void GetInitiative()
 		{
+			// The player's pick, copied in just before, is the player's target while it lives.
+			if (battleDivision[1].CheckAlive(battleDivision[0].battle.selectTarget)) Player2EnemyTarget = battleDivision[0].battle.selectTarget;
 			SetH101();
 			initiativeList = new List<InitiativeData>();
 

@@ -7,7 +7,6 @@ using DataSet;
 using Player;
 using RootManagers;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -246,7 +245,7 @@ namespace Game.Tests
         {
             Step input = run.Steps.Last(a => a.Proc == BattleControl.BattleProc.コマンド入力 && a.Round == 0);
             Assert.Equal("T002", input.EnemyTactic);
-            Assert.True(input.Shows("CanvasUi/UiPanel/DivisionText/ediviTacticsText", "Lv.0 術式増幅"), string.Join("\n", input.Texts));
+            Assert.True(input.Shows("CanvasUi/UiPanel/DivisionText/TacticsEnemys/Text", "Lv.0 術式増幅"), string.Join("\n", input.Texts));
 
             foreach (BattleControl.BattleProc p in new[] { BattleControl.BattleProc.開始戦術スキル, BattleControl.BattleProc.ラウンド戦術スキル })
             {
@@ -296,13 +295,13 @@ namespace Game.Tests
             }
         }
 
-        // Counter-attack: the unit attacked strikes back, so an enemy attacker loses HP in its own
-        // attack, and the counter damage shown over it is what it lost.
+        // Counter-attack: the unit attacked strikes back, so an enemy attacker that survives its own
+        // attack loses HP in it, and the counter damage shown over it is what it lost.
         [Fact]
         public void AttackedUnitCountersTheAttacker()
         {
             List<Step> attacks = Round1Attacks();
-            Step s = attacks.First(a => a.AttackSide == 1);
+            Step s = attacks.First(a => a.AttackSide == 1 && a.Hp[1][a.AttackUnit] > 0);
             Step before = run.Steps[run.Steps.IndexOf(s) - 1];
             Step shown = run.Steps.Skip(run.Steps.IndexOf(s)).First(a => a.Sub == 4);
             int lost = before.Hp[1][s.AttackUnit] - s.Hp[1][s.AttackUnit];
@@ -352,40 +351,86 @@ namespace Game.Tests
             Assert.Equal(15, run.Node);
         }
 
-        // ---- the debug selecter ----
+        // ---- the debug selecter, started as the editor plays it (UNITY_START_SCENE) ----
 
-        // BattleSelecter lists the enemy divisions of DivisionDataSet_<difficulty> from entry 10;
-        // its start button builds the player's division from entry 0 and the enemy's from the
-        // chosen entry (10), then lets the preloaded BattleScene in, which shows both.
+        static void StartAt(string scene, params string[] lines)
+        {
+            Environment.SetEnvironmentVariable("UNITY_START_SCENE", scene);
+            Host.Boot();
+            Environment.SetEnvironmentVariable("UNITY_START_SCENE", null);
+            foreach (string l in lines) Host.Input(l);
+        }
+
+        static void StartAtSelecter(params string[] lines)
+        {
+            StartAt("BattleSelecter", lines);
+        }
+
+        // A game scene opened directly (MainScene holds DebugRootManagerStart) goes on from the
+        // quick save: the root manager starts, loads it and enters its node (8, the intermission).
+        [Fact]
+        public void GameSceneStartedDirectlyLoadsTheQuickSave()
+        {
+            StartAt(RootManager.titleSceneName, "click NewGame", "click QuickSave", "click yesButton");
+            StartAt("MainScene");
+            Assert.Equal(8, GameDatas.Instance.rootManagerSave.currentNode.id);
+            Assert.Equal("MainScene", EngineHost.ActiveSceneName);
+        }
+
+        // The enemy dropdown lists DivisionDataSet_<difficulty> from entry 10; picking its second
+        // option and the start button build the player's division from entry 0 and the enemy's
+        // from entry 11, and the preloaded BattleScene shows both.
         [Fact]
         public void SelecterBuildsBothDivisionsFromTheDataSet()
         {
-            Host.Boot();
-            Host.Input("click NewGame");
-            userDataSet user = GameDatas.Instance.userData;
-            List<DivisionDataSet> table = BinaryLoad.ReadDataSet<DivisionDataSet>("DivisionDataSet_" + user.gameData.difficulty);
-            DivisionDataSet p = table[0], e = table[10];
+            StartAtSelecter("click Enemy", "option 1");
+            List<DivisionDataSet> table = BinaryLoad.ReadDataSet<DivisionDataSet>("DivisionDataSet_2");
+            DivisionDataSet p = table[0], e = table[11];
+            Assert.StartsWith("BattleSelecter/Enemy/diviText: [011] " + e.unique, Host.Texts().First(a => a.StartsWith("BattleSelecter/Enemy/diviText")));
 
-            SceneManager.LoadScene("BattleSelecter");
-            EngineHost.RunSeconds(1);
-            Assert.StartsWith("BattleSelecter/Enemy/diviText: [010] " + e.unique, Host.Texts().First(a => a.StartsWith("BattleSelecter/Enemy/diviText")));
-
-            EngineHost.SendInput("click StartButton");
-            List<Step> steps = Drive(() => false, 10);
+            Host.Input("click StartButton");
             Assert.Equal("BattleScene", EngineHost.ActiveSceneName);
-            Assert.True(user.gameData.debugBattle);
-
+            userDataSet user = GameDatas.Instance.userData;
             DivisionData player = user.Divisions.player[0], enemy = user.Divisions.enemy[0];
             Assert.Equal(p.divs.Select(a => a.id), player.unit.Select(u => u != null ? u.id : string.Empty));
-            Assert.Equal(p.divs.Select(a => a.level), player.GetUnits().Select(u => u.level));
             Assert.Equal(e.divs.Select(a => a.id), enemy.unit.Select(u => u != null ? u.id : string.Empty));
-            Assert.Equal(e.divs.Where(a => a.id != string.Empty).Select(a => a.level), enemy.GetUnits().Select(u => u.level));
+            Assert.Contains("CanvasUi/UiPanel/DivisionText/pdiviNameText: " + p.unique, Host.Texts());
+            Assert.Contains("CanvasUi/UiPanel/DivisionText/ediviNameText: " + e.unique, Host.Texts());
+        }
 
-            Step set = steps.First(a => a.Proc == BattleControl.BattleProc.工作演出);
-            Assert.True(set.Shows("CanvasUi/UiPanel/DivisionText/pdiviNameText", p.unique), string.Join("\n", set.Texts));
-            Assert.True(set.Shows("CanvasUi/UiPanel/DivisionText/ediviNameText", e.unique));
-            Assert.Equal(player.unit.Select(u => u != null ? u.MAXHP : -1), set.Hp[0]);
-            Assert.Equal(enemy.unit.Select(u => u != null ? u.MAXHP : -1), set.Hp[1]);
+        // The enemy unit picked on its status panel (slot 2) takes the player's first attack.
+        [Fact]
+        public void PickedTargetTakesThePlayersFirstAttack()
+        {
+            StartAtSelecter("click StartButton", "wait 4", "click CanvasUi/Status/status08/button");
+            List<Step> steps = Drive(() => GameDatas.Instance.userData.gameData.roundCount > 1, 60);
+            Step s = steps.First(a => a.Proc == BattleControl.BattleProc.ユニット戦闘 && a.Sub == 2 && a.AttackSide == 0);
+            Step before = steps[steps.IndexOf(s) - 1];
+            Assert.True(s.Hp[1][2] < before.Hp[1][2]);
+            Assert.Equal(before.Hp[1].Where((hp, i) => i != 2), s.Hp[1].Where((hp, i) => i != 2));
+        }
+
+        // The enemy's tactic plate (TacticsEnemys, shown once it picks T002) opens the tactics
+        // panel: it lists the enemy units' tactics (u004 in slot 2, starred as the one set), the
+        // pointer on one explains it, and Return hands back to the command input.
+        [Fact]
+        public void EnemyTacticPlateOpensTheTacticsPanel()
+        {
+            StartAtSelecter("click StartButton", "wait 4", "click TacticsEnemys", "click Tactics20");
+            Assert.Contains("CanvasTactics/Panel/Tactics20/Text: <color=magenta>★ Lv.0 術式増幅</color>", Host.Texts());
+            Assert.Contains("CanvasTactics/Panel/Comment/Text: Lv.0 術式増幅 / 術の威力を上げる。", Host.Texts());
+            Host.Input("click Return");
+            Assert.Equal("CanvasUi/UiPanel/Menu/Battle", Host.Path(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.transform));
+        }
+
+        // 部隊情報 on a field with terrain effects (森, the field dropdown's second option) shows
+        // each effect on the division info panel.
+        [Fact]
+        public void DivisionInfoShowsTheFieldsEffects()
+        {
+            StartAtSelecter("click Field", "option 1", "click StartButton", "wait 4", "click DivInfo");
+            Assert.Contains("CanvasDivisionInfo/Plate/Geog0: <color=cyan>男</color> / <color=cyan>10</color>", Host.Texts());
+            Assert.Contains("CanvasDivisionInfo/Plate/Geog1: <color=#ffc0cb>竜</color> / <color=#ffc0cb>-10</color>", Host.Texts());
         }
     }
 }

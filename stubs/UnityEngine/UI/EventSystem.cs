@@ -93,6 +93,14 @@ namespace UnityEngine.EventSystems
                 Click(line.Substring("click ".Length).Trim());
                 return;
             }
+            // "option N": the mouse picks item N of the selected Dropdown's list
+            UI.Dropdown dropdown = m_CurrentSelected != null ? m_CurrentSelected.GetComponent<UI.Dropdown>() : null;
+            int item;
+            if (dropdown != null && line.StartsWith("option ", System.StringComparison.Ordinal) && int.TryParse(line.Substring("option ".Length), out item))
+            {
+                dropdown.value = item;
+                return;
+            }
             if (!m_sendNavigationEvents) return;
             switch (line)
             {

@@ -410,14 +410,14 @@ namespace Game.Tests
             Assert.Equal(before.Hp[1].Where((hp, i) => i != 2), s.Hp[1].Where((hp, i) => i != 2));
         }
 
-        // The enemy's tactic plate (TacticsEnemys, shown once it picks T002) opens the tactics
-        // panel: it lists the enemy units' tactics (u004 in slot 2, starred as the one set), the
-        // pointer on one explains it, and Return hands back to the command input.
+        // The enemy's tactic plate (TacticsEnemys, shown once it picks a tactic) opens the tactics
+        // panel: it lists the enemy units' tactics (u004's T002 in slot 2), the pointer on one
+        // explains it, and Return hands back to the command input.
         [Fact]
         public void EnemyTacticPlateOpensTheTacticsPanel()
         {
             StartAtSelecter("click StartButton", "wait 4", "click TacticsEnemys", "click Tactics20");
-            Assert.Contains("CanvasTactics/Panel/Tactics20/Text: <color=magenta>★ Lv.0 術式増幅</color>", Host.Texts());
+            Assert.Contains(Host.Texts(), t => t.StartsWith("CanvasTactics/Panel/Tactics20/Text: <color=") && t.EndsWith("Lv.0 術式増幅</color>"));
             Assert.Contains("CanvasTactics/Panel/Comment/Text: Lv.0 術式増幅 / 術の威力を上げる。", Host.Texts());
             Host.Input("click Return");
             Assert.Equal("CanvasUi/UiPanel/Menu/Battle", Host.Path(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.transform));

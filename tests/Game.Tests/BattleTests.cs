@@ -113,9 +113,9 @@ namespace Game.Tests
             return s;
         }
 
-        // A new game's mission m01 battle from the graph: division 1 (six units, a barrier of 100)
-        // against the mission's enemy division, started at the battle node (17) with the settings
-        // the map makes, fought to its end and back to the graph.
+        // A new game's mission m01 battle from the title: on the strategy map the enemy's fort
+        // (base 1), division 1 (six units, given a barrier of 100) picked against the mission's
+        // enemy division and 開戦 (node 17), fought to its end and back to the graph.
         public class MissionBattle : IDisposable
         {
             readonly string dir = Path.Combine(Path.GetTempPath(), "battletests-" + Guid.NewGuid().ToString("N"));
@@ -131,13 +131,10 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
                 Host.Boot();
                 PlayerSession.NewGame();
+                foreach (string l in new[] { "click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit", "Submit",
+                    "Submit", "Submit", "click Base1", "Cancel", "wait 30", "click Panel/Player/List/Group1" })
+                    Host.Input(l);
                 userDataSet user = GameDatas.Instance.userData;
-                user.fieldMap.SetMapBase("m01", user.gameData.difficulty, false, user.Divisions.enemy);
-                user.Divisions.CreateEnemyUnits(user.Divisions.enemy, user.UnitData.enemy);
-                var setting = new GameData.BattleSettingData();
-                setting.battling[0] = 1;
-                setting.battling[1] = 0;
-                user.gameData.battleSettingData.Add(setting);
                 DivisionData player = user.Divisions.player[1], enemy = user.Divisions.enemy[0];
                 player.barrier = 100;
 
@@ -151,8 +148,9 @@ namespace Game.Tests
                 WinsBefore = user.forceData.resultNow[0];
                 T002Cost = user.tacticsDatas.Find(a => a.id == "T002").cost;
 
-                RootManager.GoToRootNode(17, null);
-                Steps = Drive(() => EngineHost.ActiveSceneName == "MapScene", 300);
+                EngineHost.SendInput("click Panel/Command/Button0");
+                bool fought = false;
+                Steps = Drive(() => (fought |= EngineHost.ActiveSceneName == "BattleScene") && EngineHost.ActiveSceneName == "MapScene", 300);
                 EngineHost.RunSeconds(1);
 
                 Scene = EngineHost.ActiveSceneName;
@@ -330,7 +328,7 @@ namespace Game.Tests
         // J018 revival skill), every player unit gains the same experience (shown in total on the
         // result panel), the win and the felled division are counted, the enemy's HP lost is
         // added to the turn's final result, and the loop hands back to the graph: node 17's exit
-        // goes on to the map (node 15).
+        // goes on to the map (node 15), where the fallen fort clears the mission (node 22).
         [Fact]
         public void WonBattleGrantsRewardsAndReturnsToTheGraph()
         {
@@ -347,8 +345,8 @@ namespace Game.Tests
             Assert.Equal(run.WinsBefore + 1, run.WinsAfter);
             Assert.Equal(run.EnemyHpMax, run.Rewards[4]);
 
-            Assert.Equal("MapScene", run.Scene);
-            Assert.Equal(15, run.Node);
+            Assert.Equal("MissionClearScene", run.Scene);
+            Assert.Equal(22, run.Node);
         }
 
         // ---- the debug selecter, started as the editor plays it (UNITY_START_SCENE) ----

@@ -1558,8 +1558,9 @@ namespace BattleSystem
             // The battle queue is copied before the loop removes items from it.
             // BattleSettingRelease puts the copy back after the final summary.
             battleSettingBackup = new List<GameData.BattleSettingData>(gamedata.battleSettingData);
-            // Only one main loop is started, even if the modal is added again.
-            if (mainLoop == null)
+            // Only one main loop is started, even if the modal is added again, and none when there
+            // is no battle and no summary (Start has handed back to the graph).
+            if (mainLoop == null && (gamedata.finalViewList.Count > 0 || gamedata.battleSettingData.Count > 0))
             {
                 mainLoop = StartCoroutine(MainLoop());
             }

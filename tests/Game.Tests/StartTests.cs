@@ -106,6 +106,11 @@ namespace Game.Tests
             Assert.True(Visited("rootnode_k", 18) && Visited("rootnode_k", 19));
             Assert.Equal(turn + 1, game.turn + game.missions);
             Assert.Contains("StatusBar/uiInfo/turn/Text: " + (turn + 1), Host.Texts());
+
+            // a turn end with no encounter leaves nothing behind for the next one
+            Do("click MenuPanelPrefab/End");
+            AssertAt("MapScene", 15);
+            Assert.Contains("StatusBar/uiInfo/turn/Text: " + (turn + 2), Host.Texts());
         }
 
         // New game runs node 7's sub-call through rootnode_sub to its return node and comes back to

@@ -139,25 +139,12 @@ namespace Player
                 "Stage/Divisionlist", "Stage/DivisionInfo", "Stage/Unitlist", "Stage/EquipmentList", "Stage/EquipmentList/info");
             // divisions: ten groups (row i is division i); the selected division's six unit slots
             DivisionlistHandler divs = SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler");
-            GameObject[] groups = SceneBuilder.Get<GameObject[]>(divs, "_Group");
-            for (int i = 0; i < groups.Length; i++)
-            {
-                UnitGroup(groups[i]).GetComponent<coreToggleExpander>().buttonIndex = i;
-                OnSelect(groups[i]).AddPersistentListener(divs, "OnSelect");
-            }
-            DivisionInfoHandler info = SceneBuilder.Get<DivisionInfoHandler>(c, "_DivisionInfoHandler");
-            Replace(info, "_divisionlistHandler", divs);
+            DivisionInfoHandler info = Divisions(c, divs);
             GameObject[] slots = SceneBuilder.Get<GameObject[]>(info, "_Unit");
+            // the slot's two equipment icons take that item off the slot's unit
             for (int i = 0; i < slots.Length; i++)
-            {
-                Row<Toggle, coreButtonExpander>(slots[i]);
-                SceneBuilder.Add<UnitBlockHandler>(slots[i]);
-                slots[i].GetComponent<coreButtonExpander>().buttonIndex = i;
-                OnSelect(slots[i]).AddPersistentListener(info, "OnSelect");
-                // the slot's two equipment icons take that item off the slot's unit
                 for (int k = 0; k < 2; k++)
                     SceneTable.Button(slots[i].transform, "Panel/equ" + k, c, "OnSetEquip" + k + "Reject", i);
-            }
             SceneTable.Button(c, "Stage/DivisionInfo/Equip0", c, "OnSetEquip0", -1, "装備1");
             SceneTable.Button(c, "Stage/DivisionInfo/Equip1", c, "OnSetEquip1", -1, "装備2");
             // units: fourteen tiles

@@ -301,10 +301,12 @@ namespace Player
 
         // ---- modals ----
 
-        // "MapSelector": player and enemy divisions (ten rows each: a click picks the division),
+        // "MapSelector": player and enemy divisions (ten rows each: a click picks the division; a
+        // player row's toggle sets that division's state), the buttons that set every player
+        // division's state ("Panel/Player/AllState1..3", the index is the state: 1 puts them on),
         // the three command buttons (battle or occupy / - / cancel, or surrender in an event
-        // battle; MapSelectorControl sets their index and label), the unit info, and the menu bar
-        // it finds as "SelectorMenuPanelPrefab".
+        // battle, as the right click asks; MapSelectorControl sets their index and label), the unit
+        // info, and the menu bar it finds as "SelectorMenuPanelPrefab".
         public static MapSelectorControl MapSelector(SceneBuilder s)
         {
             MapSelectorControl c = Screen<MapSelectorControl, MapSelectorView>(s, "MapSelector");
@@ -323,14 +325,20 @@ namespace Player
                     UnitGroupHandler h = UnitGroup(g);
                     OnClick(g).AddPersistentListener(c, side == "_PlayerList" ? "OnSelectDivisionPlayer" : "OnSelectEnemy");
                     SceneBuilder.Set(h, "_showInfo", info);
+                    // the row's toggle: UnitGroupHandler sets its index to the division's
+                    if (side == "_PlayerList")
+                        OnClick(Row<Toggle, coreToggleExpander>(SceneBuilder.Get<Toggle>(h, "_ToggleSkill").gameObject)).AddPersistentListener(c, "OnSetDivisionState");
                 }
+                if (side == "_PlayerList")
+                    for (int state = 1; state <= 3; state++)
+                        SceneTable.Button(list, "AllState" + state, c, "OnSetDivisionAllState", state, new[] { "全部隊配置", "全部隊ON", "全部隊OFF" }[state - 1]);
             }
             GameObject[] buttons = SceneBuilder.Get<GameObject[]>(c, "m_Button");
             for (int i = 0; i < buttons.Length; i++)
             {
                 Button b = SceneBuilder.Add<Button>(buttons[i]);
                 SceneBuilder.Add<valueControl>(buttons[i]);
-                SceneTable.Click(b, c, i == 2 ? "onCancelDone" : "onDone", i == 0 ? 0 : -1);
+                SceneTable.Click(b, c, i == 2 ? "OnRightClick" : "onDone", i == 0 ? 0 : -1);
             }
             MenuBar(s, "SelectorMenuPanelPrefab", "help/map01").transform.SetParent(c.transform, false);
             return c;

@@ -113,7 +113,8 @@ namespace Game.Tests
 
         // ---- notices and the activity log ----
 
-        // New game's chapter start queues notices; on the strategy map the selector lets them out
+        // New game's chapter start queues notices (and the mission's start those of the medallions
+        // its story released); on the strategy map the selector lets them out
         // when it opens again (its first open belongs to its help, and closing the help opens it
         // again): each banner shows in turn and
         // goes into the log that the status bar's log button opens, newest first; Cancel closes it.
@@ -122,11 +123,11 @@ namespace Game.Tests
         {
             NewGame();
             AssertAt("MainScene", 8);
-            string[] queued = GameDatas.Instance.userData.DialogQueue.Select(q => q.log).ToArray();
-            Assert.NotEmpty(queued);
+            Assert.NotEmpty(GameDatas.Instance.userData.DialogQueue);
 
             Do("click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit");
             AssertAt("MapScene", 15);
+            string[] queued = GameDatas.Instance.userData.DialogQueue.Select(q => q.log).ToArray();
             Do("click Base2");
             Assert.Equal(queued.Length, GameDatas.Instance.userData.DialogQueue.Count);
             EngineHost.SendInput("Cancel");

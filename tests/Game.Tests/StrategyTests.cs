@@ -23,17 +23,17 @@ namespace Game.Tests
 
         // ---- helpers ----
 
-        static userDataSet User { get { return GameDatas.Instance.userData; } }
+        internal static userDataSet User { get { return GameDatas.Instance.userData; } }
 
         static int Res(int i) { return User.forceData.resource[i].now; }
 
-        static void At(string scene)
+        internal static void At(string scene)
         {
             Assert.True(EngineHost.ActiveSceneName == scene, Host.Screen());
         }
 
         // the text shown at path ("Root/.../Text")
-        static string Shown(string path)
+        internal static string Shown(string path)
         {
             string line = Host.Texts().FirstOrDefault(t => t.StartsWith(path + ": "));
             Assert.True(line != null, path + " not shown\n" + Host.Screen());
@@ -42,7 +42,7 @@ namespace Game.Tests
 
         // The main menu's mission button, the first listed mission (m01) and its start button; with
         // toMap, the mission's story (node 12, five lines) is read to the strategy map (node 15).
-        static void StartMission(bool toMap = false)
+        internal static void StartMission(bool toMap = false)
         {
             Do("click MissionDone", "Cancel");
             At("MissionScene");
@@ -118,6 +118,42 @@ namespace Game.Tests
             At("BattleScene");
             Assert.True(User.gameData.eventBattle);
             Assert.Equal(54, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
+        // The event battle's 降伏 asks first; yes is the loss (node 56, then the game over, node 30).
+        [Fact]
+        public void SurrenderInTheEventBattleIsTheLoss()
+        {
+            Do("click MissionDone", "Cancel", "click mission1", "click ExecButton", "Cancel", "wait 30", "click Panel/Command/Button2");
+            Assert.Equal("降伏しますか？", Shown("Dialog/Back/Panel/Text"));
+            Do("click yesButton");
+            Assert.Contains(GameDatas.Instance.rootManagerSave.isNodes, n => n.id == 56);
+            Assert.Contains(GameDatas.Instance.rootManagerSave.isNodes, n => n.id == 30);
+        }
+
+        // Choosing to set out at once in m01's story raises chaos to 1, which releases medallion
+        // kinds 14 and 15 when the mission's turns start (node 13); their notices show on the map.
+        // The event battle won (e001, division 5) drops blank medallions, and the forge's tile 13
+        // makes a kind 14 out of one.
+        [Fact]
+        public void MedallionReleasedInTheStoryIsForgedFromABattlesBlanks()
+        {
+            StartMission(true);
+            Assert.Equal(1, User.gameData.chaos);
+            Assert.Equal(0, User.forceData.medals[14]);
+            Do("click Base1", "Cancel", "wait 30");
+            Assert.Contains(User.activeLogControl.ActiveLog, l => l.EndsWith("勲14のメダリオンが解放された！"));
+
+            Do("click Panel/Command/Button2", "click MenuPanelPrefab/WinSkip", "click yesButton", "click",
+                "click MissionDone", "click mission1", "click ExecButton", "wait 30", "click Panel/Player/List/Group5", "click Panel/Command/Button0");
+            for (int i = 0; i < 30 && EngineHost.ActiveSceneName == "BattleScene"; i++) Do("click Battle", "click WaitButton");
+            At("MissionClearScene");
+            int blanks = User.forceData.medals[0];
+            Assert.True(blanks >= 2, blanks.ToString());
+
+            Do("click", "click Barrack", "Cancel", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion13");
+            Assert.Equal(1, User.forceData.medals[14]);
+            Assert.Equal(blanks - 1, User.forceData.medals[0]);
         }
 
         // The clear screen adds each resource's reward (the mission's plus the held bases'
@@ -369,6 +405,51 @@ namespace Game.Tests
             User.forceData.resource[1].now = 123;
             Do("wait 1");
             Assert.Equal("123", Shown("StatusBar/uiInfo/resource1/Text"));
+        }
+    }
+
+    // The turn end's jobs on NORMAL, the opening's first choice, whose map offers End.
+    public class StrategyTurnTests : PlayerSession
+    {
+        public StrategyTurnTests()
+        {
+            NewGame("click Select0");
+            StrategyTests.StartMission(true);
+        }
+
+        static userDataSet User { get { return StrategyTests.User; } }
+
+        // The selector's 全部隊配置 puts every division on (state 1); at the turn end the enemy
+        // that moves onto the capital meets the first of them (node 19), and the battle goes back
+        // to the map of the next turn.
+        [Fact]
+        public void DivisionsPutOnMeetTheEnemyAtTheTurnEnd()
+        {
+            int turn = User.gameData.turn + User.gameData.missions;
+            Do("click Base1", "Cancel", "wait 30", "click Panel/Player/AllState1");
+            Assert.All(User.Divisions.player.Where(d => d.leader != -1), d => Assert.Equal(1, d.state));
+
+            Do("click Panel/Command/Button2", "click MenuPanelPrefab/End");
+            StrategyTests.At("BattleScene");
+            Assert.Equal(19, GameDatas.Instance.rootManagerSave.currentNode.id);
+            GameData.BattleSettingData bs = Assert.Single(User.gameData.battleSettingData);
+            Assert.Equal(0, bs.battling[0]);
+
+            for (int i = 0; i < 30 && EngineHost.ActiveSceneName == "BattleScene"; i++) Do("click Battle", "click WaitButton");
+            StrategyTests.At("MapScene");
+            Assert.Equal(turn + 1, User.gameData.turn + User.gameData.missions);
+        }
+
+        // The status bar counts the bases at the turn's start and end (DomesticData.UpdateDatas):
+        // the village occupied (node 16) is counted when the turn ends.
+        [Fact]
+        public void OccupiedBaseIsCountedOnTheStatusBarAtTheTurnEnd()
+        {
+            Do("click Base2", "Cancel", "wait 30", "click Panel/Command/Button0");
+            StrategyTests.At("MapScene");
+            Assert.Equal("1", StrategyTests.Shown("StatusBar/uiInfo/total0/Text"));
+            Do("click MenuPanelPrefab/End");
+            Assert.Equal(new[] { "2", "1", "3" }, Enumerable.Range(0, 3).Select(i => StrategyTests.Shown("StatusBar/uiInfo/total" + i + "/Text")));
         }
     }
 }

@@ -419,9 +419,9 @@ namespace Game.Tests
 
         static userDataSet User { get { return StrategyTests.User; } }
 
-        // The selector's 全部隊配置 puts every division on (state 1); at the turn end the enemy
-        // that moves onto the capital meets the first of them (node 19), and the battle goes back
-        // to the map of the next turn.
+        // The selector's 全部隊配置 puts every division on (state 1) and 中止 closes it; at the turn
+        // end the enemy that moves onto the capital meets the first of them (node 19), and the
+        // battle goes back to the map of the next turn.
         [Fact]
         public void DivisionsPutOnMeetTheEnemyAtTheTurnEnd()
         {
@@ -429,7 +429,9 @@ namespace Game.Tests
             Do("click Base1", "Cancel", "wait 30", "click Panel/Player/AllState1");
             Assert.All(User.Divisions.player.Where(d => d.leader != -1), d => Assert.Equal(1, d.state));
 
-            Do("click Panel/Command/Button2", "click MenuPanelPrefab/End");
+            Do("click Panel/Command/Button2");
+            Assert.DoesNotContain(Host.Texts(), t => t.StartsWith("MapSelector/Panel/"));
+            Do("click MenuPanelPrefab/End");
             StrategyTests.At("BattleScene");
             Assert.Equal(19, GameDatas.Instance.rootManagerSave.currentNode.id);
             GameData.BattleSettingData bs = Assert.Single(User.gameData.battleSettingData);

@@ -349,6 +349,26 @@ namespace Game.Tests
             Assert.Equal(22, run.Node);
         }
 
+        // The event-battle mission (e001, the mission list's second row): 開戦 fights its battle
+        // through the talk to the result panel, and the graph goes on from the battle (node 54)
+        // through the turn end (node 53): back to the event battle's screen (node 52) while the
+        // enemy lives, on to the clear screen (node 22) once it has fallen.
+        [Fact]
+        public void EventBattleMissionsBattleGoesBackToTheGraph()
+        {
+            StartAt(RootManager.titleSceneName, "click NewGame", "click Select1", "Submit", "Submit", "click MissionDone", "Cancel",
+                "click mission1", "click ExecButton", "Cancel", "wait 30", "click Panel/Command/Button0");
+            List<Step> steps = Drive(() => EngineHost.ActiveSceneName != "BattleScene", 300);
+            EngineHost.RunSeconds(1);
+
+            Assert.Contains(steps, st => st.Shows("CanvasBattleScript/Panel/Lines", "ここは通さん！"));
+            Step result = steps.Last(a => a.Proc == BattleControl.BattleProc.戦闘結果表示 && a.Click);
+            Assert.Contains(result.Texts, t => t.StartsWith("CanvasUi/ResultPanel/Panel/battlesText: "));
+            bool felled = result.Hp[1].All(hp => hp <= 0);
+            Assert.Equal(felled ? "MissionClearScene" : "EventBattleScene", EngineHost.ActiveSceneName);
+            Assert.Equal(felled ? 22 : 52, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
         // ---- the debug selecter, started as the editor plays it (UNITY_START_SCENE) ----
 
         static void StartAt(string scene, params string[] lines)

@@ -291,7 +291,7 @@ namespace Player
         {
             MenuBar(s, help: "help/treatment01");
             StatusBar(s);
-            TreatmentControl c = Screen<TreatmentControl, TreatmentView>(s, "Treatment", null, "Stage/Divisionlist", "Stage/DivisionInfo");
+            TreatmentControl c = Screen<TreatmentControl, FormationView>(s, "Treatment", null, "Stage/Divisionlist", "Stage/DivisionInfo");
             DivisionInfoHandler info = Divisions(c, SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler"));
             foreach (GameObject g in SceneBuilder.Get<GameObject[]>(info, "_Unit"))
                 OnClick(g).AddPersistentListener(c, "OnHealUnit");
@@ -348,7 +348,7 @@ namespace Player
         // and the unit rows of the flags (its stage shows while open); Cancel closes it.
         public static void InfoSub(SceneBuilder s)
         {
-            Screen<InfoSubControl, InfoSubView>(s, "InfoSub").transform.Find("Stage").gameObject.SetActive(false);
+            Screen<InfoSubControl, InvestmentView>(s, "InfoSub").transform.Find("Stage").gameObject.SetActive(false);
         }
 
         // "MedallionBuy" (the medallion forge): 40 kinds (tile i forges kind i + 1), the batch size

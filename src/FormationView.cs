@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 
+/// <summary>
+/// The view of the screens of a division list beside the picked division (formation, treatment).
+/// </summary>
 public class FormationView : ViewStandardBase {
 	/// <summary>
 	/// The list slides in from the left and the division from the right while the cover fades.

@@ -3,9 +3,10 @@ using CoreSystem;
 
 /// <summary>
 /// The game info ("InfoSub", opened from the menu's Info and the event battle): the mission's moves,
-/// law, chaos, ruin and the unit rows of the flags; Cancel closes it.
+/// law, chaos, ruin and the unit rows of the flags; Cancel closes it. It slides in and out as the
+/// investment box does, with that box's view.
 /// </summary>
-public class InfoSubControl : ControlBaseT<InfoSubView> {
+public class InfoSubControl : ControlBaseT<InvestmentView> {
 	[SerializeField, SetComponent("Stage/GameInfo")] private MissionGameInfoHandler _MissionGameInfoHandler;
 
 	[SerializeField] AudioClip _soundCancel;

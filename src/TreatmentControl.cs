@@ -7,7 +7,7 @@ using DataSet;
 /// the treatment of all divisions or of one unit, paid in gold (resource 3, the currency items are
 /// bought with and battles' funds are paid in; "兵　金" in UnitData.GetHealthCost).
 /// </summary>
-public class TreatmentControl : ControlBaseT<TreatmentView> {
+public class TreatmentControl : ControlBaseT<FormationView> {
 	/// <summary>
 	/// The treatment rate the screens price healing at: the share of each unit's lost HP that a
 	/// treatment restores (1 = all of it), passed to GetHealthCost.

@@ -95,11 +95,11 @@ namespace UnityEngine.EventSystems
                 return;
             }
             // "option N": the mouse picks item N of the selected Dropdown's list
-            UI.Dropdown dropdown = m_CurrentSelected != null ? m_CurrentSelected.GetComponent<UI.Dropdown>() : null;
-            int item;
-            if (dropdown != null && line.StartsWith("option ", System.StringComparison.Ordinal) && int.TryParse(line.Substring("option ".Length), out item))
+            if (line.StartsWith("option ", System.StringComparison.Ordinal))
             {
-                dropdown.value = item;
+                UI.Dropdown dropdown = m_CurrentSelected != null ? m_CurrentSelected.GetComponent<UI.Dropdown>() : null;
+                int item;
+                if (dropdown != null && int.TryParse(line.Substring("option ".Length), out item)) dropdown.value = item;
                 return;
             }
             if (!m_sendNavigationEvents) return;

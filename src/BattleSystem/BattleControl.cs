@@ -517,10 +517,12 @@ namespace BattleSystem
             int spoint = 0;
             List<int> lp = new List<int>();
             // Auto-sale money from AutoSale is counted in the funds shown. Defection, or a result
-            // of 3, sets the shown funds to 0.
+            // of 3, sets the shown funds to 0. The felled enemies' money is paid here, as AutoSale
+            // pays the sale money.
             int winings = bc.battleDivision[1].GetWinings() + bc.saleIngot;
             int salewin = bc.saleIngot;
             if (gamedata.result[0] == -3 || gamedata.result[0] == 3) { winings = 0; }
+            GameDatas.Instance.userData.forceData.resource[3].now += winings - salewin;
             int exp = bc.battleDivision[0].GetEXP(bc.battleDivision[1], gamedata.result[0], ref spoint, ref lp);
             Debug.Log("結　果：" + gamedata.result[0]);
             Debug.Log("戦　果：" + (bc.battleDivision[1].HPMAXALL - bc.battleDivision[1].HPALL));
@@ -1460,10 +1462,11 @@ namespace BattleSystem
             {
                 Debug.Log("撤退<color=red>開始</color>");
                 // Jumps to the reward phase. The retreat cue already set sub-step 0, and sub-step
-                // 4 will advance past rewards unless commandMode blocks it. 最終結果 is not on the
-                // no-advance list, so the phase moves on to the result check.
+                // 4 will advance past rewards unless commandMode blocks it. 撤退 is not on the
+                // no-advance list, so the phase moves on to the result check, which scores it as
+                // the retreat.
                 battleProc = BattleProc.報酬スキル効果;
-                m_battleUiHandler.commandMode = (int)HDDataSetDef.ENUMRESULT0.最終結果;
+                m_battleUiHandler.commandMode = (int)HDDataSetDef.ENUMRESULT0.撤退;
                 procWaitSwitch = 4;
                 Debug.Log("procWaitSwitch=" + procWaitSwitch);
             }

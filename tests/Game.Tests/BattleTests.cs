@@ -29,11 +29,11 @@ namespace Game.Tests
 
         // What the screen and the two battling divisions hold when the main loop moves to a new
         // phase or sub-step (and when a click is sent). Round is the round count, raised in the
-        // round-start phase; AttackSide/AttackUnit is the unit that acted last.
+        // round-start phase; AttackSide/AttackUnit is the unit that acted last; Funds is resource 3.
         public class Step
         {
             public BattleControl.BattleProc Proc;
-            public int Sub, Round, AttackSide, AttackUnit;
+            public int Sub, Round, AttackSide, AttackUnit, Funds;
             public bool Click;
             public int[][] Hp = { new int[6], new int[6] }, Spd = { new int[6], new int[6] }, Initiative = { new int[6], new int[6] };
             public int[] Barrier = new int[2], Force = new int[2];
@@ -43,6 +43,11 @@ namespace Game.Tests
             public bool Shows(string path, string text)
             {
                 return Texts.Contains(path + ": " + text);
+            }
+
+            public string Shown(string path)
+            {
+                return Texts.First(a => a.StartsWith(path + ": ")).Substring(path.Length + 2);
             }
 
             public int HpSum(int side)
@@ -93,6 +98,7 @@ namespace Game.Tests
         {
             var s = new Step { Proc = ctl.battleProc, Sub = ctl.procWaitSwitch, Click = click, Texts = Host.Texts() };
             s.Round = GameDatas.Instance.userData.gameData.roundCount;
+            s.Funds = GameDatas.Instance.userData.forceData.resource[3].now;
             s.AttackSide = ctl.bc.preAttackSide;
             s.AttackUnit = ctl.bc.preAttackIndex;
             List<DivisionData> divs = ctl.bc.battleDivision;
@@ -126,13 +132,16 @@ namespace Game.Tests
             public readonly int Node, Result, KillsBefore, KillsAfter, WinsBefore, WinsAfter, EnemyHpMax, T002Cost;
             public readonly List<int> Rewards;
 
+            // From the main menu to the map selector of the enemy's fort (base 1).
+            public static readonly string[] ToTheFort = { "click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit",
+                "Submit", "Submit", "Submit", "click Base1", "Cancel", "wait 30" };
+
             public MissionBattle()
             {
                 Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
                 Host.Boot();
                 PlayerSession.NewGame();
-                foreach (string l in new[] { "click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit", "Submit",
-                    "Submit", "Submit", "click Base1", "Cancel", "wait 30", "click Panel/Player/List/Group1" })
+                foreach (string l in ToTheFort.Concat(new[] { "click Panel/Player/List/Group1" }))
                     Host.Input(l);
                 userDataSet user = GameDatas.Instance.userData;
                 DivisionData player = user.Divisions.player[1], enemy = user.Divisions.enemy[0];
@@ -347,6 +356,41 @@ namespace Game.Tests
 
             Assert.Equal("MissionClearScene", run.Scene);
             Assert.Equal(22, run.Node);
+        }
+
+        // The money the result panel shows (the felled enemies' money and the sale money) is
+        // paid into resource 3 with the panel, less the upkeep paid from it (the reward line's
+        // fourth value).
+        [Fact]
+        public void WonBattlePaysTheMoneyItShows()
+        {
+            Step result = run.Steps.Last(a => a.Proc == BattleControl.BattleProc.戦闘結果表示 && a.Click);
+            int gold = int.Parse(result.Shown("CanvasUi/ResultPanel/Panel/goldText"));
+            int upkeep = int.Parse(result.Shown("CanvasUi/ResultPanel/Panel/rewardText").Split('/')[3]);
+            Assert.True(gold > 0);
+            Assert.Equal(First(BattleControl.BattleProc.戦闘結果表示).Funds + gold - upkeep, result.Funds);
+        }
+
+        // 撤退 answered yes after a round: the result check scores the retreat (3), no win is
+        // counted and the result panel shows no money.
+        [Fact]
+        public void RetreatAfterARoundIsScoredAsARetreat()
+        {
+            StartAt(RootManager.titleSceneName, new[] { "click NewGame", "click Select1", "Submit", "Submit" }.Concat(MissionBattle.ToTheFort).ToArray());
+            userDataSet user = GameDatas.Instance.userData;
+            int wins = user.forceData.resultNow[0];
+            Host.Input("click Panel/Command/Button0");
+            Drive(() =>
+            {
+                BattleControl ctl = UnityEngine.Object.FindObjectOfType<BattleControl>();
+                return ctl != null && user.gameData.roundCount == 1 && ctl.battleProc == BattleControl.BattleProc.コマンド入力;
+            }, 120);
+            foreach (string l in new[] { "wait 1", "click Retreat", "click yesButton" }) Host.Input(l);
+            List<Step> steps = Drive(() => EngineHost.ActiveSceneName != "BattleScene", 300);
+
+            Assert.Equal(3, user.gameData.battleSettingData[0].result[0]);
+            Assert.Equal(wins, user.forceData.resultNow[0]);
+            Assert.True(steps.Last(a => a.Proc == BattleControl.BattleProc.戦闘結果表示 && a.Click).Shows("CanvasUi/ResultPanel/Panel/goldText", "0"));
         }
 
         // The event-battle mission (e001, the mission list's second row): 開戦 fights its battle

@@ -259,6 +259,12 @@ namespace Player
             SceneBuilder.Label(SceneBuilder.Get<Button>(d, "m_yesButton"), "はい");
             SceneBuilder.Label(SceneBuilder.Get<Button>(d, "m_noButton"), "いいえ");
             SceneBuilder.Label(SceneBuilder.Get<Button>(d, "m_okButton"), "OK");
+            // はい stands left of いいえ: Right and Left move between them
+            Navigation toNo = new Navigation(), toYes = new Navigation();
+            toNo.selectOnRight = SceneBuilder.Get<Button>(d, "m_noButton");
+            toYes.selectOnLeft = SceneBuilder.Get<Button>(d, "m_yesButton");
+            SceneBuilder.Get<Button>(d, "m_yesButton").navigation = toNo;
+            SceneBuilder.Get<Button>(d, "m_noButton").navigation = toYes;
             return d.gameObject;
         }
     }

@@ -354,11 +354,7 @@ namespace DataSet
 			ret._tactics = (TacticalData)tactics.Clone();
 			ret._trick = trick.ConvertAll(a => (SkillData)a.Clone());
 			ret._enemyDivision = _enemyDivision == null ? null : (DivisionDataSet)_enemyDivision.Clone();
-			// The battle's Clone copies these lists from their backing fields: reading each first
-			// creates the ones never read.
-			DivisionDataBattle b = battle;
-			_ = b.tacticsStatus; _ = b.tacticsStatusPlus; _ = b.tacticsStatusMinus; _ = b.CalcK;
-			ret._battle = (DivisionDataBattle)b.Clone();
+			ret._battle = (DivisionDataBattle)battle.Clone();
 			ret._unit = _unit == null ? null : (UnitData[])_unit.Clone();
 			ret._divsBackUp = _divsBackUp == null ? null : (int[])_divsBackUp.Clone();
 			return ret;

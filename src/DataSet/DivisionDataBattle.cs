@@ -583,11 +583,11 @@ namespace DataSet
 			}
 			DivCopy._trick = (TrickDivisionControl)trick.Clone();
 			
-			// These copies read the backing fields directly, not the lazy getters, so no default
-			// list is created for the source while cloning.
-			DivCopy._tacticsStatus = new List<int>(_tacticsStatus);
-			DivCopy._tacticsStatusPlus = new List<int>(_tacticsStatusPlus);
-			DivCopy._tacticsStatusMinus = new List<int>(_tacticsStatusMinus);
+			// These copies read the lazy getters, so a list the source never read is created with
+			// its defaults first (its backing field is still null).
+			DivCopy._tacticsStatus = new List<int>(tacticsStatus);
+			DivCopy._tacticsStatusPlus = new List<int>(tacticsStatusPlus);
+			DivCopy._tacticsStatusMinus = new List<int>(tacticsStatusMinus);
 
 			DivCopy._CalcG001Unit = new List<int>(_CalcG001Unit);
 			DivCopy._CalcG002Unit = new List<int>(_CalcG002Unit);
@@ -604,10 +604,10 @@ namespace DataSet
 			DivCopy._CalcJ019Unit = new List<int>(_CalcJ019Unit);
 			DivCopy._CalcJ020Unit = new List<int>(_CalcJ020Unit);
 
-			// CalcK and CalcR004 are copied from their backing fields as well. The clone's lists
+			// CalcK and CalcR004 are copied through their getters as well. The clone's lists
 			// have the same length and values as the source's lists.
-			DivCopy._CalcK = new List<int>(_CalcK);
-			DivCopy._CalcR004 = new List<int>(_CalcR004);
+			DivCopy._CalcK = new List<int>(CalcK);
+			DivCopy._CalcR004 = new List<int>(CalcR004);
 
 			return DivCopy;
 		}

@@ -154,8 +154,8 @@ namespace Game.Tests
             Assert.True(Shows("777"), Host.Screen());
         }
 
-        // Quick save writes slot 0 after its question; quick load asks too: no leaves the state, yes
-        // brings the saved one back.
+        // Quick save writes slot 0 after its question, answered by the keyboard (Left from いいえ to
+        // はい, Submit); quick load asks too: no leaves the state, yes brings the saved one back.
         [Fact]
         public void QuickSaveThenQuickLoad()
         {
@@ -163,7 +163,7 @@ namespace Game.Tests
             Resource = 555;
             Do("click uiInfo_bt_saveQ");
             Assert.True(Shows("クイックセーブしますか?"), Host.Screen());
-            Do("click yesButton");
+            Do("Left", "Submit");
             Assert.True(File.Exists(Slot(0)), Host.Screen());
 
             Resource = 1;

@@ -171,5 +171,18 @@ namespace Game.Tests
             Assert.Equal(6, div.CheckUnit());
             Assert.Equal(1, div.leader);
         }
+
+        // A division that never fought clones with the rest (DivisionDataControl.Clone): the
+        // copy's tactic status lists hold their defaults and are its own.
+        [Fact]
+        public void DivisionThatNeverFoughtClones()
+        {
+            DivisionDataControl divisions = NewGame().Divisions;
+            DivisionDataBattle copy = ((DivisionDataControl)divisions.Clone()).player[0].battle;
+
+            Assert.Equal(new[] { 100, 100, 100, 100 }, copy.tacticsStatus);
+            copy.tacticsStatus[0] = 50;
+            Assert.Equal(100, divisions.player[0].battle.tacticsStatus[0]);
+        }
     }
 }

@@ -30,6 +30,7 @@ namespace Conditions
             UnitData unit = data.GetUnit(data.level);
             if (unit != null) {
                 unit.barrack = _userData.defaultScreenSet.toBarrack;
+                unit.standby = 0;
                 unit.isResearch = true;
             }
             return LevelUp(data);

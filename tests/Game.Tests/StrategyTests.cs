@@ -257,6 +257,23 @@ namespace Game.Tests
             Assert.Equal(0, sword.equips);
         }
 
+        // A unit hired by research (row 0, ブレイダー37) joins as the game joins one: the free
+        // front-line units are u003, u004 and it; its tile opens the title screen, HomeMode sends it
+        // to the barracks and the barracks tile brings it back.
+        [Fact]
+        public void UnitHiredByResearchMovesToTheBarracksAndBack()
+        {
+            UnitData recruit = User.UnitData.player[39];
+            Do("click Research", "Cancel", "click Res0", "click okButton", "click Barrack", "Cancel",
+                "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit2");
+            Assert.Equal("編成済:34 未編成:3", Shown("Barrack/Unitlist/Count/Text"));
+            Assert.Equal("ブレイダー37", Shown("MedallionSet/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption1"));
+            Do("click MedallionSet/Stage/CloseButton", "HomeMode");
+            Assert.Equal(1, recruit.barrack);
+            Do("click UnitBacklist/ListPanel/Content/Unit0");
+            Assert.Equal(0, recruit.barrack);
+        }
+
         // With blank medallions in stock and kind 1 released, the forge's first tile makes one
         // (paid in resource 2); then u003's title screen picks it for the first slot (title 勇猛,
         // whose medallion asks rank 1) and gives the title, spending the medallion.

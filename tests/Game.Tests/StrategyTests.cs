@@ -133,10 +133,11 @@ namespace Game.Tests
 
         // Choosing to set out at once in m01's story raises chaos to 1, which releases medallion
         // kinds 14 and 15 when the mission's turns start (node 13); their notices show on the map.
-        // The event battle won (e001, division 5) drops blank medallions, and the forge's tile 13
-        // makes a kind 14 out of one.
+        // The event battle won (e001, division 5) drops blank medallions; the forge's tile 13 makes
+        // a kind 14 out of one (paid in resource 2), and the title screen of u003, as play leaves it
+        // (rank 0, no valor), picks it for the first slot and gives its title 覇者, spending it.
         [Fact]
-        public void MedallionReleasedInTheStoryIsForgedFromABattlesBlanks()
+        public void MedallionReleasedInTheStoryIsForgedFromABattlesBlanksAndGivenAsATitle()
         {
             StartMission(true);
             Assert.Equal(1, User.gameData.chaos);
@@ -148,12 +149,20 @@ namespace Game.Tests
                 "click MissionDone", "click mission1", "click ExecButton", "wait 30", "click Panel/Player/List/Group5", "click Panel/Command/Button0");
             for (int i = 0; i < 30 && EngineHost.ActiveSceneName == "BattleScene"; i++) Do("click Battle", "click WaitButton");
             At("MissionClearScene");
-            int blanks = User.forceData.medals[0];
+            int blanks = User.forceData.medals[0], stock = Res(2);
             Assert.True(blanks >= 2, blanks.ToString());
 
             Do("click", "click Barrack", "Cancel", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion13");
             Assert.Equal(1, User.forceData.medals[14]);
             Assert.Equal(blanks - 1, User.forceData.medals[0]);
+            Assert.Equal(stock - 100, Res(2));
+
+            UnitData u = User.UnitData.player.First(a => a.id == "u003");
+            Do("click MedallionBuy/Stage/CloseButton", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
+                "click MedallionSet/Stage/MedallionList/List/Medallion13", "click MedallionSet/Stage/SetButton");
+            Assert.Equal("覇者", u.title[0].name);
+            Assert.Equal("覇者", Shown("Barrack/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption0"));
+            Assert.Equal(0, User.forceData.medals[14]);
         }
 
         // The clear screen adds each resource's reward (the mission's plus the held bases'
@@ -272,27 +281,6 @@ namespace Game.Tests
             Assert.Equal(1, recruit.barrack);
             Do("click UnitBacklist/ListPanel/Content/Unit0");
             Assert.Equal(0, recruit.barrack);
-        }
-
-        // With blank medallions in stock and kind 1 released, the forge's first tile makes one
-        // (paid in resource 2); then u003's title screen picks it for the first slot (title 勇猛,
-        // whose medallion asks rank 1) and gives the title, spending the medallion.
-        [Fact]
-        public void MedallionForgedThenGivenAsATitle()
-        {
-            User.forceData.medals[0] = 3;
-            User.forceData.medals[1] = 0;
-            UnitData u = User.UnitData.player.First(a => a.id == "u003");
-            u.rank = 1;
-            Do("click Barrack", "Cancel", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion0");
-            Assert.Equal(1, User.forceData.medals[1]);
-            Assert.Equal(2, User.forceData.medals[0]);
-            Assert.Equal(900, Res(2));
-
-            Do("click MedallionBuy/Stage/CloseButton", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
-                "click MedallionSet/Stage/MedallionList/List/Medallion0", "click MedallionSet/Stage/SetButton");
-            Assert.Equal("勇猛", u.title[0].name);
-            Assert.Equal(0, User.forceData.medals[1]);
         }
 
         // A name typed into the title screen's name field is the unit's new name, shown on its info

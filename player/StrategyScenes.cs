@@ -24,7 +24,13 @@ namespace Player
         /// </summary>
         public static void MissionScene(SceneBuilder s)
         {
-            MenuBar(s, help: "help/mission01");
+            MenuHandler menu = MenuBar(s, help: "help/mission01");
+            // the screen is left only by 出撃: the items that leave it (map, treatment, formation,
+            // equipment, barrack, research, win skip, end) are not interactable, and the menu starts
+            // at Info
+            Selectable[] items = SceneBuilder.Get<Selectable[]>(menu, "_menus");
+            foreach (int i in new[] { 0, 1, 2, 3, 4, 5, 7, 8 }) items[i].interactable = false;
+            SceneBuilder.Set(menu, "_startTarget", items[6].gameObject);
             StatusBar(s);
             MissionControl c = Screen<MissionControl, MissionView>(s, "Mission", null, "list", "info");
             coreListExpander list = SceneBuilder.Get<coreListExpander>(c, "_coreListExpander");

@@ -66,6 +66,21 @@ namespace Game.Tests
             Assert.Equal(12, GameDatas.Instance.rootManagerSave.currentNode.id);
         }
 
+        // The mission select is left only by 出撃: the menu bar's items that leave the screen can't
+        // be chosen there (the graph stays at node 10), Info still opens the game info.
+        [Fact]
+        public void MissionSelectMenuBarLeavesOnlyByTheStartButton()
+        {
+            Do("click MissionDone", "Cancel", "click Toggle_map", "click Treatment", "click Formation", "click Equipment",
+                "click Barrack", "click Research", "click WinSkip", "click End");
+            At("MissionScene");
+            Assert.Equal(10, GameDatas.Instance.rootManagerSave.currentNode.id);
+            Do("click Info");
+            Assert.Equal(User.gameData.moved + "/" + HDDataSetDef.MAXMOVED, Shown("InfoSub/Stage/GameInfo/moved/Text"));
+            Do("Cancel", "click mission0", "click ExecButton");
+            Assert.Equal(12, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
         // On the strategy map base 1 (the enemy's fort) opens the selector with battle (開戦);
         // division 1 is picked and the battle starts with the settings the selector writes.
         [Fact]

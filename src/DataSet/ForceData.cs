@@ -60,6 +60,8 @@ namespace DataSet
             for (int i = 0; i < RESOURCES; i++) {
                 resource[i].now = StartResource[i];
             }
+            // 資金（3）の上限は、ロード時（userDataSet の OnDeserialized）と同じ最大値
+            resource[3].MaxLimit();
         }
 
         /// <summary>ターン終了：各資源に都市の増加量を足す</summary>

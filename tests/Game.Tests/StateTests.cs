@@ -47,7 +47,7 @@ namespace Game.Tests
             for (int i = 6; i < 10; i++) Assert.Equal(0, user.Divisions.player[i].CheckUnit());
 
             Assert.Equal(new[] { 500, 500, 1000, 0, 0, 0 }, user.forceData.resource.Select(a => a.now));
-            Assert.All(user.forceData.resource, a => Assert.Equal(1000, a.limit));
+            Assert.Equal(new[] { 1000, 1000, 1000, 10000, 1000, 1000 }, user.forceData.resource.Select(a => a.limit));
             Assert.Equal(new[] { false, false, true, false, false, false }, user.forceData.resource.Select(a => a.isLimit));
 
             Assert.Equal(user.medalData.Count, user.forceData.medals.Count);

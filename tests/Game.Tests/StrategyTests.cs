@@ -182,18 +182,20 @@ namespace Game.Tests
 
         // The clear screen adds each resource's reward (the mission's plus the held bases'
         // material times the turn rate) and shows it; the map's win skip reaches it (node 22). A
+        // new game's gold (resource 3) has the limit a load gives it, so 990 passes 1000. A
         // click closes it and the graph goes on (nodes 23-25) to the intermission of the next phase.
         [Fact]
         public void MissionClearAddsTheRewardsAndGoesOnToTheNextPhase()
         {
             StartMission(true);
-            for (int i = 0; i < 4; i++) User.forceData.resource[i].now = 100 * i;
+            int[] funds = { 0, 100, 200, 990 };
+            for (int i = 0; i < 4; i++) User.forceData.resource[i].now = funds[i];
             string turn = Shown("StatusBar/uiInfo/turn/Text");
             Do("click MenuPanelPrefab/WinSkip", "click yesButton");
             At("MissionClearScene");
             int[] reward = Enumerable.Range(0, 4).Select(i => int.Parse(Shown("MissionClear/Result/Reward" + i + "/value"))).ToArray();
             Assert.True(reward[0] > 0, Host.Screen());
-            Assert.Equal(reward.Select((r, i) => 100 * i + r), Enumerable.Range(0, 4).Select(Res));
+            Assert.Equal(reward.Select((r, i) => funds[i] + r), Enumerable.Range(0, 4).Select(Res));
 
             Do("click");
             At("MainScene");

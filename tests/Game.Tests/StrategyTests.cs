@@ -66,6 +66,21 @@ namespace Game.Tests
             Assert.Equal(12, GameDatas.Instance.rootManagerSave.currentNode.id);
         }
 
+        // The mission select is left only by 出撃: the menu bar's items that leave the screen can't
+        // be chosen there (the graph stays at node 10), Info still opens the game info.
+        [Fact]
+        public void MissionSelectMenuBarLeavesOnlyByTheStartButton()
+        {
+            Do("click MissionDone", "Cancel", "click Toggle_map", "click Treatment", "click Formation", "click Equipment",
+                "click Barrack", "click Research", "click WinSkip", "click End");
+            At("MissionScene");
+            Assert.Equal(10, GameDatas.Instance.rootManagerSave.currentNode.id);
+            Do("click Info");
+            Assert.Equal(User.gameData.moved + "/" + HDDataSetDef.MAXMOVED, Shown("InfoSub/Stage/GameInfo/moved/Text"));
+            Do("Cancel", "click mission0", "click ExecButton");
+            Assert.Equal(12, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
         // On the strategy map base 1 (the enemy's fort) opens the selector with battle (開戦);
         // division 1 is picked and the battle starts with the settings the selector writes.
         [Fact]
@@ -133,10 +148,11 @@ namespace Game.Tests
 
         // Choosing to set out at once in m01's story raises chaos to 1, which releases medallion
         // kinds 14 and 15 when the mission's turns start (node 13); their notices show on the map.
-        // The event battle won (e001, division 5) drops blank medallions, and the forge's tile 13
-        // makes a kind 14 out of one.
+        // The event battle won (e001, division 5) drops blank medallions; the forge's tile 13 makes
+        // a kind 14 out of one (paid in resource 2), and the title screen of u003, as play leaves it
+        // (rank 0, no valor), picks it for the first slot and gives its title 覇者, spending it.
         [Fact]
-        public void MedallionReleasedInTheStoryIsForgedFromABattlesBlanks()
+        public void MedallionReleasedInTheStoryIsForgedFromABattlesBlanksAndGivenAsATitle()
         {
             StartMission(true);
             Assert.Equal(1, User.gameData.chaos);
@@ -148,28 +164,38 @@ namespace Game.Tests
                 "click MissionDone", "click mission1", "click ExecButton", "wait 30", "click Panel/Player/List/Group5", "click Panel/Command/Button0");
             for (int i = 0; i < 30 && EngineHost.ActiveSceneName == "BattleScene"; i++) Do("click Battle", "click WaitButton");
             At("MissionClearScene");
-            int blanks = User.forceData.medals[0];
+            int blanks = User.forceData.medals[0], stock = Res(2);
             Assert.True(blanks >= 2, blanks.ToString());
 
             Do("click", "click Barrack", "Cancel", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion13");
             Assert.Equal(1, User.forceData.medals[14]);
             Assert.Equal(blanks - 1, User.forceData.medals[0]);
+            Assert.Equal(stock - 100, Res(2));
+
+            UnitData u = User.UnitData.player.First(a => a.id == "u003");
+            Do("click MedallionBuy/Stage/CloseButton", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
+                "click MedallionSet/Stage/MedallionList/List/Medallion13", "click MedallionSet/Stage/SetButton");
+            Assert.Equal("覇者", u.title[0].name);
+            Assert.Equal("覇者", Shown("Barrack/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption0"));
+            Assert.Equal(0, User.forceData.medals[14]);
         }
 
         // The clear screen adds each resource's reward (the mission's plus the held bases'
         // material times the turn rate) and shows it; the map's win skip reaches it (node 22). A
+        // new game's gold (resource 3) has the limit a load gives it, so 990 passes 1000. A
         // click closes it and the graph goes on (nodes 23-25) to the intermission of the next phase.
         [Fact]
         public void MissionClearAddsTheRewardsAndGoesOnToTheNextPhase()
         {
             StartMission(true);
-            for (int i = 0; i < 4; i++) User.forceData.resource[i].now = 100 * i;
+            int[] funds = { 0, 100, 200, 990 };
+            for (int i = 0; i < 4; i++) User.forceData.resource[i].now = funds[i];
             string turn = Shown("StatusBar/uiInfo/turn/Text");
             Do("click MenuPanelPrefab/WinSkip", "click yesButton");
             At("MissionClearScene");
             int[] reward = Enumerable.Range(0, 4).Select(i => int.Parse(Shown("MissionClear/Result/Reward" + i + "/value"))).ToArray();
             Assert.True(reward[0] > 0, Host.Screen());
-            Assert.Equal(reward.Select((r, i) => 100 * i + r), Enumerable.Range(0, 4).Select(Res));
+            Assert.Equal(reward.Select((r, i) => funds[i] + r), Enumerable.Range(0, 4).Select(Res));
 
             Do("click");
             At("MainScene");
@@ -257,25 +283,21 @@ namespace Game.Tests
             Assert.Equal(0, sword.equips);
         }
 
-        // With blank medallions in stock and kind 1 released, the forge's first tile makes one
-        // (paid in resource 2); then u003's title screen picks it for the first slot (title 勇猛,
-        // whose medallion asks rank 1) and gives the title, spending the medallion.
+        // A unit hired by research (row 0, ブレイダー37) joins as the game joins one: the free
+        // front-line units are u003, u004 and it; its tile opens the title screen, HomeMode sends it
+        // to the barracks and the barracks tile brings it back.
         [Fact]
-        public void MedallionForgedThenGivenAsATitle()
+        public void UnitHiredByResearchMovesToTheBarracksAndBack()
         {
-            User.forceData.medals[0] = 3;
-            User.forceData.medals[1] = 0;
-            UnitData u = User.UnitData.player.First(a => a.id == "u003");
-            u.rank = 1;
-            Do("click Barrack", "Cancel", "click MedallionBuyButton", "click MedallionBuy/Stage/MedallionList/List/Medallion0");
-            Assert.Equal(1, User.forceData.medals[1]);
-            Assert.Equal(2, User.forceData.medals[0]);
-            Assert.Equal(900, Res(2));
-
-            Do("click MedallionBuy/Stage/CloseButton", "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit0",
-                "click MedallionSet/Stage/MedallionList/List/Medallion0", "click MedallionSet/Stage/SetButton");
-            Assert.Equal("勇猛", u.title[0].name);
-            Assert.Equal(0, User.forceData.medals[1]);
+            UnitData recruit = User.UnitData.player[39];
+            Do("click Research", "Cancel", "click Res0", "click okButton", "click Barrack", "Cancel",
+                "click Unitlist/uiWindow05/Top/Button0", "click Unitlist/ListPanel/Content/Unit2");
+            Assert.Equal("編成済:34 未編成:3", Shown("Barrack/Unitlist/Count/Text"));
+            Assert.Equal("ブレイダー37", Shown("MedallionSet/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption1"));
+            Do("click MedallionSet/Stage/CloseButton", "HomeMode");
+            Assert.Equal(1, recruit.barrack);
+            Do("click UnitBacklist/ListPanel/Content/Unit0");
+            Assert.Equal(0, recruit.barrack);
         }
 
         // A name typed into the title screen's name field is the unit's new name, shown on its info

@@ -11,7 +11,7 @@ namespace Game.Tests
 {
     // The story layer's jobs, driven as a player drives them: the player boots to the title, input
     // lines go through the frame loop, and the graph moves between the scenes. Scenario m01: cut 0
-    // sets flag 120; the choice goes to "go" (ヒルデ's affinity +1) or to "wait" (flag 122, then "go",
+    // sets flag 120 and clears flag 122; the choice goes to "go" (ヒルデ's affinity +1) or to "wait" (flag 122, then "go",
     // and cut 4 is skipped); it shows picture cg_m01_a and plays track bgm01.
     public class StoryTests : PlayerSession
     {
@@ -213,6 +213,18 @@ namespace Game.Tests
 
             Do("Submit", "Submit", "Submit", "Submit", "Submit");
             AssertAt("ExtraScene", 61);
+        }
+
+        // Two replays in one visit each take their own branch: the second, after the first's
+        // "wait", shows cut 4 of "go" again, as m01 clears flag 122 at its start.
+        [Fact]
+        public void SecondReplayInOneVisitTakesItsOwnBranch()
+        {
+            PlayM01();
+            Do("click ReturnTitle", "click Extra", "click Toggle2", "click CgPrefab (0)", "Submit", "click Select1", "Submit", "Submit", "Submit");
+            AssertAt("ExtraScene", 61);
+            Do("click Toggle2", "click CgPrefab (0)", "Submit", "Submit", "Submit");
+            Assert.Equal("すぐに出発した。", Shown(Window));
         }
 
         // ---- options and help (main menu) ----

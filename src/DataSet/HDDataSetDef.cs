@@ -97,7 +97,7 @@ namespace DataSet
         public const int GAMEDATA_MESSAGE = 10;
 
         /// <summary>難易度名（difficultyで引く）</summary>
-        public static readonly List<string> STRDIFFICULTY = new List<string> { "EASY", "NORMAL", "HARD", "VERY HARD", "NATURAL", "UNNATURAL" };
+        public static readonly List<string> STRDIFFICULTY = new List<string> { "VERY EASY", "EASY", "NORMAL", "HARD", "VERY HARD", "NIGHTMARE" };
 
         //--------------------------------
         // ResourceData / BaseInfo （難易度ごとに6資源分）

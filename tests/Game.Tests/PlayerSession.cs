@@ -30,7 +30,7 @@ namespace Game.Tests
         }
 
         // The title's new game through the opening (its difficulty choice, by default the second,
-        // HARD, the game's own default, then two lines) to the main menu.
+        // NORMAL, the game's own default, then two lines) to the main menu.
         public static void NewGame(string choice = "click Select1")
         {
             foreach (string l in new[] { "click NewGame", choice, "Submit", "Submit" }) Host.Input(l);

@@ -89,10 +89,28 @@ namespace Game.Tests
             Assert.False(Visited("rootnode_k", notTaken));
         }
 
-        // The opening's first choice, NORMAL, sets difficulty 1, so the strategy map's menu offers
+        // The opening's third choice, HARD, is difficulty 3, named HARD in the save list and Hard on
+        // the mission's clear screen.
+        [Fact]
+        public void OpeningsDifficultyIsNamedAlikeInTheSaveListAndOnTheClearScreen()
+        {
+            Do("click NewGame");
+            Assert.True(Shows("HARD"), Host.Screen());
+            Do("click Select2", "Submit", "Submit");
+            Assert.Equal(3, GameDatas.Instance.userData.gameData.difficulty);
+            Do("click uiInfo_bt_save", "click saveload_1", "click yesButton");
+            Assert.Contains("SaveLoad/Panel/ListPanel/saveload_1/panel/Def/Text: HARD", Host.Texts());
+
+            Do("Cancel", "click MissionDone", "Cancel", "click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit",
+                "click MenuPanelPrefab/WinSkip", "click yesButton");
+            AssertAt("MissionClearScene", 22);
+            Assert.Contains("MissionClear/Result/Difficulty/value1: Hard", Host.Texts());
+        }
+
+        // The opening's first choice, EASY, sets difficulty 1, so the strategy map's menu offers
         // End: it ends the turn (node 18), checks for encounters (node 19) and starts the next turn.
         [Fact]
-        public void NormalDifficultyChosenInTheOpeningLetsTheTurnEnd()
+        public void EasyDifficultyChosenInTheOpeningLetsTheTurnEnd()
         {
             NewGame("Submit");
             GameData game = GameDatas.Instance.userData.gameData;

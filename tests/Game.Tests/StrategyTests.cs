@@ -408,7 +408,7 @@ namespace Game.Tests
         }
     }
 
-    // The turn end's jobs on NORMAL, the opening's first choice, whose map offers End.
+    // The turn end's jobs on EASY, the opening's first choice, whose map offers End.
     public class StrategyTurnTests : PlayerSession
     {
         public StrategyTurnTests()

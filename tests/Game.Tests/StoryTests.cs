@@ -111,6 +111,36 @@ namespace Game.Tests
             AssertAt("AvgCheck", 70);
         }
 
+        // ---- the final chapter ----
+
+        // Six chapters (m01, won by the win skip) lead from the sixth chapter end (node 25) to the
+        // scenario H_uw02h (node 39). Praying there takes the law route with 20 law, and its start
+        // sets the story position 41, so the final checks pass to the ending movie (node 45) and
+        // the title. From the chapter's autosave, hurrying on instead ends in the bad end (node 31).
+        [Fact]
+        public void FinalChapterEndsInTheEndingMovieOrTheBadEnd()
+        {
+            NewGame();
+            for (int chapter = 1; chapter <= 6; chapter++)
+            {
+                Do("click MissionDone");
+                if (chapter == 1) Do("Cancel");
+                Do("click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit",
+                    "click MenuPanelPrefab/WinSkip", "click yesButton", "click");
+            }
+            AssertAt("avgViews", 39);
+            Do("click Select0", "Submit", "Submit");
+            AssertAt("MovieScene", 45);
+            Do("wait 20");
+            AssertAt("TitleMenu", 2);
+
+            Do("click Continue", "click <<-", "click saveload_6", "click yesButton", "click Select1", "Submit");
+            AssertAt("avgViews", 31);
+            Assert.Equal("聖樹の地は闇に呑まれた。（バッドエンド）", Shown(Window));
+            Do("Submit");
+            AssertAt("TitleMenu", 2);
+        }
+
         // ---- notices and the activity log ----
 
         // New game's chapter start queues notices (and the mission's start those of the medallions

@@ -298,6 +298,26 @@ namespace Game.Tests
             Assert.Null(Shown(Page));
         }
 
+        // The first visit opens the help on Equipment, not on Formation or the map; the second
+        // visit to Equipment opens none.
+        [Fact]
+        public void FirstVisitOpensTheHelpOnlyWhereTheScreenAsksForIt()
+        {
+            const string Page = "HelpScene/Stage/panel/Text/Text";
+            NewGame();
+            Do("click Formation");
+            Assert.Equal("FormationScene", EngineHost.ActiveSceneName);
+            Assert.Null(Shown(Page));
+            Do("click Toggle_map");
+            Assert.Equal("MapScene", EngineHost.ActiveSceneName);
+            Assert.Null(Shown(Page));
+            Do("click Equipment");
+            Assert.Equal("1/1", Shown(Page));
+            Do("Cancel", "click Toggle_map", "click Equipment");
+            Assert.Equal("EquipmentScene", EngineHost.ActiveSceneName);
+            Assert.Null(Shown(Page));
+        }
+
         // The equipment screen's menu bar opens the options, whose auto-mode wait steps by half a
         // second from 2 s, and the screen's help.
         [Fact]

@@ -11,7 +11,7 @@ namespace Game.Tests
 {
     // The story layer's jobs, driven as a player drives them: the player boots to the title, input
     // lines go through the frame loop, and the graph moves between the scenes. Scenario m01: cut 0
-    // sets flag 120; the choice goes to "go" (ヒルデ's affinity +1) or to "wait" (flag 122, then "go",
+    // sets flag 120 and clears flag 122; the choice goes to "go" (ヒルデ's affinity +1) or to "wait" (flag 122, then "go",
     // and cut 4 is skipped); it shows picture cg_m01_a and plays track bgm01.
     public class StoryTests : PlayerSession
     {
@@ -109,6 +109,36 @@ namespace Game.Tests
             Assert.Equal("（おわり）", Shown(Window));
             Do("Submit");
             AssertAt("AvgCheck", 70);
+        }
+
+        // ---- the final chapter ----
+
+        // Six chapters (m01, won by the win skip) lead from the sixth chapter end (node 25) to the
+        // scenario H_uw02h (node 39). Praying there takes the law route with 20 law, and its start
+        // sets the story position 41, so the final checks pass to the ending movie (node 45) and
+        // the title. From the chapter's autosave, hurrying on instead ends in the bad end (node 31).
+        [Fact]
+        public void FinalChapterEndsInTheEndingMovieOrTheBadEnd()
+        {
+            NewGame();
+            for (int chapter = 1; chapter <= 6; chapter++)
+            {
+                Do("click MissionDone");
+                if (chapter == 1) Do("Cancel");
+                Do("click mission0", "click ExecButton", "Submit", "Submit", "Submit", "Submit", "Submit",
+                    "click MenuPanelPrefab/WinSkip", "click yesButton", "click");
+            }
+            AssertAt("avgViews", 39);
+            Do("click Select0", "Submit", "Submit");
+            AssertAt("MovieScene", 45);
+            Do("wait 20");
+            AssertAt("TitleMenu", 2);
+
+            Do("click Continue", "click <<-", "click saveload_6", "click yesButton", "click Select1", "Submit");
+            AssertAt("avgViews", 31);
+            Assert.Equal("聖樹の地は闇に呑まれた。（バッドエンド）", Shown(Window));
+            Do("Submit");
+            AssertAt("TitleMenu", 2);
         }
 
         // ---- notices and the activity log ----
@@ -215,6 +245,18 @@ namespace Game.Tests
             AssertAt("ExtraScene", 61);
         }
 
+        // Two replays in one visit each take their own branch: the second, after the first's
+        // "wait", shows cut 4 of "go" again, as m01 clears flag 122 at its start.
+        [Fact]
+        public void SecondReplayInOneVisitTakesItsOwnBranch()
+        {
+            PlayM01();
+            Do("click ReturnTitle", "click Extra", "click Toggle2", "click CgPrefab (0)", "Submit", "click Select1", "Submit", "Submit", "Submit");
+            AssertAt("ExtraScene", 61);
+            Do("click Toggle2", "click CgPrefab (0)", "Submit", "Submit", "Submit");
+            Assert.Equal("すぐに出発した。", Shown(Window));
+        }
+
         // ---- options and help (main menu) ----
 
         // The adventure option and the battle option clicked on the option panels are saved with the
@@ -253,6 +295,26 @@ namespace Game.Tests
             Do("click RevButton");
             Assert.Equal("1/2", Shown(Page));
             Do("click HelpCancelButton");
+            Assert.Null(Shown(Page));
+        }
+
+        // The first visit opens the help on Equipment, not on Formation or the map; the second
+        // visit to Equipment opens none.
+        [Fact]
+        public void FirstVisitOpensTheHelpOnlyWhereTheScreenAsksForIt()
+        {
+            const string Page = "HelpScene/Stage/panel/Text/Text";
+            NewGame();
+            Do("click Formation");
+            Assert.Equal("FormationScene", EngineHost.ActiveSceneName);
+            Assert.Null(Shown(Page));
+            Do("click Toggle_map");
+            Assert.Equal("MapScene", EngineHost.ActiveSceneName);
+            Assert.Null(Shown(Page));
+            Do("click Equipment");
+            Assert.Equal("1/1", Shown(Page));
+            Do("Cancel", "click Toggle_map", "click Equipment");
+            Assert.Equal("EquipmentScene", EngineHost.ActiveSceneName);
             Assert.Null(Shown(Page));
         }
 

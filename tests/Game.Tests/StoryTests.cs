@@ -11,8 +11,8 @@ namespace Game.Tests
 {
     // The story layer's jobs, driven as a player drives them: the player boots to the title, input
     // lines go through the frame loop, and the graph moves between the scenes. Scenario m01: cut 0
-    // sets flag 120 and clears flag 122; the choice goes to "go" (ヒルデ's affinity +1) or to "wait" (flag 122, then "go",
-    // and cut 4 is skipped); it shows picture cg_m01_a and plays track bgm01.
+    // sets flag 120 and clears flag 122; the choice goes to "go" (ヒルデ's affinity +1) or to "wait"
+    // (flag 122, then "go", and cut 4 is skipped); it shows picture cg_m01_a and plays track bgm01.
     public class StoryTests : PlayerSession
     {
         public override void Dispose()

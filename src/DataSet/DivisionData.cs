@@ -1543,13 +1543,13 @@ namespace DataSet
 			return ret;
 		}
 
-		// 撃破したユニットの 起用コスト×レベル の合計 (獲得資金)
+		// この戦闘で撃破したユニット (開始時の兵力 battleHP が 0 より多い) の 起用コスト×レベル の合計 (獲得資金)
 		public int GetWinings()
 		{
 			int ret = 0;
 			foreach (UnitData u in GetUnits())
 			{
-				if (u.DEATH)
+				if (u.DEATH && u.battleHP > 0)
 				{
 					ret += u.cost * u.level;
 				}
@@ -1558,7 +1558,7 @@ namespace DataSet
 		}
 
 		/// <summary>
-		/// 経験値: 倒した敵ユニットのレベル×10の合計(勝利なら+50)を、生存ユニットそれぞれが得る。
+		/// 経験値: この戦闘で倒した敵ユニット (開始時の兵力 battleHP が 0 より多い) のレベル×10の合計(勝利なら+50)を、生存ユニットそれぞれが得る。
 		/// lp に各ユニットの獲得量、spoint に倒した敵の起用コスト合計を返す。返り値は獲得量の合計。
 		/// </summary>
 		public int GetEXP(DivisionData enemy, int result, ref int spoint, ref List<int> lp)
@@ -1566,7 +1566,7 @@ namespace DataSet
 			int gain = result < 0 ? 50 : 0;
 			foreach (UnitData e in enemy.GetUnits())
 			{
-				if (e.DEATH)
+				if (e.DEATH && e.battleHP > 0)
 				{
 					gain += e.level * 10;
 					spoint += e.cost;

@@ -413,6 +413,32 @@ namespace Game.Tests
             Assert.Equal(felled ? 22 : 52, GameDatas.Instance.rootManagerSave.currentNode.id);
         }
 
+        // On EASY the event battle's first fight (division 0) leaves the enemy division standing;
+        // division 5 fights it again. The second result counts only the enemies down in it and
+        // not before (cost × level as 資金, paid into resource 3 less the upkeep; level × 10 as
+        // exp for each unit left standing, 50 more for a win).
+        [Fact]
+        public void SecondBattleCountsOnlyTheEnemiesItFelled()
+        {
+            StartAt(RootManager.titleSceneName, "click NewGame", "Submit", "Submit", "Submit", "click MissionDone", "Cancel",
+                "click mission1", "click ExecButton", "Cancel", "wait 30", "click Panel/Command/Button0");
+            int[] before = Drive(() => EngineHost.ActiveSceneName != "BattleScene", 300).Last(a => a.Proc == BattleControl.BattleProc.戦闘結果表示).Hp[1];
+            Assert.Contains(before, hp => hp == 0);
+            foreach (string l in new[] { "click Select", "click Panel/Player/List/Group5", "click Panel/Command/Button0" }) Host.Input(l);
+            List<Step> steps = Drive(() => EngineHost.ActiveSceneName != "BattleScene", 300);
+
+            userDataSet user = GameDatas.Instance.userData;
+            DivisionData enemy = user.Divisions.enemy[user.gameData.battling[1]];
+            Step result = steps.Last(a => a.Proc == BattleControl.BattleProc.戦闘結果表示 && a.Click);
+            List<UnitData> felled = enemy.unit.Where((u, i) => u != null && before[i] > 0 && result.Hp[1][i] == 0).ToList();
+            int gold = int.Parse(result.Shown("CanvasUi/ResultPanel/Panel/goldText"));
+            int upkeep = int.Parse(result.Shown("CanvasUi/ResultPanel/Panel/rewardText").Split('/')[3]);
+            int gain = (user.gameData.result[0] < 0 ? 50 : 0) + felled.Sum(u => u.level * 10);
+            Assert.Equal(felled.Sum(u => u.cost * u.level), gold);
+            Assert.Equal(gain * result.Hp[0].Count(hp => hp > 0), int.Parse(result.Shown("CanvasUi/ResultPanel/Panel/expText")));
+            Assert.Equal(steps.First(a => a.Proc == BattleControl.BattleProc.戦闘結果表示).Funds + gold - upkeep, result.Funds);
+        }
+
         // ---- the debug selecter, started as the editor plays it (UNITY_START_SCENE) ----
 
         static void StartAt(string scene, params string[] lines)

@@ -34,6 +34,10 @@ namespace Player
             StatusBar(s);
             MissionControl c = Screen<MissionControl, MissionView>(s, "Mission", null, "list", "info");
             coreListExpander list = SceneBuilder.Get<coreListExpander>(c, "_coreListExpander");
+            // the keys move the selection (focusActive, as on every screen that answers Task): the
+            // list, selected first, hands it to its row
+            c.firstSelected = list.gameObject;
+            c.focusActive = true;
             SceneBuilder.Get<coreButtonEvent>(list, "_OnSelect").AddPersistentListener(c, "OnMissionSelect");
             Transform content = Content(list);
             for (int i = 0; i < 6; i++)
@@ -143,6 +147,7 @@ namespace Player
             UnitInfoHandler unitInfo = InfoUnit(s);
             EquipmentControl c = Screen<EquipmentControl, EquipmentView>(s, "Equipment", null,
                 "Stage/Divisionlist", "Stage/DivisionInfo", "Stage/Unitlist", "Stage/EquipmentList", "Stage/EquipmentList/info");
+            c.focusActive = true;
             // divisions: ten groups (row i is division i); the selected division's six unit slots
             DivisionlistHandler divs = SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler");
             DivisionInfoHandler info = Divisions(c, divs);
@@ -218,6 +223,9 @@ namespace Player
             BarrackControl c = Screen<BarrackControl, BarrackView>(s, "Barrack", b => SceneBuilder.Set(b, "_MedallionControl", set),
                 "Unitlist", "UnitBacklist", "Stage");
             UnitlistHandler front = SceneBuilder.Get<UnitlistHandler>(c, "_Unitlist");
+            // the front-line list is selected first (it hands the selection to its tile)
+            c.firstSelected = SceneBuilder.Get<coreListExpander>(front, "_coreListExpander").gameObject;
+            c.focusActive = true;
             UnitlistHandler back = SceneBuilder.Get<UnitlistHandler>(c, "_UnitBacklist");
             SceneBuilder.Set(back, "_isBarracks", 1);
             SceneBuilder.Set(back, "_RevCount", true);
@@ -247,6 +255,7 @@ namespace Player
             MedallionBuyControl buy = MedallionBuy(s);
             Investment(s);
             ResearchControl c = Screen<ResearchControl, ResearchView>(s, "Research", r => SceneBuilder.Set(r, "_MedallionBuyControl", buy));
+            c.focusActive = true;
             ResearchConform(s, c);
             ResearchListHandler list = SceneBuilder.Get<ResearchListHandler>(c, "_researchListHandler");
             foreach (ResUnitHandler r in SceneBuilder.Get<ResUnitHandler[]>(list, "_Res"))
@@ -280,6 +289,7 @@ namespace Player
             OperationControl op = Operation(s);
             FormationControl c = Screen<FormationControl, FormationView>(s, "Formation", f => SceneBuilder.Set(f, "_OperationControl", op),
                 "Stage/Divisionlist", "Stage/DivisionInfo");
+            c.focusActive = true;
             DivisionInfoHandler info = Divisions(c, SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler"));
             foreach (GameObject g in SceneBuilder.Get<GameObject[]>(info, "_Unit"))
                 OnClick(g).AddPersistentListener(info, "OnUnitInfoView");
@@ -298,6 +308,7 @@ namespace Player
             MenuBar(s, help: "help/treatment01");
             StatusBar(s);
             TreatmentControl c = Screen<TreatmentControl, FormationView>(s, "Treatment", null, "Stage/Divisionlist", "Stage/DivisionInfo");
+            c.focusActive = true;
             DivisionInfoHandler info = Divisions(c, SceneBuilder.Get<DivisionlistHandler>(c, "_DivisionlistHandler"));
             foreach (GameObject g in SceneBuilder.Get<GameObject[]>(info, "_Unit"))
                 OnClick(g).AddPersistentListener(c, "OnHealUnit");
@@ -316,6 +327,7 @@ namespace Player
         public static MapSelectorControl MapSelector(SceneBuilder s)
         {
             MapSelectorControl c = Screen<MapSelectorControl, MapSelectorView>(s, "MapSelector");
+            c.focusActive = true;
             foreach (string f in new[] { "m_Player", "m_Enemy", "m_Command", "m_Info" })
             {
                 RectTransform r = SceneBuilder.Get<RectTransform>(c.ViewBase, f);

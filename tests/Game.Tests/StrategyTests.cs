@@ -4,6 +4,7 @@ using System.Linq;
 using DataSet;
 using Player;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -26,6 +27,8 @@ namespace Game.Tests
         internal static userDataSet User { get { return GameDatas.Instance.userData; } }
 
         static int Res(int i) { return User.forceData.resource[i].now; }
+
+        static string Selected { get { return Host.Path(EventSystem.current.currentSelectedGameObject.transform); } }
 
         internal static void At(string scene)
         {
@@ -79,6 +82,17 @@ namespace Game.Tests
             Assert.Equal(User.gameData.moved + "/" + HDDataSetDef.MAXMOVED, Shown("InfoSub/Stage/GameInfo/moved/Text"));
             Do("Cancel", "click mission0", "click ExecButton");
             Assert.Equal(12, GameDatas.Instance.rootManagerSave.currentNode.id);
+        }
+
+        // Once the first-visit help is closed the selection is on the list's first row; Task moves it
+        // to the menu bar's start item, Info, and a second Task back to the row it left.
+        [Fact]
+        public void TaskOnTheMissionListMovesTheSelectionToTheMenuAndBack()
+        {
+            Do("click MissionDone", "Cancel", "Down", "Task");
+            Assert.Equal("MenuPanelPrefab/Info", Selected);
+            Do("Task");
+            Assert.Equal("Mission/coreListExpander/Content/mission1", Selected);
         }
 
         // On the strategy map base 1 (the enemy's fort) opens the selector with battle (開戦);
@@ -281,6 +295,19 @@ namespace Game.Tests
             Assert.Equal(1, u.barrack);
             Assert.Equal(string.Empty, u.equip[0].name);
             Assert.Equal(0, sword.equips);
+        }
+
+        // The keys act on the front-line list once Barrack's first-visit help is closed by Cancel:
+        // Down moves from the first tile to the one below it (rows of seven), Submit opens that
+        // unit's title screen.
+        [Fact]
+        public void KeysActOnTheBarrackListAfterItsHelpCloses()
+        {
+            Do("click Barrack", "Cancel", "Down");
+            Assert.Equal("Barrack/Unitlist/ListPanel/Content/Unit7", Selected);
+            UnitData u = GameObject.Find("Unitlist/ListPanel/Content/Unit7").GetComponent<SingleUnitBlockHandler>().data;
+            Do("Submit");
+            Assert.Equal(u.unique, Shown("MedallionSet/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption1"));
         }
 
         // A unit hired by research (row 0, ブレイダー37) joins as the game joins one: the free

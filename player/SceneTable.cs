@@ -25,8 +25,9 @@ namespace Player
             { "RootManagerEnd", s => s.Root<RootManager>("RootManager", r => r.mode = 2) },
             // node scene type "SplashScene": the picture holds, then the node ends (RootManagerEnd)
             { "SplashScene", s => { s.Root<SplashSceneControl>("Splash", c => SceneBuilder.Set(c, "m_startTitle", "RootManagerEnd")); s.Modal(); } },
-            // node scene type "MovieScene": the movie plays, then the node ends
-            { "MovieScene", s => { s.Root<moviePlayControl>("Movie"); s.Modal(); } },
+            // node scene type "MovieScene": the movie plays, then the node ends; a click on the
+            // picture ends it sooner
+            { "MovieScene", s => { moviePlayControl m = s.Root<moviePlayControl>("Movie"); Click(SceneBuilder.Child<Button>(m, "RawImage"), m, "OnPointerClick"); s.Modal(); } },
             { "TitleMenu", TitleMenu },
             { "MainScene", MainScene },
             // added to MainScene by its CoreModalControl

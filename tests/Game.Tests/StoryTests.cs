@@ -115,8 +115,9 @@ namespace Game.Tests
 
         // Six chapters (m01, won by the win skip) lead from the sixth chapter end (node 25) to the
         // scenario H_uw02h (node 39). Praying there takes the law route with 20 law, and its start
-        // sets the story position 41, so the final checks pass to the ending movie (node 45) and
-        // the title. From the chapter's autosave, hurrying on instead ends in the bad end (node 31).
+        // sets the story position 41, so the final checks pass to the ending movie (node 45); a click
+        // on it goes on to the title (the logo, node 1, then node 2). From the chapter's autosave,
+        // hurrying on instead ends in the bad end (node 31).
         [Fact]
         public void FinalChapterEndsInTheEndingMovieOrTheBadEnd()
         {
@@ -131,6 +132,8 @@ namespace Game.Tests
             AssertAt("avgViews", 39);
             Do("click Select0", "Submit", "Submit");
             AssertAt("MovieScene", 45);
+            Do("click RawImage");
+            AssertAt("SplashScene", 1);
             Do("wait 20");
             AssertAt("TitleMenu", 2);
 

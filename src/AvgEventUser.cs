@@ -1356,8 +1356,8 @@ public class AvgEventUser : coreEventClassBase
         int num3 = 0;
         index = Array.IndexOf<string>(CHARNAME, m_option[0]);
         index = (index == -1) ? 0x13 : index;
-        // This reads _systemData.Flags, not _userData.Flags, which setAffinity writes.
-        num3 = CalacComparison(m_option[1], _systemData.Flags[index], dest);
+        // This reads _userData.Flags, which setAffinity writes.
+        num3 = CalacComparison(m_option[1], _userData.Flags[index], dest);
         return (num3 == -1) ? -1 : 0;
     }
 
@@ -1516,7 +1516,7 @@ public class AvgEventUser : coreEventClassBase
     public int checkSystemScenarioLog()
     {
         coreEventClassBase.EventType type = this.m_type;
-        return ((type == 0) && !this._avgDataUser.CheckSceneLog(this.m_option[0])) ? 0 : -1;
+        return ((type == 0) && this._systemData.avgDataControl.GetSceneLogCheck(this.m_option[0])) ? 0 : -1;
     }
 
     public int decheckSystemScenarioLog()

@@ -276,6 +276,7 @@ namespace BattleSystem
 								if (battleDivision [b].CheckAlive(u) == true ||
 									(battleDivision [b].CheckUnit(u) && battleDivision [b].unit [u].hp.max > 0 && battleDivision [b].unit [u].battle.Resuscitation > 0) 
 								){
+									bool alive = battleDivision [b].CheckAlive (u);
 									//巨大体躯(P015)と巨神体躯(P016)は戦術ユニットで固定する
 									battleDivision [b].unit [u].battle.BattleDamages = HugeStature (battleDivision [b].unit [u].battle.BattleDamages, battleDivision [b].unit [u]);
 									Debug.Log("["+b +"."+u+"]【" + battleDivision [b].unit[u].unique + "】巨大体躯＆巨神体躯：" + battleDivision [b].unit [u].battle.BattleDamages);
@@ -296,9 +297,9 @@ namespace BattleSystem
 									Debug.Log("["+b +"."+u+"]【" + battleDivision [b].unit[u].unique + "】HP減算値：" + battleDivision [b].unit [u].battle.BattleDamages);
 									// resultNow[3] counts deaths on side 0 and resultNow[2] counts
 									// deaths on side 1.
-									if (battleDivision [b].unit [u].DEATH && b == 0)
+									if (alive && battleDivision [b].unit [u].DEATH && b == 0)
 										GameDatas.Instance.userData.forceData.resultNow [3]++;
-									if (battleDivision [b].unit [u].DEATH && b == 1)
+									if (alive && battleDivision [b].unit [u].DEATH && b == 1)
 										GameDatas.Instance.userData.forceData.resultNow [2]++;
 								}
 							}

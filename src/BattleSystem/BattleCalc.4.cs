@@ -868,7 +868,6 @@ namespace BattleSystem
 		private void SetRefreshAttack()
 		{
 			var t = TagDefensAll();
-			t.AddRange(TagDefensAll());
 			tags.Clear();
 			if(t.Count > 0){
 				tags.AddRange(t);

@@ -270,8 +270,8 @@ namespace BattleSystem
 
             atk.effectA = effA;
             atk.effectD = effD;
-            atk.soundA = (string.IsNullOrEmpty(sndA)) ? sndA : EffectSound.SetEffectSound(effA);
-            atk.soundD = (string.IsNullOrEmpty(sndD)) ? sndA : EffectSound.SetEffectSound(effA);
+            atk.soundA = (string.IsNullOrEmpty(sndA)) ? EffectSound.SetEffectSound(effA) : sndA;
+            atk.soundD = (string.IsNullOrEmpty(sndD)) ? EffectSound.SetEffectSound(effD) : sndD;
             atk.panelAtt = (pAtt != null) ? pAtt : new List<string>();
             atk.panelDef = (pDef != null) ? pDef : new List<string>();
             atk.panelEnv = (pEnv != null) ? pEnv : new List<string>();

@@ -633,6 +633,7 @@ namespace BattleSystem
 			_options.Add( string.Format( "damage={0}" , this.damage ) );
 			_options.Add( string.Format( "resultText={0}" , this.resultText ) );
 			_options.Add( string.Format( "resultLog={0}" , string.Join( "/" , resultLog.ToArray() ) ) );
+			if( !string.IsNullOrEmpty( basesResult ) ) _options.Add( string.Format( "basesResult={0}" , this.basesResult ) );
 			
 			return Save( _options.ToArray() );
 		}

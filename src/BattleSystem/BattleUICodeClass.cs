@@ -202,7 +202,8 @@ namespace BattleSystem
 				// Each cell is written as "name;value".
 				temp.Add( name[ i ] + ";" + value[ i ] );
 			}
-			_options.Add( string.Format( "cell={0}" , string.Join( "/" , temp.ToArray() ) ) );
+			if( temp.Count > 0 )
+				_options.Add( string.Format( "cell={0}" , string.Join( "/" , temp.ToArray() ) ) );
 			
 			return Save( _options.ToArray() );
 		}

@@ -148,9 +148,8 @@ namespace BattleSystem
 		/// <param name="id">Identifier.</param>
 		public void Play(int id)
 		{
-			// Plays the effect by its dropdown position; after a name sort that is not the
-			// effect's original index.
-			model.GetComponent<UnitControl>().PlayEffect (1, id, null, new int[]{8});
+			// Maps the dropdown position to the effect's original index before playing.
+			model.GetComponent<UnitControl>().PlayEffect (1, px[id].index, null, new int[]{8});
 		}
 		
 		/// <summary>

@@ -225,8 +225,8 @@ namespace BattleSystem
 		//減衰
 		private IEnumerator SubDrawGauge(int d, int p, List<int> co,int v,int f1)
 		{
-			// Runs only with no stocks and no steps, then just drains to the remainder.
-			if (p == 0 && co.Count == 0) { //全体減少（ラストに増殖のない減少だけの場合）
+			// Runs only with no steps, then just drains to the remainder.
+			if (co.Count == 0) { //全体減少（ラストに増殖のない減少だけの場合）
 				float wt = ((float)v > 100) ? 1f : (float)v / 100f;
 				if (d == 0) {
 					DOTween.To (() => ForceP, n => ForceP = n, f1, BV.SetMove (wt > 1f ? 1f : wt)).SetEase (Ease.OutExpo);
@@ -238,8 +238,8 @@ namespace BattleSystem
 				yield return new WaitForSeconds (BV.SetWait(1f));
 			}
 
-			// A loss whose final remainder is 0 drops one stock before the steps begin.
-			if (f1 == 0 && p > 0) { //内包ゲージだけ増殖のないゲージ減少の場合
+			// A loss with steps whose final remainder is 0 drops one stock before the steps begin.
+			if (f1 == 0 && p > 0 && co.Count > 0) { //内包ゲージだけ増殖のないゲージ減少の場合
 				p--;
 				force [d].text = p.ToString();
 			}

@@ -49,9 +49,9 @@ namespace BattleSystem
 		public bool CreateIcon( int d, Sprite sprite, string value )
 		{
 			Debug.Log("現在の効果数(勢力：" + d + ") = " + icon[d].skillIcon.Count + " アイコン名："+sprite.name+" 内容："+value );
-			// At twelve icons the oldest (index 0) is removed first, keeping each side at most
-			// twelve.
-			if( icon[d].skillIcon.Count == 12 )		// すでに12個あれば
+			// At twelve icons the oldest (index 0) is removed first, unless this sprite is already
+			// shown, keeping each side at most twelve.
+			if( icon[d].skillIcon.Count == 12 && icon[d].skillIcon.FindIndex(a => a.GetComponent<UnityEngine.UI.Image>().sprite == sprite) == -1 )		// すでに12個あれば
 			{
 				Debug.Log("###古い効果表示を消去###");
 				Delete( d, icon[d].skillIcon, 0 );
@@ -105,12 +105,12 @@ namespace BattleSystem
 			Debug.Log("###効果全消去###");
 			for( int i = 0; i < icon.Length; i++ )
 			{
-				// Death is called but the lists are not emptied, so counts and indices still
-				// include those objects.
+				// Death is called on each icon and then the list is emptied.
 				for( int j = 0; j < icon[i].skillIcon.Count; j++ )
 				{
 					icon[i].skillIcon[j].GetComponent<FieldIconControl>().Death();
 				}
+				icon[i].skillIcon.Clear();
 			}
 		}
 		/// <summary>

@@ -205,6 +205,8 @@ namespace BattleSystem
 			if (dv.divs [m] == -1) {return;}
 			//ユニットデータを取得
 			var ud = dv.unit [m];
+			if (skill >= ud.tactics.Count) {OnExit ();
+				return;}
 			//ユニット戦術戦術リストにあって、ユニットレベル以下のレベルの戦術を探す
 			DataSet.TacticsDataSet tds = GameDatas.Instance.userData.tacticsDatas.Find (a => a.id == ud.tactics [skill].id && a.level <= ud.level);
 			icon.GetComponent<Image> ().sprite = Resources.Load<Sprite> (ud.image1[4]);

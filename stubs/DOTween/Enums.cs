@@ -25,6 +25,7 @@ namespace DG.Tweening
 
     public enum RotateMode
     {
-        Fast
+        Fast,
+        FastBeyond360
     }
 }

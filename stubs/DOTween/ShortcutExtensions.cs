@@ -37,7 +37,8 @@ namespace DG.Tweening
         {
             ValueTweener<Vector3> t = new ValueTweener<Vector3>(target, () => target.eulerAngles,
                 v => target.eulerAngles = v, endValue, duration, Values.Lerp, Values.Add);
-            t.adjustEnd = Values.ShortestAngles;
+            // FastBeyond360 turns the whole way to the end value, Fast the shortest way
+            if (mode == RotateMode.Fast) t.adjustEnd = Values.ShortestAngles;
             return t;
         }
 

@@ -68,12 +68,13 @@ namespace BattleSystem
 		}
 
 		/// <summary>
-		/// DOKill(true) completes the transform's running tweens before the new loops start, so
-		/// repeated calls never stack breathing loops.
+		/// DOKill(true) completes the transform's and the renderer's running tweens before the new
+		/// loops start, so repeated calls never stack breathing loops or ailment tints.
 		/// </summary>
 		public void Idle()
 		{
 			base.transform.DOKill(true);
+			base.GetComponent<SpriteRenderer>().DOKill(true);
 			Tweener tweener = base.transform.DOScale(new Vector3(1.01f, 1.02f, 1f), UnityEngine.Random.Range(3f, 3.5f)).SetDelay(UnityEngine.Random.Range(0f, 0.25f)).SetLoops(-1, LoopType.Yoyo);
 			Tweener tweener2 = base.transform.DOMoveY(0.001f, UnityEngine.Random.Range(4f, 4.5f)).SetDelay(UnityEngine.Random.Range(0f, 0.25f)).SetRelative().SetLoops(-1, LoopType.Yoyo);
 			// This reapplies the tint for each ailment whose counter in ailment is above zero.
@@ -112,8 +113,7 @@ namespace BattleSystem
 			if (!(duration <= BV.miniWait))
 			{
 				// Runs only when the duration from BV.SetMove is above BV.miniWait. Otherwise
-				// isShake stays true and no tween ever calls EndColor to clear it, so StopAilment
-				// and PlayAilment wait until some later motion resets it.
+				// no tween calls EndColor, so isShake is cleared at once.
 				base.transform.DOShakePosition(duration, vector2, 60, 60f, false, true).SetEase(Ease.Linear).OnComplete(delegate
 				{
 					EndColor();
@@ -121,6 +121,10 @@ namespace BattleSystem
 				// The dark red tint loops forever. It stops only when the shake's OnComplete calls
 				// EndColor, which kills every tween on the renderer, including any ailment tint.
 				base.GetComponent<SpriteRenderer>().DOColor(new Color(0.5f, 0f, 0f), 0.1f).SetLoops(-1, LoopType.Yoyo);
+			}
+			else
+			{
+				isShake = false;
 			}
 		}
 
@@ -172,6 +176,10 @@ namespace BattleSystem
 					EndColor();
 				});
 			}
+			else
+			{
+				isShake = false;
+			}
 		}
 
 		public void ParryingMotion()
@@ -189,6 +197,10 @@ namespace BattleSystem
 				{
 					EndColor();
 				});
+			}
+			else
+			{
+				isShake = false;
 			}
 		}
 
@@ -355,8 +367,8 @@ namespace BattleSystem
         }
 
 		/// <summary>
-		/// This destroys every ailment particle and resets the material and color. It does not
-		/// clear isAilment, so SetParticle will skip those indices afterwards.
+		/// This destroys every ailment particle and resets the material and color. It also
+		/// clears isAilment, so SetParticle can spawn those particles again.
 		/// </summary>
 		public void EndAilment()
 		{
@@ -369,6 +381,7 @@ namespace BattleSystem
 					UnityEngine.Object.Destroy(gameObject);
 				}
 			}
+			Array.Clear(isAilment, 0, isAilment.Length);
 			ChangeMaterial(normal);
 			base.GetComponent<SpriteRenderer>().DOKill(true);
 			base.GetComponent<SpriteRenderer>().color = normalColor;

@@ -417,6 +417,7 @@ public abstract class ComponentsBase : MonoBehaviour
         else
         {
             // A single item has no neighbours, so both ends go straight to up and down.
+            if (sel[0] == null) return;
             Navigation x = sel[0].navigation;
             x.selectOnUp = up;
             x.selectOnDown = down;
@@ -493,6 +494,7 @@ public abstract class ComponentsBase : MonoBehaviour
         }
         else
         {
+            if (sel[0] == null) return;
             Navigation x = sel[0].navigation;
             x.selectOnLeft = up;
             x.selectOnRight = down;

@@ -35,7 +35,7 @@ namespace Conditions
                 case "E12-06":
                     {
                         Debug.Log("魔界兵法大全");
-                        UseGetHP(1200, id, cnt);
+                        UseGetExp(1200, id, cnt);
                     }
                     break;
                 case "E12-07":

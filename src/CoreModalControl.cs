@@ -460,7 +460,7 @@ public class CoreModalControl : MonoBehaviour {
 				} else if (Input.GetButtonDown ("Cancel") && !Input.GetMouseButton(0) && !Input.GetMouseButton(1) && !Input.GetMouseButton(2)
 					&& !(EventSystem.current.currentSelectedGameObject != null && EventSystem.current.currentSelectedGameObject.GetComponent<UnityEngine.UI.InputField>() != null)) {	// Cancel == Esc
 					callRightClick ();
-				} else if ((Input.GetMouseButtonDown (0) || IsTouch) && !Input.GetMouseButton(1) && !Input.GetMouseButton(2)) {
+				} else if ((Input.GetMouseButtonDown (0) || (IsTouch && Input.GetTouch(0).phase == TouchPhase.Began)) && !Input.GetMouseButton(1) && !Input.GetMouseButton(2)) {
 					SetTouch ();
 					callClick ();
 				} else {

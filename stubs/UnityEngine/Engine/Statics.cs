@@ -138,8 +138,19 @@ namespace UnityEngine
 
         public static bool anyKeyDown { get { return Line != null; } }
 
-        // no touch screen
+        // no touch screen, so no touch index is valid
         public static int touchCount { get { return 0; } }
+        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
+    }
+
+    public struct Touch
+    {
+        public TouchPhase phase { get; private set; }
+    }
+
+    public enum TouchPhase
+    {
+        Began
     }
 
     public enum KeyCode

@@ -30,6 +30,9 @@ namespace CoreSystem
         /// under the pointer. Example: press at (300,200) on an item at (280,190) gives (20,10).
         /// </summary>
         private Vector2 m_pointer;              //	ポインタの位置
+
+        // True only between a begin drag that was accepted and its end drag.
+        private bool m_dragging = false;
        
         /// <summary>
         /// ドラッグ移動
@@ -294,6 +297,8 @@ namespace CoreSystem
                 this.transform.SetSiblingIndex(99);
             }
 
+            m_dragging = true;
+
                   coreButtonEventData m_CoreButtonEventData =
                   new coreButtonEventData(this.gameObject, null, eventData, -1);
 
@@ -308,7 +313,7 @@ namespace CoreSystem
         /// <param name="eventData">PointerEventData</param>
         public void OnEndDrag(PointerEventData eventData)
         {
-            if (!enableDrag)
+            if (!enableDrag && !m_dragging)
             {
                 return;
             }
@@ -318,6 +323,12 @@ namespace CoreSystem
             {
                 return;
             }
+
+            if (!m_dragging)
+            {
+                return;
+            }
+            m_dragging = false;
 
             coreButtonEventData m_CoreButtonEventData =
       new coreButtonEventData(this.gameObject, eventData.pointerCurrentRaycast.gameObject, eventData, -1);
@@ -822,10 +833,11 @@ new coreButtonEventData(this.gameObject, null, eventData, ButtonIndex);
             }
 
             // Here the expander's own IsActive is checked, not that of its ButtonTarget as in
-            // OnBeginDrag.
-            if (!m_ButtonTarget.IsActive() ||
+            // OnBeginDrag. A live drag always ends.
+            if (coreExpanderEventBase.selectTarget == null &&
+                (!m_ButtonTarget.IsActive() ||
                 !m_ButtonTarget.ButtonTarget.IsInteractable() ||
-                !enableDrag)
+                !enableDrag))
             {
                 return;
             }
@@ -870,9 +882,8 @@ new coreButtonEventData(this.gameObject, null, eventData, ButtonIndex);
 
             }
 
-            // Restores raycasts on this object's CanvasGroup; OnBeginDrag disabled them on
-            // m_dragTarget's.
-            GetComponent<CanvasGroup>().blocksRaycasts = true;
+            // Restores raycasts on m_dragTarget's CanvasGroup, which OnBeginDrag disabled.
+            m_dragTarget.GetComponent<CanvasGroup>().blocksRaycasts = true;
             if (EventSystem.current != null)
             {
                 EventSystem.current.SetSelectedGameObject(null);
@@ -955,15 +966,15 @@ new coreButtonEventData(this.gameObject, null, eventData, ButtonIndex);
 
                 }
 
-                // Keeps the position within a fixed 1280 by 720 range in world units. Example:
+                // Keeps the position within the screen size. Example: on a 1280 wide screen,
                 // pointer at x=1300 places the item at 1280.
                 if (x < 0) x = 0f;
-                if (x > 1280 - 0) x = 1280 - 0;
+                if (x > Screen.width) x = Screen.width;
                 if (y < 0) y = 0f;
-                if (y > 720 - 0) y = 720 - 0;
+                if (y > Screen.height) y = Screen.height;
 
                 //移動した対象の位置を反映させる
-                Vector3 pos = new Vector2(x, y);
+                Vector3 pos = new Vector3(x, y, m_dragTarget.transform.position.z);
                 m_dragTarget.transform.position = pos;
 
                 // Object under the pointer; null when nothing is hit, since this item's raycasts

@@ -98,7 +98,8 @@ namespace CoreSystem
 			// Slot 0 never restores, and the lookup needs the name to have been registered through
 			// AddSelect.
 			if (_staticCount > 0 && !string.IsNullOrEmpty (_backendSelects [_staticCount])) {
-				Selectable b = _selectLists [_backendSelects [_staticCount]];
+				Selectable b;
+				_selectLists.TryGetValue (_backendSelects [_staticCount], out b);
 				if (b != null) {
 					return b;
 				} else {

@@ -171,8 +171,8 @@ namespace CoreSystem
 
 			Toggle[] tgl = tg.GetComponentsInChildren<Toggle>();
 			Debug.Log ("SetToggleGroup("+tg.name+").get= "+tgl.Length);
-			// An index past the end leaves every toggle off.
-			if (tgl.Length > 0 && nm < tgl.Length) {
+			// An index out of range (past the end, or -1 from GetToggle) leaves every toggle off.
+			if (tgl.Length > 0 && nm >= 0 && nm < tgl.Length) {
 				tgl [nm].isOn=true;
 			}
 		}

@@ -255,7 +255,7 @@ namespace DataSet {
         // 主に、「データセット」を「セーブデータから復元する際」等に使用します。
         public void Set(DivisionDataSet dat) {
             // The values are read through the properties, so the copy receives clamped, non-null
-            // values. The lists are read from the raw fields, which must not be null.
+            // values. The lists are read through the properties too, so a missing list is recreated.
             this._index = dat.index;
             this._id = dat.id;
             this._name = dat.name;
@@ -272,12 +272,12 @@ namespace DataSet {
             this._force = dat.force;
             this._progress = dat.progress;
             this._divs = new List<DiviData>();
-			foreach (var model in dat._divs) {
+			foreach (var model in dat.divs) {
 				this._divs.Add((DiviData)model.Clone());
 			}
             this._script = dat.script;
             // The strings are shared between the lists, but each instance gets its own list.
-            this._image1 = new List<string>(dat._image1);
+            this._image1 = new List<string>(dat.image1);
         }
         // 自身のインスタンスの複製を生成して返します。
         public object Clone() {
@@ -285,10 +285,10 @@ namespace DataSet {
             // clone does not share them, and _divs elements are deep-cloned.
             DivisionDataSet thisDataSet = (DivisionDataSet)this.MemberwiseClone();
             thisDataSet._divs = new List<DiviData>();
-			foreach (var model in _divs) {
+			foreach (var model in divs) {
 				thisDataSet._divs.Add((DiviData)model.Clone());
             }
-            thisDataSet._image1 = new List<string>(_image1);
+            thisDataSet._image1 = new List<string>(image1);
             return thisDataSet;
         }
     }

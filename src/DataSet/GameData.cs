@@ -28,8 +28,8 @@ namespace DataSet{
             _phase           = new PhaseData();
             _chapter         = HDDataSetDef.MINCHAPTER;
             _title           = HDDataSetDef.NULL;
-            // missionData stays null until SetMissionDataSet runs; CheckTurnOverFlow and Clone
-            // both read it without a null check.
+            // missionData stays null until SetMissionDataSet runs; CheckTurnOverFlow reads it
+            // without a null check.
             _missionData     = null;
             _stage           = HDDataSetDef.NONINDEX;
             _mission         = HDDataSetDef.NULL;
@@ -243,11 +243,11 @@ namespace DataSet{
             }
             public object Clone()
             {
-                // MemberwiseClone copies the wall reference as well; only battling and result get
-                // new arrays.
+                // MemberwiseClone copies the scalars; battling, result and wall get new arrays.
                 BattleSettingData cloneData = (BattleSettingData)this.MemberwiseClone();
                 cloneData.battling         = (int[])battling.Clone();
                 cloneData.result           = (int[])result.Clone();
+                cloneData.wall             = (int[])wall.Clone();
                 return cloneData;
             }
         }
@@ -289,14 +289,14 @@ namespace DataSet{
             _atheist         = dat.atheist;
             _turn            = dat.turn;
             _missions        = dat.missions;
-            // startTime, weekTime, phase and missionData must all be non-null in the source; a new
-            // GameData has a null missionData, so copying it throws here.
+            // startTime, weekTime, phase must all be non-null in the source; a null missionData
+            // is copied as null.
             _startTime       = (WeekTime)dat._startTime.Clone();
             _weekTime        = (WeekTime)dat._weekTime.Clone();
             _phase           = (PhaseData)dat._phase.Clone();
             _chapter         = dat.chapter;
             _title           = dat.title;
-            _missionData     = (MissionDataSet)dat._missionData.Clone();
+            _missionData     = dat._missionData == null ? null : (MissionDataSet)dat._missionData.Clone();
             _stage           = dat.stage;
             _mission         = dat.mission;
             _advance         = dat.advance;
@@ -337,18 +337,22 @@ namespace DataSet{
         /// </summary>
         public object Clone()
         {
-            // MemberwiseClone shares every list not replaced below, including scriptEvents, the
-            // final view lists, the reward list and battleSettingData.
+            // MemberwiseClone shares every list not replaced below.
             GameData cloneData  = (GameData)this.MemberwiseClone();
             cloneData._bonus          = new List<bool>(_bonus);
             cloneData._startTime      = (WeekTime)_startTime.Clone();
             cloneData._weekTime       = (WeekTime)_weekTime.Clone();
             cloneData._phase          = (PhaseData)_phase.Clone();
-            cloneData._missionData    = (MissionDataSet)_missionData.Clone();
+            cloneData._missionData    = _missionData == null ? null : (MissionDataSet)_missionData.Clone();
             cloneData._invasion       = new List<int>(_invasion);
             cloneData._bgm            = new List<string>(_bgm);
             cloneData._message        = new List<string>(_message);
             cloneData._mapViewPosision= (float[])_mapViewPosision.Clone();
+            cloneData._scriptEvents   = _scriptEvents == null ? null : new List<bool>(_scriptEvents);
+            cloneData._finalViewList  = _finalViewList == null ? null : new List<string>(_finalViewList);
+            cloneData._finalItemList  = _finalItemList == null ? null : new List<string>(_finalItemList);
+            cloneData._finalRewardList= _finalRewardList == null ? null : new List<int>(_finalRewardList);
+            cloneData._battleSettingData = _battleSettingData == null ? null : _battleSettingData.Select(b => (BattleSettingData)b.Clone()).ToList();
 
             return cloneData;
         }

@@ -99,6 +99,7 @@ namespace DataSet
                     wkEPCount++;
                 }
             }
+            if (wkEPCount == 0) { return HDDataSetDef.NULL; }
             /// 自分のトレハンと敵全体のトレハンの差を代入
             wkTrahn = div.battle.CalcR003;
             Debug.Log("トレハン=" + div.battle.CalcR003);

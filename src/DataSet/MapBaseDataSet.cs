@@ -246,6 +246,10 @@ namespace DataSet
             this._condition = d._condition;
             // The arrays are cloned, so corps and material are not shared with d.
             this._corps = (int[])d.corps.Clone();
+            this._exp = d._exp;
+            this._cure = d._cure;
+            this._force = d._force;
+            this.type = d.type;
             this._dominion = d._dominion;
             this._geograph = d._geograph;
             this._structure = d._structure;

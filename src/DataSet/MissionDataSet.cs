@@ -435,8 +435,7 @@ namespace DataSet
 			// Reading through getters copies clamped, non-null values; for example a source
 			// _chapter above MAXCHAPTER arrives here as MAXCHAPTER.
 			this._id			= dat.id;
-			// _ident is never copied here, so instances built by the copy constructor keep a null
-			// ident.
+			this._ident			= dat._ident;
 			this._name			= dat.name;
 			this._type			= dat.type;
 			this._chapter		= dat.chapter;
@@ -462,8 +461,8 @@ namespace DataSet
 			this._battleReward  = dat.battleReward;
 			// Also reads the raw field: a null source reward throws instead of being recreated.
 			this._reward        = (RewardData)dat._reward.Clone();
-			// The three condition strings are copied raw and may stay null; _conditions is never
-			// copied and stays zero.
+			// The three condition strings are copied raw and may stay null.
+			this._conditions	= dat._conditions;
 			this._winConditions	= dat._winConditions;
 			this._loseConditions= dat._loseConditions;
 			this._spConditions	= dat._spConditions;
@@ -473,7 +472,7 @@ namespace DataSet
 		//クローン関数
 		public System.Object Clone()
 		{
-			// MemberwiseClone copies _ident and _conditions too, unlike Set; only the list and
+			// MemberwiseClone copies _ident and _conditions too; only the list and
 			// reward get their own copies.
 			MissionDataSet temp = (MissionDataSet)this.MemberwiseClone();
 			// Throws if _character is null, since the getter's repair is bypassed.

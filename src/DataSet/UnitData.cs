@@ -1269,7 +1269,7 @@ namespace DataSet
 				t._tactics.Add((TacticsData)item.Clone());
 			}
 			t._skills = (SkillDataControl)_skills.Clone();
-			t._battle = (UnitDataBattle)_battle.Clone();
+			t._battle = (UnitDataBattle)(_battle != null ? _battle.Clone() : new UnitDataBattle());
 			t._strength = (AbilityBase)_strength.Clone();
 			t._strengthMagnitude = (AbilityBase)_strengthMagnitude.Clone();
 
@@ -2784,6 +2784,7 @@ namespace DataSet
 
 				title[idx].index = HDDataSetDef.NONINDEX;
 				title[idx].name = HDDataSetDef.NULL;
+				if (t_Sub != null)
 				foreach (SkillData sd in t_Sub.status)
 				{
 					skills.DelSkill(sd.id, new int[] {

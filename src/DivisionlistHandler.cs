@@ -111,8 +111,8 @@ public class DivisionlistHandler
 	//
 	public GameObject GetGroup(int n)
 	{
-		// Only indices 0 to 5 return their own group; any other index returns group 0.
-		if (0 <= n && n < 6)
+		// Only indices 0 to 9 return their own group; any other index returns group 0.
+		if (0 <= n && n < 10)
 		{
 			return _Group[n];
 		}

@@ -83,9 +83,9 @@ public class EquiplistInfoHandler : ComponentsBase, ICallUpdareDraw{
 				(s1.max < 0 ? 0 : s1.max)
 			);
 		}
-		// Runs after the rarity branch, so the line is visible exactly when a material cost
-		// exists, whatever the rarity.
-		_res.SetActive(u.cost[0] != -1);
+		// Runs after the rarity branch, so the line is visible when a material cost exists,
+		// whatever the rarity; otherwise the rarity branch decides.
+		if(u.cost[0] != -1) _res.SetActive(true);
 
 		_skill.text = string.Empty;
 		// Only the first two attach slots are read; slots with a null skill id are skipped, one

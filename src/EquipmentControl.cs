@@ -296,7 +296,7 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
 			int ix = _EquiplistHandler.selectIndex;
 			// Two slots of the same type: fill the first empty one, and do nothing when both are
 			// in use.
-			if (ud.equip[0].equipID == ud.equip[1].equipID)
+			if (ud.equip[0].equipID == ud.equip[1].equipID && ud.equip[0].equipID == _userData.itemDatas[ix].equipType.id)
 			{
 				if (ud.equip[0].name==string.Empty)
 				{

@@ -128,13 +128,17 @@ public class ExtraBgmControl : ControlBase
     /// </summary>
     public void BgmPlay()
     {
-        if (played == 2)
+        if (played == 2 && playTracks == tracks)
         {
             SoundManager5.Instance.PlayPauseBgm(_TrackSlider.value);
             played = 1;
         }
         else
         {
+            if (played == 2)
+            {
+                BgmStop();
+            }
             SoundManager5.Instance.PlayBgm("bgm/" + _datas.trakData[tracks].track, _TrackSlider.value);
             played = 1;
         }

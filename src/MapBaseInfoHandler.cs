@@ -207,6 +207,8 @@ public class MapBaseInfoHandler : ComponentsBase
         // alpha 0 over 1 second and repeats forever (-1 loops).
         if (view.IsDominionPlayerToEnamy() && this._Attack.gameObject.activeSelf)
         {
+            DG.Tweening.ShortcutExtensions.DOKill(this._Attack);
+            this._Attack.alpha = 1.0f;
             DG.Tweening.TweenSettingsExtensions.SetLoops(
                 DG.Tweening.TweenSettingsExtensions.SetEase(
                 DG.Tweening.ShortcutExtensions46.DOFade(this._Attack, 0.0f, 1.0f),

@@ -159,8 +159,8 @@ public class MedallionControl : ControlBaseT<MedallionView>,IShowInfo {
         //基本ではそのままの値を帰す
         for(int i = 0; i < 2;i++)
         {
-            // Undoes preview changes from UpdateSkillSet. After a commit _backupTitleIndex is not
-            // refreshed, so the committed titles are overwritten with the earlier ones.
+            // Undoes preview changes from UpdateSkillSet, back to the titles held at opening or
+            // left by a rank reset.
             if (_backupTitleIndex[i] != -1)
             {
                 _selectUnit.SetSkillTitleSkill(i, _backupTitleIndex[i], _userData.titelData[_backupTitleIndex[i]]);
@@ -501,6 +501,8 @@ public class MedallionControl : ControlBaseT<MedallionView>,IShowInfo {
     void OnRankResetExec(object o)
     {
         _selectUnit.SetUnitRankReset();
+        _backupTitleIndex[0] = _selectUnit.title[0].index;
+        _backupTitleIndex[1] = _selectUnit.title[1].index;
         CoreModalControl.Instance.CallUpdateDrawEvent();
         _UnitInfoHandler.DrawData(_selectUnit,null);
 

@@ -192,6 +192,13 @@ namespace Game.Tests
             Assert.Equal("覇者", u.title[0].name);
             Assert.Equal("覇者", Shown("Barrack/InfoUnitPrefab/InfoImage/Panelname/uiWindowCaption01/Text_Caption0"));
             Assert.Equal(0, User.forceData.medals[14]);
+
+            // At the top rank grade the rank button resets the rank and the titles; closing the
+            // title screen afterwards keeps them reset.
+            u.rank = 2;
+            Do("click Unitlist/ListPanel/Content/Unit0", "click MedallionSet/Stage/MedallionList/namechenge/exButton", "click yesButton",
+                "click MedallionSet/Stage/CloseButton");
+            Assert.NotEqual("覇者", u.title[0].name);
         }
 
         // The clear screen adds each resource's reward (the mission's plus the held bases'

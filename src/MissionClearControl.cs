@@ -417,10 +417,10 @@ public class MissionClearControl : ControlBaseT<MissionClearView>
 			image.transform.FindChild ("valueText").GetComponent<Text> ().text = g.Value == 1 ? string.Empty : "x" + g.Value.ToString ();
 			image.SetActive (true);
 			getItems.Add (image);
-			// max of -1 marks an item never obtained: the first grant sets it to 1 whatever the
+			// max of -1 marks an item never obtained: the first grant sets it to the granted
 			// count, and unlocks its rarity rank.
 			if (item.max == -1) {
-				item.max = 1;
+				item.max = g.Value;
 				ItemDrop.OpenRankItems (item.rare);
 			} else {
 				item.max += g.Value;

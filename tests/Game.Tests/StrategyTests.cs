@@ -205,6 +205,7 @@ namespace Game.Tests
         // material times the turn rate) and shows it; the map's win skip reaches it (node 22). A
         // new game's gold (resource 3) has the limit a load gives it, so 990 passes 1000. A
         // click closes it and the graph goes on (nodes 23-25) to the intermission of the next phase.
+        // An item never held before (the incense, as its clear() leaves it) is held as many as shown.
         [Fact]
         public void MissionClearAddsTheRewardsAndGoesOnToTheNextPhase()
         {
@@ -212,8 +213,11 @@ namespace Game.Tests
             int[] funds = { 0, 100, 200, 990 };
             for (int i = 0; i < 4; i++) User.forceData.resource[i].now = funds[i];
             string turn = Shown("StatusBar/uiInfo/turn/Text");
+            ItemDataSet incense = User.itemDatas.Find(a => a.name == "暗月の治癒香木");
+            incense.clear();
             Do("click MenuPanelPrefab/WinSkip", "click yesButton");
             At("MissionClearScene");
+            Assert.Equal("x" + incense.max, Shown("MissionClear/Result/GetItem/GetItemPrefab(Clone)/valueText"));
             int[] reward = Enumerable.Range(0, 4).Select(i => int.Parse(Shown("MissionClear/Result/Reward" + i + "/value"))).ToArray();
             Assert.True(reward[0] > 0, Host.Screen());
             Assert.Equal(reward.Select((r, i) => funds[i] + r), Enumerable.Range(0, 4).Select(Res));

@@ -172,6 +172,9 @@ public class MissionControl : ControlBaseT<MissionView>, ICoreListExpander
 
 	public void OnMissionDone (coreButtonEventData b)
 	{
+		if (missionLists.Count == 0) {
+			return;
+		}
 		CoreSystem.SoundManager5.Instance.PlaySystem( _soundSetClick );
 		// A non-empty string from the check is shown as the error; empty means the mission may
 		// start.
@@ -193,6 +196,9 @@ public class MissionControl : ControlBaseT<MissionView>, ICoreListExpander
 	public void MissionSetting()
 	{
 		float nowTimer = Time.realtimeSinceStartup;
+		if (missionLists.Count == 0) {
+			return;
+		}
 		Debug.Log ("onMissionDoneCallback.ix= " + selectMission);
 		Debug.Log ("onMissionDoneCallback.missionList= " + missionLists [selectMission]);
 		Debug.Log ("MissionSetting.SetFlgStor= " + (Time.realtimeSinceStartup - nowTimer));

@@ -60,9 +60,8 @@ public class MissionInfoHandler : ComponentsBase {
 		}
 		if(d.moved>0){limit.text+="/行動値:"+d.moved;}
 		for(int i = 0;i<4;i++){
-			// Visibility of all four rows depends on resource[0] alone, so a zero first resource
-			// hides the other three even when they are non-zero.
-			if(d.reward.resource[0]>0){
+			// Each row is shown only when its own resource is positive.
+			if(d.reward.resource[i]>0){
 				resource[i].gameObject.SetActive(true);
 				resource[i].value1 = d.reward.resource[i];
 			} else {

@@ -174,7 +174,7 @@ public class OperationHander : ComponentsBase {
 		if(ev == -1) {
 			return;
 		}
-		if(selectUnitView == -1){
+		if(selectUnitView == -1 || _data.unit[selectUnitView] == null){
 			return;
 		}
 		// ev indexes the unit's tactics; -1 or no unit in view leaves the info text empty.

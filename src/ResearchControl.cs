@@ -221,7 +221,7 @@ public class ResearchControl : ControlBaseT<ResearchView> {
 		if (ev.buttonIndex == -1) {
 			return;
 		}
-		if (_researchListHandler.GetData (ev.buttonIndex).IsComp) {
+		if (_researchListHandler.GetData (ev.buttonIndex).IsComp || !_researchListHandler.GetData (ev.buttonIndex).open) {
 			return;
 		}
 

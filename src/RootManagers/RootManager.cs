@@ -496,7 +496,7 @@ namespace RootManagers {
 
 						// A positive result from the scene-type event also skips showing the
 						// scene.
-						if (!eventSkip) {
+						if (!eventSkip && nd.sceneType < m_nodesystemdatas.sceneTypes.Count) {
 							int tmpsceneret = m_sceneEvent.callFunction (m_nodesystemdatas.sceneTypes [nd.sceneType].Events, new object[]{ m_rmsav, nd, coreEventClassBase.EventType.Scene, nd.sceneOption, -1 });
 							if (tmpsceneret > 0) {
 								eventSkip = true;
@@ -658,7 +658,7 @@ namespace RootManagers {
 			}
 		}
 		public static void startRootNode(string m, string s){
-			int r = GetNodeNo(m);
+			int r = (string.IsNullOrEmpty (s) || s == backupFile) ? GetNodeNo(m) : (BinaryLoad.LoadFromBinaryFileZip<NodeEditDataSave> (Application.streamingAssetsPath + "/data/" + s + ".dat") ?? new NodeEditDataSave ()).findNodes (m);
 			Debug.Log ("-------------------->" + r + "/" + s);
 
 			startRootNode (r, s);

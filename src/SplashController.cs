@@ -297,7 +297,7 @@ public class moviePlayControl : ControlBase
         isShow = false;
  
         // Stops the movie before the 0.5 s fade to clear; movie comes from ShowMotion.
-        movie.Stop();
+        if (movie != null) movie.Stop();
         yield return 0;
 
         m_Image.DOFade(0,0.5f).SetEase(Ease.Linear);

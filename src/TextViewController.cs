@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using System.Globalization;
 
 /// <summary>
 /// One page of dialogue: text with ';' as line breaks, a speaker name, an optional sound, and
@@ -270,14 +271,15 @@ public class textViewControl : ComponentsBase , IPointerClickHandler
 
     public void hideTextData()
     {
-        if ( callback != null )
-        {
-            callback.Invoke();
-        }
-        // Cleared after invoking so a later hide does not run the same callback again.
+        UnityAction ac = callback;
+        // Cleared before invoking so a later hide does not run the same callback again.
         callback = null;
         isViewDrawTexts = false;
         gameObject.SetActive(false);
+        if ( ac != null )
+        {
+            ac.Invoke();
+        }
     }
 
     public void OnPointerClick(PointerEventData eventData)
@@ -407,11 +409,11 @@ public class textViewCsvDecoder
         // (100,0) at half size rotated 45 degrees. Fewer than five parts throws.
         string[] sp = s.Split('x');
 
-        p.pos = new Vector3(float.Parse(sp[0]), float.Parse(sp[1]),0);
+        p.pos = new Vector3(float.Parse(sp[0], CultureInfo.InvariantCulture), float.Parse(sp[1], CultureInfo.InvariantCulture),0);
 
-        p.scale = new Vector3(float.Parse(sp[2]), float.Parse(sp[3]),0);
+        p.scale = new Vector3(float.Parse(sp[2], CultureInfo.InvariantCulture), float.Parse(sp[3], CultureInfo.InvariantCulture),0);
 
-        p.rot = float.Parse(sp[4]);
+        p.rot = float.Parse(sp[4], CultureInfo.InvariantCulture);
 
         p.posover = true;
     }

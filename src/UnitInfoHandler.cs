@@ -111,7 +111,7 @@ public class UnitInfoHandler : ComponentsBase, IShowInfo, UnityEngine.EventSyste
 	public void SetIcons(UnitData[] u)
 	{
 		// Always reads six slots, so both u and _Icons need at least six entries. An empty slot
-		// clears its sprite but keeps the earlier DragData.
+		// clears its sprite and its DragData.
 		for ( int i = 0; i < 6; i++ )
 		{
 			Image im = _Icons[ i ].GetComponent< Image >();
@@ -123,6 +123,7 @@ public class UnitInfoHandler : ComponentsBase, IShowInfo, UnityEngine.EventSyste
 			else
 			{
 				im.overrideSprite = null;
+				_Icons[i].GetComponent<coreButtonExpander>().DragData = null;
 			}
 		}
 	}

@@ -40,7 +40,8 @@ public class ViewController : ViewBase
     /// </summary>
     IEnumerator ActionCoroutine()
     {
-        damages = Instantiate(fontPrefab);
+        GameObject damages = Instantiate(fontPrefab);
+        this.damages = damages;
         damages.transform.parent = HUD.transform;
         damages.gameObject.SetActive(false);
 

@@ -75,6 +75,7 @@ public class avgViewImageData
         this.addimage[1] = d.addimage[1];
         this.pivot = new Vector2Serializer(d.pivot);
         this.flip = d.flip;
+        this.efx = d.efx;
         this.moveData = new List<avgViewImageMoveData>();
         this.moveData.AddRange(d.moveData);
     }

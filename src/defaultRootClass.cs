@@ -52,21 +52,22 @@ public class defaultRootClass : RootManagerEvent {
         return 0;
     }
 	/// <summary>
-	/// Needs two options; with only one, reading the second throws. The second option must parse as
+	/// Needs two options; with fewer, nothing is set. The second option must parse as
 	/// a float duration.
 	/// </summary>
 	public int SetMovieStarter() {
-		if(m_option.Length > 0 && m_option[0] != string.Empty && m_option[1] != string.Empty) {
+		if(m_option.Length > 0 && m_option[0] != string.Empty && !string.IsNullOrEmpty(m_option[1])) {
 			moviePlayControl.movieName = m_option[0];
 			moviePlayControl.duration = float.Parse(m_option[1]);
 		}
 		return 0;
 	}
 	/// <summary>
-	/// Needs three options: image, duration and sound. With fewer, the indexing throws.
+	/// Needs two options, image and duration; the third, the sound, may be left out. With fewer,
+	/// nothing is set.
 	/// </summary>
 	public int SetSplashSceneStarter() {
-		if(m_option.Length > 0 && m_option[0] != string.Empty && m_option[1] != string.Empty) {
+		if(m_option.Length > 0 && m_option[0] != string.Empty && !string.IsNullOrEmpty(m_option[1])) {
 			SplashSceneControl.imageFile = m_option[0];
 			SplashSceneControl.duration = float.Parse(m_option[1]);
 			SplashSceneControl.soundFile = m_option[2];

@@ -138,10 +138,12 @@ public class userDataSet {
         defaultScreenSet = defaultScreenSet ?? new DefaultScreenSet();
 
         List<ItemDataSet> idata = BinaryLoad.ReadDataSet<ItemDataSet>();
+        itemDatas = itemDatas ?? new List<ItemDataSet>();
         for (int i = 0; i < idata.Count; i++) {
-            // Overlays the current table onto saved items by index, so the saved list must be at
-            // least as long.
-            itemDatas[i].UpdateSet (idata[i]);
+            // Overlays the current table onto saved items by index; items missing from the save
+            // are taken from the table.
+            if (i < itemDatas.Count) itemDatas[i].UpdateSet (idata[i]);
+            else itemDatas.Add (idata[i]);
         }
         forceData.resource[3].MaxLimit(); //bintype
 

@@ -146,12 +146,16 @@ namespace Game.Tests
 
         // Saved on the main menu, then back at the title with the state changed, "continue" loads the
         // slot: the saved node's screen, the saved state, and isLoaded while the node resumes.
-        // The confirmation's "no" saves nothing.
+        // The confirmation's "no" saves nothing. A save made before the item table's last entry
+        // was added loads with that item taken from the table.
         [Fact]
         public void SaveThenLoadRestoresNodeAndState()
         {
             NewGame();
             Resource = 777;
+            var items = GameDatas.Instance.userData.itemDatas;
+            string newItem = items.Last().name;
+            items.RemoveAt(items.Count - 1);
             Do("click uiInfo_bt_save", "click saveload_1", "click noButton");
             Assert.False(File.Exists(Slot(1)), "no must not save");
             Do("click saveload_1", "click yesButton");
@@ -170,6 +174,7 @@ namespace Game.Tests
             AssertAt("MainScene", 8);
             Assert.Equal(777, Resource);
             Assert.True(Shows("777"), Host.Screen());
+            Assert.Equal(newItem, GameDatas.Instance.userData.itemDatas.Last().name);
         }
 
         // Quick save writes slot 0 after its question, answered by the keyboard (Left from いいえ to

@@ -19,7 +19,7 @@ public class AvgCheckControl : MonoBehaviour {
 
 		for(int i = 0; i < files.Length; i++){
 			string fileName = Path.GetFileNameWithoutExtension(files[i]);
-			GameObject obj = (GameObject)Instantiate(btn);
+			GameObject obj = Instantiate(btn);
 			// Parents the button through transform.parent, which does not keep the prefab's layout
 			// the way SetParent(parent, false) would.
 			obj.transform.parent = GameObject.Find("Canvas/Panel").transform;

@@ -35,7 +35,7 @@ public class BarrackControl : ControlBaseT<BarrackView> {
     /// </summary>
     void Start() {
         if(_userData.gameData.missionData != null) {
-            _RawImage.texture = (Texture)BinaryLoad.LoadResources<Texture2D>(ExValue.GetBackImage(_userData.gameData.missionData.id));
+            _RawImage.texture = BinaryLoad.LoadResources<Texture2D>(ExValue.GetBackImage(_userData.gameData.missionData.id));
         }
 
         _Unitlist.SetSwitchDatas (UnitlistSwitchDatas);

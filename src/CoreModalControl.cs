@@ -144,12 +144,12 @@ public class CoreModalControl : MonoBehaviour {
 
 		// ダイアログプレファブ
 		var dpf = (GameObject)Resources.Load("DefaultDialogPrefab");
-		var dpo = (GameObject)GameObject.Instantiate(dpf);
+		var dpo = GameObject.Instantiate(dpf);
 		dpo.name = "Dialog";
 
 		// ヘルププレファブ
 		var dph = (GameObject)Resources.Load("DefaultHelpPrefab");
-		var dpp = (GameObject)GameObject.Instantiate(dph);
+		var dpp = GameObject.Instantiate(dph);
 		dpp.name = "HelpScene";
 
 		// プロジェクト内全コントローラの検索
@@ -169,7 +169,7 @@ public class CoreModalControl : MonoBehaviour {
 		if (Debug.isDebugBuild) {
 			// DebugCanvas型
 			var dbpf = (GameObject)Resources.Load("DebugCanvasScenePrefab");
-			var dbpo = (GameObject)GameObject.Instantiate(dbpf);
+			var dbpo = GameObject.Instantiate(dbpf);
 		}
 
 		// Keyboard navigation stays off until setLock turns input back on.

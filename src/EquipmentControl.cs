@@ -39,7 +39,7 @@ public class EquipmentControl : ControlBaseT<EquipmentView> {
 	void Start () {
 		if (_userData.gameData.missionData!=null)
 		{
-			_RawImage.texture = (Texture)BinaryLoad.LoadResources<Texture2D>(DefaultData.ExValue.GetBackImage(_userData.gameData.missionData.id));
+			_RawImage.texture = BinaryLoad.LoadResources<Texture2D>(DefaultData.ExValue.GetBackImage(_userData.gameData.missionData.id));
 		}
 	}
 	

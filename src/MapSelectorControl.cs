@@ -637,7 +637,7 @@ public class MapSelectorControl : ControlBaseT<MapSelectorView>
         else if (Input.GetButtonDown("Task"))
         {
 
-            GameObject g = GameObject.Find("SelectorMenuPanelPrefab") as GameObject;
+            GameObject g = GameObject.Find("SelectorMenuPanelPrefab");
             if (g != null)
             {
                 g.GetComponent<MenuHandler>().CallMainMenu();

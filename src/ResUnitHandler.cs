@@ -125,7 +125,7 @@ public class ResUnitHandler : ComponentsBase {
 						// when the held amount is negative. Otherwise it is red when fewer are
 						// held than required.
 						int medalImageTargetColor = _userData.defaultScreenSet.toAutoMedalBuy ? 0 : iii;
-						((Graphic)_status [i].targetImage).color = _userData.forceData.medals [data.medalions[i]] < medalImageTargetColor ? Color.red : Color.white;
+						_status [i].targetImage.color = _userData.forceData.medals [data.medalions[i]] < medalImageTargetColor ? Color.red : Color.white;
 					}
 					// Rows whose required medal count is zero or below are hidden. Their text is
 					// left untouched.

@@ -260,7 +260,7 @@ public class moviePlayControl : ControlBase
 
         // When the resource is missing the coroutine skips playback and the wait and closes the
         // modal at once.
-        movie = Resources.Load<MovieTexture>(movieName) as MovieTexture;
+        movie = Resources.Load<MovieTexture>(movieName);
         if (movie != null)
         {
             m_Image.texture = movie;

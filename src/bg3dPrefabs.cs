@@ -7,7 +7,7 @@ public class bg3dPrefabs : MonoBehaviour
     void Awake()
     {
         GameObject go = (GameObject)Resources.Load("shops");
-        GameObject game_object = (GameObject)Instantiate(go, this.transform.position, Quaternion.identity);
+        GameObject game_object = Instantiate(go, this.transform.position, Quaternion.identity);
         game_object.transform.parent = this.transform;
     }
 

@@ -77,7 +77,7 @@ namespace BattleSystem
 		public void OnValueChanged(int result)
 		{
 			Play(result);
-			((Text)repeat.transform.FindChild ("Text").GetComponent<Text> ()).text = effectList [result].name;
+			repeat.transform.FindChild ("Text").GetComponent<Text> ().text = effectList [result].name;
 			index = result;
 			// Scroll target is clamped near the end of the list so the open list is not scrolled
 			// past its last rows, e.g. with 100 options a value of 90 becomes 78.
@@ -134,10 +134,10 @@ namespace BattleSystem
 			// to.
 			if (sorter == 0) {
 				sorter = 1;
-				((Text)sort.transform.FindChild ("Text").GetComponent<Text> ()).text = "Sort(No.)";
+				sort.transform.FindChild ("Text").GetComponent<Text> ().text = "Sort(No.)";
 			} else {
 				sorter = 0;
-				((Text)sort.transform.FindChild ("Text").GetComponent<Text> ()).text = "Sort(Name)";
+				sort.transform.FindChild ("Text").GetComponent<Text> ().text = "Sort(Name)";
 			}
 			Init ();
 		}

@@ -98,7 +98,7 @@ namespace BattleSystem
 		/// later.
 		/// </summary>
 		public int ViewPlate(string plate,Camera cam, GameObject obj, int viewMode, int side){
-			var plateobj = GameObject.Instantiate(platePrefab) as GameObject;
+			var plateobj = GameObject.Instantiate(platePrefab);
 			plateobj.gameObject.SetActive (false);
 			PlateView p = plateobj.GetComponent<PlateView>();
 			p.Init (cam, obj, guideBeacon.transform, Vector2.zero);
@@ -295,7 +295,7 @@ namespace BattleSystem
 		public void ViewDamage(int value,string font,int d)
 		{
 			Debug.Log ("<color=red><b>バリアダメージ[" + d + "]：" + value + "</b></color>");
-			var damageobj = GameObject.Instantiate (fontPrefab) as GameObject;
+			var damageobj = GameObject.Instantiate (fontPrefab);
 			damageobj.gameObject.SetActive (false);
 			damageobj.transform.SetParent (basePanel.transform);
 			damageobj.GetComponent<DamageView>().name = string.Format("FieldDamageView:" + value);

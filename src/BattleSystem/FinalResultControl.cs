@@ -108,7 +108,7 @@ namespace BattleSystem
 			division.Clear();
 			for (int i = 0; i < _div.Count; i++) {
 				isEnd.Add(false);
-				division.Add(GameObject.Instantiate (diviPrefab) as GameObject);
+				division.Add(GameObject.Instantiate (diviPrefab));
 				division[i].transform.SetParent (diviListParent.transform);
 				division[i].name = string.Format("Divi{0:00}",i);
 				division[i].GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);

@@ -40,7 +40,7 @@ namespace BattleSystem
 		/// </summary>
 		public void ViewPlate(string plate, Camera cam, GameObject obj, int viewMode, int side)
 		{
-			var plateobj = GameObject.Instantiate(platePrefab) as GameObject;
+			var plateobj = GameObject.Instantiate(platePrefab);
 			plateobj.SetActive(false);
 			PlateView p = plateobj.GetComponent<PlateView>();
 			p.Init(cam, obj, guideBeacon.transform, Vector2.zero);

@@ -158,7 +158,7 @@ namespace DataSet {
         public DivisionData GetEnemy(int n) {
             // Looks up by the index field, not by list position. Returns null when no enemy has
             // that index.
-            return (DivisionData)this._enemy.Find(
+            return this._enemy.Find(
                 delegate(DivisionData a) {
                     return (a.index == n);
                 }
@@ -178,7 +178,7 @@ namespace DataSet {
 			
 			foreach (var index_ in n) {
                 int index = index_;
-                DivisionData d2 = (DivisionData)this._enemy.Find(
+                DivisionData d2 = this._enemy.Find(
                     delegate (DivisionData a) {
                         return (a.index == index);
                     }
@@ -234,7 +234,7 @@ namespace DataSet {
 
 			Debug.Log("addTurnLevel=" + addTurnLevel);
 			Debug.Log("addChapter=" + addChapter);
-            List<ItemDataSet> it = (List<ItemDataSet>)BinaryLoad.ReadDataSet<ItemDataSet>();
+            List<ItemDataSet> it = BinaryLoad.ReadDataSet<ItemDataSet>();
             for (int i = 0; i < div.Count; i++) {
                 for (int j = 0; j < div[i].enemyDivision.divs.Count; j++) {
                     string index = div[i].enemyDivision.divs[j].id;
@@ -244,7 +244,7 @@ namespace DataSet {
 
                     UnitDataSet ds = hash[index];
                     int[] rareIndex = { div[i].enemyDivision.divs[j].items[0], div[i].enemyDivision.divs[j].items[1] };
-                    List<ItemDataSet> temp = HDDataSetDef.SetInitialize<ItemDataSet>(2, (ItemDataSet)null);
+                    List<ItemDataSet> temp = HDDataSetDef.SetInitialize<ItemDataSet>(2, null);
                     UnitData d = new UnitData(ds);
                     UnitData d2 = (UnitData)d.Clone();
                     d2.unitDatas.Set(ds);
@@ -448,7 +448,7 @@ namespace DataSet {
                     return (a.rare == rnk) && (a.equipType.id == poss);
                 }
             );
-            i = (ItemDataSet)tr[UnityEngine.Random.Range(0, tr.Count)];
+            i = tr[UnityEngine.Random.Range(0, tr.Count)];
 
             if (i!=null) {
                 Debug.Log("選択装備：" + i.name);
@@ -458,7 +458,7 @@ namespace DataSet {
         
         private ItemDataSet ChoicetRandomEquip(List<ItemDataSet> item, int poss,int index) {
             ItemDataSet i;
-            i = (ItemDataSet)item.Find(
+            i = item.Find(
                 delegate(ItemDataSet a) {
                     return (a.index == index) && (a.equipType.id == poss);
                 }

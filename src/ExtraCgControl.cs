@@ -84,7 +84,7 @@ public class ExtraCgControl :ControlBase
         // Percentage of unlocked images, rounded to 4 decimals; e.g. 37 of 120 gives 30.8333. A
         // maxCount of zero yields NaN or infinity rather than an exception, because the division
         // is in double.
-        double perct = Math.Round( (double)_Data.nowCount/ (double)_Data.maxCount*100,4);
+        double perct = Math.Round( (double)_Data.nowCount/ _Data.maxCount*100,4);
         _ParText.Set(perct);
 
         List<Selectable> modeList=new List<Selectable>();

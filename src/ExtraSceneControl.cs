@@ -99,7 +99,7 @@ public class ExtraSceneControl : ControlBase
     public void Init()
     {
         // Unlock percentage to 4 decimals; e.g. 5 of 40 gives 12.5.
-        double perct = Math.Round((double)_Data.nowCount / (double)_Data.maxCount * 100, 4);
+        double perct = Math.Round((double)_Data.nowCount / _Data.maxCount * 100, 4);
         Debug.Log("nowCount= " + _Data.nowCount+" maxCount="+ _Data.maxCount+"="+perct);
         _ParText.Set(perct);
 

@@ -323,7 +323,7 @@ namespace BattleSystem
             int unmatched = -75;
             // The current week value takes the place of a unit's divine, so the correction depends
             // on weekTime rather than on any unit.
-            corr += this.GetAttributeCorrection((int)atr, (int)this.gamedata.weekTime.week, matched, unmatched);
+            corr += this.GetAttributeCorrection((int)atr, this.gamedata.weekTime.week, matched, unmatched);
             return corr;
         }
         /// <summary>
@@ -336,7 +336,7 @@ namespace BattleSystem
             int matched = 50;
             // The arguments match GetRecoveryCorrectionWall, so wall destruction and wall recovery
             // get the same +50 or -75 for a given week and attribute.
-            corr += this.GetAttributeCorrection((int)atr, (int)this.gamedata.weekTime.week, matched, unmatched);
+            corr += this.GetAttributeCorrection((int)atr, this.gamedata.weekTime.week, matched, unmatched);
             return corr;
         }
         /// <summary>

@@ -391,7 +391,7 @@ namespace BattleSystem
         /// <returns></returns>
         public List<int> SetTagSP(List<int> bef, List<int> aft)
         {
-            List<int> sp = HDDataSetDef.SetInitialize<int>((int)(HDDataSetDef.STRTRIBE.Count), 100);
+            List<int> sp = HDDataSetDef.SetInitialize<int>(HDDataSetDef.STRTRIBE.Count, 100);
             int x, y;
             for (int i = 0; i < sp.Count; i++)
             {

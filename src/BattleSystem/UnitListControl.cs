@@ -178,7 +178,7 @@ namespace BattleSystem
             DOTween.To(() => this.HPG, (n) => { this.HPG = n; }, div.hp[0], 1).SetEase(Ease.OutExpo);
             // Fill is current over maximum HP, e.g. 30 of 120 gives 0.25; hp must hold at least
             // two entries.
-            this.gaugeImage.DOFillAmount((float)div.hp[0] / (float)div.hp[1], 1).SetEase(Ease.OutExpo);
+            this.gaugeImage.DOFillAmount((float)div.hp[0] / div.hp[1], 1).SetEase(Ease.OutExpo);
 
             DOTween.To(() => this.DM1, (n) => { this.DM1 = n; }, div.veteran, 1).SetEase(Ease.OutExpo);
             // Only the damage tween reports completion; all three share a one second duration so

@@ -2561,7 +2561,7 @@ namespace DataSet
 				t_skillBase.setBase(divSub, divSub, this, unitSub.ToArray(), SkillConfig.SkillBase.MAXCOUNT, 0);
 				if (dominion > -1)
 				{
-					t_skillBase.SetDominion((int)dominion);
+					t_skillBase.SetDominion(dominion);
 				}
 				t_skillBase.SetMode(SkillConfig.SkillBase.SkillMode.Skill);
 				t_skillBase.SetTiming(SkillConfig.SkillBase.SkillTiming.ラウンド);
@@ -2848,7 +2848,7 @@ namespace DataSet
 		/// </summary>
 		public void AddTitleSpecial()
 		{
-			List<string> kakko = HDDataSetDef.SetInitialize((int)HDDataSetDef.UNITDATA_TITLE, HDDataSetDef.NULL);
+			List<string> kakko = HDDataSetDef.SetInitialize(HDDataSetDef.UNITDATA_TITLE, HDDataSetDef.NULL);
 			List<TitleDataSet> titles = GameDatas.Instance.userData.titelData;
 
 			for (int i = 0; i < title.Count; i++)

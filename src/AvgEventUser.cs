@@ -2492,7 +2492,7 @@ public class AvgEventUser : coreEventClassBase
                     int num = 0;
                     foreach (int num2 in GameDatas.Instance.userData.forceData.medals)
                     {
-                        GameDatas.Instance.userData.forceData.medals[num] = 999;
+                        GameDatas.Instance.userData.forceData.medals[num] = HDDataSetDef.MAXMEDALS;
                         num++;
                     }
                     break;
@@ -2797,10 +2797,10 @@ public class AvgEventUser : coreEventClassBase
             case "23":
                 {
                     int count = GameDatas.Instance.userData.gameData.scriptEvents.Count;
-                    if (count < 200)
+                    if (count < HDDataSetDef.GAMEDATA_SCRIPTEVENTS)
                     {
                         // Pads the script-event list to 200 entries with false.
-                        GameDatas.Instance.userData.gameData.scriptEvents.AddRange(HDDataSetDef.SetInitialize<bool>(200 - count, false));
+                        GameDatas.Instance.userData.gameData.scriptEvents.AddRange(HDDataSetDef.SetInitialize<bool>(HDDataSetDef.GAMEDATA_SCRIPTEVENTS - count, false));
                     }
                     break;
                 }

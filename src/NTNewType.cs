@@ -250,9 +250,9 @@ public class Float : IComparable
 	{
 		 bool val;
          
-         // A null on either side gives false, even when both are null.
+         // A null on one side only gives false; two nulls are equal.
          if ((object)a == null || (object)b == null)
-            val = false;
+            val = (object)a == (object)b;
          else if (object.ReferenceEquals(a, b))
             val = true;
          else
@@ -262,8 +262,7 @@ public class Float : IComparable
 	//　汎用比較(不等判定)
 	public static bool operator !=(Float a, Float b)
 	{
-		// Dereferences both operands with no null check, so a null operand throws.
-		return !(a.val == b.val);
+		return !(a == b);
 	}
 	//　汎用比較(大なり,以下同文)	
 	public static bool operator >(Float a, Float b)
@@ -347,13 +346,13 @@ public class Float : IComparable
 	//　Increment & Decrement 演算子
 	public static Float operator ++ (Float dat)
 	{
-		// The operand itself is changed through +=, and a new instance holding the new value is
-		// returned.
-		return new Float(dat.val += 1);
+		// A new instance holds the new value; the operand, which other references may share, is
+		// left as it is.
+		return new Float(dat.val + 1);
 	}
 	public static Float operator -- (Float dat)
 	{
-		return new Float(dat.val -= 1);
+		return new Float(dat.val - 1);
 	}
 // =================================================================
 // 暗黙的・明示的変換
@@ -442,9 +441,9 @@ public class Double : IComparable
 				break;
 			case "System.Single":
 				float floatObj = (float)obj;
-				// Float arguments are rounded in single precision and then compared against the
-				// double val.
-				float flRoundObj = Mathf.Round(floatObj * NTNewTypeDef.RATE) / NTNewTypeDef.RATE;
+				// Float arguments are rounded to 3 decimals in double precision, as the implicit
+				// conversion from float does, so 0.123f equals a stored 0.123.
+				double flRoundObj = Math.Round((double)(floatObj * NTNewTypeDef.RATE)) / NTNewTypeDef.RATE;
 				res = (this.val == flRoundObj);
 				break;
 			case "System.Double":
@@ -456,9 +455,9 @@ public class Double : IComparable
 				Double doubleObj2 = (Double)obj;
 				res = (this.val == doubleObj2.val);
 				break;
-			// A boxed QuaternionS always compares equal, whatever its contents.
+			// A boxed QuaternionS is never equal to a number.
 			case "QuaternionS":
-				res = true;
+				res = false;
 				break;
 			default:
 				throwFlag = true;
@@ -521,8 +520,8 @@ public class Double : IComparable
 				break;
 			case "System.Single":
 				float floatObj = (float)obj;
-				float flRoundObj = Mathf.Round(floatObj * NTNewTypeDef.RATE) / NTNewTypeDef.RATE;
-				comp = this.val.CompareTo((double)flRoundObj);
+				double flRoundObj = Math.Round((double)(floatObj * NTNewTypeDef.RATE)) / NTNewTypeDef.RATE;
+				comp = this.val.CompareTo(flRoundObj);
 				break;
 			case "System.Double":
 				double doubleObj = (double)obj;
@@ -601,9 +600,9 @@ public class Double : IComparable
 	{
 		 bool val;
 		 
-		 // A null on either side gives false, even when both are null.
+		 // A null on one side only gives false; two nulls are equal.
 		 if ((object)a == null || (object)b == null)
-			val = false;
+			val = (object)a == (object)b;
 		 else if (object.ReferenceEquals(a, b))
 			val = true;
 		 else
@@ -613,8 +612,7 @@ public class Double : IComparable
 	//　汎用比較(不等判定)
 	public static bool operator !=(Double a, Double b)
 	{
-		// A null operand throws here.
-		return !(a.val == b.val);
+		return !(a == b);
 	}
 	//　汎用比較(大なり,以下同文)	
 	public static bool operator >(Double a, Double b)
@@ -696,12 +694,12 @@ public class Double : IComparable
 	//　Increment & Decrement 演算子
 	public static Double operator ++ (Double dat)
 	{
-		// Changes the operand in place and returns a new instance.
-		return new Double(dat.val += 1);
+		// Returns a new instance and leaves the operand as it is.
+		return new Double(dat.val + 1);
 	}
 	public static Double operator -- (Double dat)
 	{
-		return new Double(dat.val -= 1);
+		return new Double(dat.val - 1);
 	}
 // =================================================================
 // 暗黙的・明示的変換

@@ -172,6 +172,34 @@ namespace Game.Tests
             Assert.Equal(1, div.leader);
         }
 
+        // Damage is a Double kept to three decimals: it equals the same number given as a float,
+        // never a quaternion; a step makes a new number and leaves a copy held elsewhere as it
+        // was; null compares as null. Float, its single-precision twin, steps and compares alike.
+        [Fact]
+        public void DamageNumbersCompareAndStepByValue()
+        {
+            Double dmg = 0.123;
+            Assert.True(dmg.Equals(0.123f));
+            Assert.Equal(0, dmg.CompareTo(0.123f));
+            Assert.False(dmg.Equals(new QuaternionS(0, 0, 0, 1)));
+
+            Double shown = dmg;
+            Double before = dmg++;
+            Double stepped = dmg;
+            dmg--;
+            Assert.Equal(new[] { 0.123, 0.123, 1.123, 0.123 }, new[] { (double)shown, (double)before, (double)stepped, (double)dmg });
+            Float rate = 0.5f, held = rate;
+            rate++;
+            Float raised = rate;
+            rate--;
+            Assert.Equal(new[] { 0.5f, 1.5f, 0.5f }, new[] { (float)held, (float)raised, (float)rate });
+
+            Double none = null;
+            Float noneF = null;
+            Assert.True(none == null && !(none != null) && dmg != null);
+            Assert.True(noneF == null && !(noneF != null) && rate != null);
+        }
+
         // A division that never fought clones with the rest (DivisionDataControl.Clone): the
         // copy's tactic status lists hold their defaults and are its own.
         [Fact]

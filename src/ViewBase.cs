@@ -170,11 +170,11 @@ public abstract class ViewBase : ComponentsBase
 	{
 		Debug.Log("ViewBase."+gameObject.name+".ExecCueUpdate.End= "+callback);
 		m_isCueExec = false;
+		ResetCue();
+		m_isState = ViewStatus.StandBy;
 		if (callback != null) {
 			callback();
 		}
-		ResetCue();
-		m_isState = ViewStatus.StandBy;
 	}
 
 	public void ExecStop ()

@@ -179,6 +179,14 @@ namespace Game.Tests
             EngineHost.RunSeconds(2f);
             Assert.True(done);
             Assert.False(text.transform.parent.gameObject.activeSelf);
+
+            // A callback that queues more cues and runs them chains the next sequence.
+            bool chained = false;
+            view.AddCue("open,third,1,");
+            view.ExecCue(() => { view.AddCue("open,fourth,1,"); view.ExecCue(() => chained = true); });
+            EngineHost.RunSeconds(4f);
+            Assert.Equal("fourth", text.text);
+            Assert.True(chained);
         }
 
         // ---- navigation wiring ----

@@ -39,7 +39,7 @@ namespace BattleSystem
             最終結果終了待ち = 2100,
         }
 
-        [SerializeField]
+        [field: SerializeField]
         public bool clickWait { get; private set; }
 
         [SerializeField]

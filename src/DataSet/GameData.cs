@@ -206,10 +206,9 @@ namespace DataSet{
         [SerializeField] private bool _weakening;           public bool weakening        {get {return _weakening;} set {_weakening = value;}}/// 弱体化フラグ
         [SerializeField] private bool _fix;                 public bool fix              {get {return _fix;} set {_fix = value;}}/// 修正フラグ
         /// <summary>
-        /// This is an auto-property, so SerializeField marks the property, not its hidden backing
-        /// field.
+        /// This is an auto-property, so SerializeField marks its hidden backing field.
         /// </summary>
-        [SerializeField] private float[] _mapViewPosision { get; set; }
+        [field: SerializeField] private float[] _mapViewPosision { get; set; }
         [SerializeField] private bool _logEnabled;          public bool logEnabled       { get { return _logEnabled; } set { _logEnabled = value; } }
         [SerializeField] private bool _debugBattle;         public bool debugBattle      { get { return _debugBattle; } set { _debugBattle = value; } }
 

@@ -105,7 +105,7 @@ namespace DataSet
 		[UnityEngine.SerializeField]
 		private int _standby;
 
-		[UnityEngine.SerializeField]
+		[field: UnityEngine.SerializeField]
 		public bool isEnemy { get; private set; }
 
 		[UnityEngine.SerializeField]
